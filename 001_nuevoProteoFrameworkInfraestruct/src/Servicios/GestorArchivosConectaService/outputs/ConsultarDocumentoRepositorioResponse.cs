@@ -1,0 +1,11 @@
+using ConectaRepositorio.Clases.Logica;
+
+namespace nuevoProteo.Framework.Infraestructura.Servicios.GestorArchivosConectaService.outputs
+{
+    /// <summary>
+    /// Área agrupada de datos de respuesta 
+    /// </summary>
+    public class ConsultarDocumentoRepositorioResponse : ConectaRepositorio.Clases.Logica.ConsultarDocumentoRepositorioResponse
+    {     
+    }
+}

@@ -1,0 +1,18 @@
+using nuevoProteo.Proteo.Arquitectura.clases.DataSource;
+using nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes;
+using System.Collections.Generic;
+
+namespace nuevoProteo.Proteo.Arquitectura.clases.Informes.clases
+{
+	public class mapeadorCaracteristica
+	{
+		private List<dsCaracteristicasXTipo> _lstCarac = new List<dsCaracteristicasXTipo>();
+
+		public List<dsCaracteristicasXTipo> ObtenerCaracteristicasTipo(int idCODIGOINTERNO)
+		{
+			this._lstCarac = new negocioImpresion().getCaracteristicasXTipo(idCODIGOINTERNO);
+
+			return this._lstCarac;
+		}
+	}
+}

@@ -1,0 +1,109 @@
+using Ionic.Zip;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.nuevoProteo;
+using nuevoProteo.Proteo.Arquitectura.clases.objetos;
+using nuevoProteo.Proteo.Arquitectura.clases.ViewModels;
+
+namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
+{
+    public class negocioCargaControles
+    {
+        public List<DetalleViewModel> CargaControles(int cuestionario, int grupoCarac)
+        {
+            List<DetalleViewModel> listaDetalleVM = new List<DetalleViewModel>();
+
+            try
+            {
+                List<PROT_DEF_CUESTIONARIO> definicionesCuestionario = new List<PROT_DEF_CUESTIONARIO>();
+                List<PROT_CARACTERISTICA> caracteristicas = new List<PROT_CARACTERISTICA>();
+                List<PROT_VALOR_LISTA> valores_codigos = new List<PROT_VALOR_LISTA>();
+                List<PROT_VALOR> valores = new List<PROT_VALOR>();
+
+                if (ClaseGlobal.Global_PROT_DEF_CUESTIONARIOS == null)
+                {
+                    definicionesCuestionario = (new constructorNegocio<PROT_DEF_CUESTIONARIO>(BLL.Modelo.AppManager.acuerdoMarco)).ObtenerDatosFiltrados<PROT_DEF_CUESTIONARIO>(a => a.CUES_CODIGO == cuestionario && a.GRCA_CODIGO == grupoCarac).OrderBy(b => b.ORDEN).ToList();
+                }
+                else
+                {
+                    definicionesCuestionario = ClaseGlobal.Global_PROT_DEF_CUESTIONARIOS.Where(a => a.CUES_CODIGO == cuestionario && a.GRCA_CODIGO == grupoCarac).OrderBy(b => b.ORDEN).ToList();
+                }
+
+                if (ClaseGlobal.Global_PROT_CARACTERISTICAS == null)
+                {
+                    caracteristicas = (new constructorNegocio<PROT_CARACTERISTICA>(BLL.Modelo.AppManager.acuerdoMarco)).ObtenerDatos<PROT_CARACTERISTICA>();
+                }
+                else
+                {
+                    caracteristicas = ClaseGlobal.Global_PROT_CARACTERISTICAS;
+                }
+
+                if (ClaseGlobal.Global_PROT_VALORES_LISTAS == null)
+                {
+                    valores_codigos = (new constructorNegocio<PROT_VALOR_LISTA>(BLL.Modelo.AppManager.acuerdoMarco)).ObtenerDatos<PROT_VALOR_LISTA>();
+                }
+                else
+                {
+                    valores_codigos = ClaseGlobal.Global_PROT_VALORES_LISTAS;
+                }
+
+                if (ClaseGlobal.Global_PROT_VALORES == null)
+                {
+                    valores = (new constructorNegocio<PROT_VALOR>(BLL.Modelo.AppManager.acuerdoMarco)).ObtenerDatos<PROT_VALOR>();
+                }
+                else
+                {
+                    valores = ClaseGlobal.Global_PROT_VALORES;
+                }
+
+                if (!definicionesCuestionario.Any())
+                {
+                    return listaDetalleVM;
+                }
+
+                definicionesCuestionario.ForEach(e =>
+                {
+                    DetalleViewModel temp = new DetalleViewModel();
+                    temp.definicionCuestionario = new stDefinicion_Cuestionario(e.INDICACIONES, e.CUMPLIMIENTO, e.VALOR_DEFECTO, e.VALOR_MINIMO, e.VALOR_MAXIMO, e.IMPORTEGEBAC, e.CONSIGNACION, e.ORDEN, caracteristicas.FirstOrDefault(a => a.CODIGO == e.CARA_CODIGO));
+
+                    if (e.CUMPLIMIENTO == "L")
+                    {
+                        var comboTemp = valores_codigos.Where(a => a.LIVA_CODIGO == e.LIST_CODIGO).Select(a => a.VALO_CODIGO);
+                        temp.valoresCombo = new Dictionary<string, string>();
+
+                        foreach (var valo_codigo in comboTemp)
+                        {
+                            Dictionary<string, string> ltp = valores.Where(a => a.CODIGO == valo_codigo).ToDictionary(b => b.VALOR.Substring(0, b.VALOR.IndexOf(";")), b => b.VALOR.Substring(b.VALOR.IndexOf(";") + 1));
+                            temp.valoresCombo.Add(ltp.Keys.FirstOrDefault().ToString(), ltp.Values.FirstOrDefault().ToString());
+                        }
+
+                        if (temp.valoresCombo.Any())
+                        {
+                            if (!Convert.ToBoolean(e.DESCCORTA_COMPONE) || (Convert.ToBoolean(e.DESCCORTA_COMPONE) && temp.valoresCombo.Count == 1 && temp.valoresCombo.First().Key == "1"))
+                            {
+                                Dictionary<string, string> vc = new Dictionary<string, string>();
+                                vc.Add("-1", "");
+                                vc = vc.Concat(temp.valoresCombo.ToList().OrderBy(pair => pair.Key)).ToDictionary(pair => pair.Key, pair => pair.Value);
+                                temp.valoresCombo = vc;
+                            }
+                            else if (temp.valoresCombo.Count > 1)
+                            {
+                                temp.valoresCombo = temp.valoresCombo.OrderBy(pair => pair.Key).ToDictionary(pair => pair.Key, pair => pair.Value);
+                            }
+                        }
+                    }
+
+                    listaDetalleVM.Add(temp);
+                });
+
+                return listaDetalleVM;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+    }
+}

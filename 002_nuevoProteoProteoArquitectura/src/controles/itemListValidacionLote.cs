@@ -1,0 +1,125 @@
+using nuevoProteo.Proteo.Arquitectura.clases;
+using nuevoProteo.Proteo.Arquitectura.clases.objetos;
+using nuevoProteo.Proteo.Arquitectura.clases.operaciones;
+using nuevoProteo.Proteo.Arquitectura.clases.ViewModels;
+using nuevoProteo.Proteo.Arquitectura.controles.Dialogos;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using static nuevoProteo.Proteo.Arquitectura.clases.Enumerador;
+using static nuevoProteo.Proteo.Arquitectura.controles.Dialogos.dlgPrincipal;
+
+namespace nuevoProteo.Proteo.Arquitectura.controles
+{
+    public partial class itemListValidacionLote : UserControl
+    {
+        private LotesViewModel _unLote;
+        private List<articulo> _lstArticulos;
+        private List<articuloValidacion> _lstArticulosValidados;
+        private bool _mostrarSoloErroneos;
+
+        public itemListValidacionLote(LotesViewModel unLote, List<articulo> lstArticulos, List<articuloValidacion> lstArticulosValidados, bool mostrarSoloErroneos)
+        {
+            this._unLote = unLote;
+            this._lstArticulos = lstArticulos;
+            this._lstArticulosValidados = lstArticulosValidados;
+            this._mostrarSoloErroneos = mostrarSoloErroneos;
+            InitializeComponent();
+
+            gbContenido_Codigo.Text = unLote.protConcursoClase.CODIGO_INTERNO;
+            gbContenido_Nombre.Text = unLote.protConcursoClase.DESCRIPCION;
+        }
+
+        public itemListValidacionLote(LotesViewModel unLote, List<articulo> lstArticulosValidados)
+        {
+            this._unLote = unLote;
+            this._lstArticulos = lstArticulosValidados;
+            InitializeComponent();
+
+            gbContenido_Codigo.Text = unLote.protConcursoClase.CODIGO_INTERNO;
+            gbContenido_Nombre.Text = unLote.protConcursoClase.DESCRIPCION;
+        }
+
+        private void itemListValidacion_Load(object sender, EventArgs e)
+        {
+            gbContenedorDetalle_Contenido.Controls.Clear();
+            if (this._lstArticulosValidados != null)
+            {
+                string codarticulo = string.Empty;
+
+                foreach (articuloValidacion aux in _lstArticulosValidados)
+                {
+                    codarticulo = aux.articuloV.secuencial.Split('.')[0];
+
+                    if (aux.articuloV.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto) == true)
+                    {
+                        if (codarticulo.Equals(aux.articuloV.secuencial.Split('.')[0]) == true)
+                        {
+                            List<articuloValidacion> lstArticulosValidados = new List<articuloValidacion>();
+
+                            lstArticulosValidados = _lstArticulosValidados.FindAll(x => x.articuloV.secuencial.Split('.')[0] == codarticulo).FindAll(y => y.articuloV.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto) == false).ToList();
+
+                            if (lstArticulosValidados.Count == 0)
+                            {
+                                gbContenedorDetalle_Contenido.Controls.Clear();
+
+                                Label label = new Label
+                                {
+                                    Text = "Todos estos artículos son correctos.",
+                                    AutoSize = true
+                                };
+
+                                gbContenido.Height = 100;
+                                gbContenedorDetalle_Contenido.Controls.Add(label);
+                                gbContenedorDetalle_Contenido.AutoScroll = false;
+                            }
+                        }
+                        continue;
+                    }
+                    if (!_mostrarSoloErroneos)
+                    {
+                        itemListValidacionArticulo auxControl = new itemListValidacionArticulo(aux, _unLote.protConcursoClase, null);
+                        gbContenedorDetalle_Contenido.Controls.Add(auxControl);
+                        this.Refresh();
+                    }
+                    else
+                    {
+                        if (aux.articuloV.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloValidadoResultadoIncompleto))
+                        {
+                            itemListValidacionArticulo auxControl = new itemListValidacionArticulo(aux, _unLote.protConcursoClase, _lstArticulos);
+                            gbContenedorDetalle_Contenido.Controls.Add(auxControl);
+                            this.Refresh();
+                        }
+                    }
+                }
+            }
+            else
+            {
+                gbContenedorDetalle_Contenido.Controls.Clear();
+
+                Label label;
+
+                if (_lstArticulos != null)
+                {
+                    label = new Label
+                    {
+                        Text = "Todos estos artículos son correctos.",
+                        AutoSize = true
+                    };
+                }
+                else
+                {
+                    label = new Label
+                    {
+                        Text = "No hay artículos en este lote.",
+                        AutoSize = true
+                    };
+                }
+                gbContenido.Height = 100;
+                gbContenedorDetalle_Contenido.Controls.Add(label);
+                this.Refresh();
+            }
+        }
+    }
+}
