@@ -6,7 +6,7 @@
 namespace nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.ICONECTA {
     using System;
     using System.Data;
-    using nuevoProteo.Framework.Infraestructura.Persistencia.Bases.ICONECTA;
+    using global::nuevoProteo.Framework.Infraestructura.Persistencia.Bases.ICONECTA;
 
     [Serializable]
     public class PROT_CONCURSO : RegistroDeDatos {

@@ -7,7 +7,7 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.ICONECT
     using System;
     using System.Collections.Generic;
     using System.Data;
-    using nuevoProteo.Framework.Infraestructura.Persistencia.Bases.ICONECTA;
+    using global::nuevoProteo.Framework.Infraestructura.Persistencia.Bases.ICONECTA;
 
     public class PROT_CONCURSO_CLASES : RegistroDeDatos {
         public string CODIGO_INTERNO { get; set; }

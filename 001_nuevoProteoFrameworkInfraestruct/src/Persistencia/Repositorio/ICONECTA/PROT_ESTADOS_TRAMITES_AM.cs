@@ -3,7 +3,7 @@
  * ESTADOS so queries can use them.
  */
 namespace nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.ICONECTA {
-    using nuevoProteo.Framework.Infraestructura.Persistencia.Bases.ICONECTA;
+    using global::nuevoProteo.Framework.Infraestructura.Persistencia.Bases.ICONECTA;
 
     public class PROT_ESTADOS_TRAMITES_AM : RegistroDeDatos {
 

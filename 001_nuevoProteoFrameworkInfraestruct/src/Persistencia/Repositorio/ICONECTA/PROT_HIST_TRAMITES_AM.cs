@@ -6,7 +6,7 @@
  * history row per state change.
  */
 namespace nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.ICONECTA {
-    using nuevoProteo.Framework.Infraestructura.Persistencia.Bases.ICONECTA;
+    using global::nuevoProteo.Framework.Infraestructura.Persistencia.Bases.ICONECTA;
     using System;
     using System.Collections.Generic;
     using System.Data;

@@ -3,7 +3,7 @@
  * PROT_PROCESO.ID_TIPO_PROCESO.
  */
 namespace nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.ICONECTA {
-    using nuevoProteo.Framework.Infraestructura.Persistencia.Bases.ICONECTA;
+    using global::nuevoProteo.Framework.Infraestructura.Persistencia.Bases.ICONECTA;
 
     public class PROT_TIPO_PROCESO : RegistroDeDatos {
 

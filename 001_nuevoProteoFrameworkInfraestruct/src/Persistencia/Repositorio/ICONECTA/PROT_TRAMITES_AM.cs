@@ -6,7 +6,7 @@
 namespace nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.ICONECTA {
     using System;
     using System.Data;
-    using nuevoProteo.Framework.Infraestructura.Persistencia.Bases.ICONECTA;
+    using global::nuevoProteo.Framework.Infraestructura.Persistencia.Bases.ICONECTA;
 
     public class PROT_TRAMITES_AM : RegistroDeDatos {
 
