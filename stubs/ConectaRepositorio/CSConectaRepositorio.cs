@@ -1,7 +1,8 @@
 // Stand-in replacing ConectaRepositorio.CSConectaRepositorio / ICSConectaRepositorio (client of the
 // Conecta document-repository web service): keeps the documents in a folder of this machine, taken
 // from appSettings "ConectaRepositorio.RutaRepositorio" (and "ConectaRepositorio.UrlServicio") or,
-// when enabledAppSettingConfig is false, from the data-access object. A document lives in
+// when enabledAppSettingConfig is false, from the data-access object; a relative folder is taken
+// from the program's folder (AppDomain base directory). A document lives in
 // <folder>/<tipoEstructura>/<rutaRelativa>/<nombreFichero>; on creation rutaRelativa is made of the
 // non-empty parts acuerdoMarco/año/expediente/idCL/idPeticion and is reported in the summary text.
 using System;
@@ -32,7 +33,7 @@ namespace ConectaRepositorio
             {
                 throw new ConfigurationErrorsException("No se ha configurado la carpeta del repositorio (ConectaRepositorio.RutaRepositorio).");
             }
-            return Path.Combine(raiz, tipo.ToString(), rutaRelativa ?? string.Empty);
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, raiz, tipo.ToString(), rutaRelativa ?? string.Empty);
         }
 
         public AgregarDocumentoRepositorioResponse CrearDocumento(EnumTipoEstructuraConecta tipoEstructuraConecta, bool enabledAppSettingConfig, WcfFileSystemRepositoryDataAccess dataAccess, string nombreFichero, byte[] contenidoBinario, string idPeticion, string acuerdoMarco, int año, string expediente, string idCL)

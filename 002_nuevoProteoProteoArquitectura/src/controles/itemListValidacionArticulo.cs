@@ -43,7 +43,7 @@ namespace nuevoProteo.Proteo.Arquitectura.controles
             {
                 foreach (Proteo.Arquitectura.clases.objetos.caracteristicaValidacion.stValidacion stValidacion in lstMensajes)
                 {
-                    str = str + stValidacion.Etiqueta.ToString() + " " + stValidacion.Indicacion.ToString() + Environment.NewLine;
+                    str = str + stValidacion.sPROPIEDAD.ToString() + " " + stValidacion.sVALOR.ToString() + Environment.NewLine;
                 }
             }
             else

@@ -64,7 +64,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
                     Enumerador.ResultadoGeneracionOferta rs = new negocioOferta().GenerarOferta(directorioZip);
                     Thread.Sleep(500);
                     Cursor.Current = Cursors.Default;
-                    if (rs != Enumerador.ResultadoGeneracionOferta.PROCESO_NORMAL)
+                    if (rs != Enumerador.ResultadoGeneracionOferta.resultadoGeneracionOfertaOK)
                     {
                         MessageBox.Show(FuncionesAuxiliares.formatearResultadoOferta(rs), AppManager.descriptivoAplicacion() + "Aviso de aplicación.", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }

@@ -24,7 +24,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
 
                 if (ClaseGlobal.Global_PROT_DEF_CUESTIONARIOS == null)
                 {
-                    definicionesCuestionario = (new constructorNegocio<PROT_DEF_CUESTIONARIO>(BLL.Modelo.AppManager.acuerdoMarco)).ObtenerDatosFiltrados<PROT_DEF_CUESTIONARIO>(a => a.CUES_CODIGO == cuestionario && a.GRCA_CODIGO == grupoCarac).OrderBy(b => b.ORDEN).ToList();
+                    definicionesCuestionario = (new constructorNegocio<PROT_DEF_CUESTIONARIO>(AppManager.acuerdoMarco)).ObtenerDatosFiltrados<PROT_DEF_CUESTIONARIO>(a => a.CUES_CODIGO == cuestionario && a.GRCA_CODIGO == grupoCarac).OrderBy(b => b.ORDEN).ToList();
                 }
                 else
                 {
@@ -33,7 +33,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
 
                 if (ClaseGlobal.Global_PROT_CARACTERISTICAS == null)
                 {
-                    caracteristicas = (new constructorNegocio<PROT_CARACTERISTICA>(BLL.Modelo.AppManager.acuerdoMarco)).ObtenerDatos<PROT_CARACTERISTICA>();
+                    caracteristicas = (new constructorNegocio<PROT_CARACTERISTICA>(AppManager.acuerdoMarco)).ObtenerDatos<PROT_CARACTERISTICA>();
                 }
                 else
                 {
@@ -42,7 +42,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
 
                 if (ClaseGlobal.Global_PROT_VALORES_LISTAS == null)
                 {
-                    valores_codigos = (new constructorNegocio<PROT_VALOR_LISTA>(BLL.Modelo.AppManager.acuerdoMarco)).ObtenerDatos<PROT_VALOR_LISTA>();
+                    valores_codigos = (new constructorNegocio<PROT_VALOR_LISTA>(AppManager.acuerdoMarco)).ObtenerDatos<PROT_VALOR_LISTA>();
                 }
                 else
                 {
@@ -51,7 +51,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
 
                 if (ClaseGlobal.Global_PROT_VALORES == null)
                 {
-                    valores = (new constructorNegocio<PROT_VALOR>(BLL.Modelo.AppManager.acuerdoMarco)).ObtenerDatos<PROT_VALOR>();
+                    valores = (new constructorNegocio<PROT_VALOR>(AppManager.acuerdoMarco)).ObtenerDatos<PROT_VALOR>();
                 }
                 else
                 {

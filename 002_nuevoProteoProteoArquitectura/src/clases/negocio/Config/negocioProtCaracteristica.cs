@@ -7,7 +7,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
 {
     public class negocioProtCaracteristica : constructorNegocio<PROT_CARACTERISTICA>
     {
-        public negocioProtCaracteristica() : base(BLL.Modelo.AppManager.acuerdoMarco) { }
+        public negocioProtCaracteristica() : base(AppManager.acuerdoMarco) { }
 
         public List<T> ListaCaracteristicas<T>() where T : class,new()
         {

@@ -1,0 +1,97 @@
+namespace nuevoProteo.Proteo.Arquitectura.formularios
+{
+    using nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.nuevoProteo;
+    using nuevoProteo.Proteo.Arquitectura.clases;
+    using nuevoProteo.Proteo.Arquitectura.clases.negocio.Config;
+    using nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta;
+    using nuevoProteo.Proteo.Arquitectura.clases.objetos;
+    using nuevoProteo.Proteo.Arquitectura.clases.ViewModels;
+    using System;
+    using System.Collections.Generic;
+    using System.Windows.Forms;
+
+    /// <summary>
+    /// Primer nivel: árbol de tipos/subtipos (lotes) del acuerdo marco; copiar y pegar los artículos de un lote en otro
+    /// </summary>
+    public class frmPrimerNivel : Form
+    {
+        private TreeView tvTipoSubtipo;
+        private Button btnCopiar;
+        private Button btnPegar;
+        private frmSegundoNivel _frmSegundoNivel;
+        private PROT_CONCURSO_CLASES _loteCopiado;
+
+        public PROT_CONCURSO_CLASES loteSeleccionado
+        {
+            get { return this.tvTipoSubtipo.SelectedNode?.Tag as PROT_CONCURSO_CLASES; }
+        }
+
+        public frmPrimerNivel(frmSegundoNivel segundoNivel)
+        {
+            this._frmSegundoNivel = segundoNivel;
+            this.InitializeComponent();
+            this.cargarLotes();
+        }
+
+        public void cargarLotes()
+        {
+            this.tvTipoSubtipo.Nodes.Clear();
+            this.añadirNodos(this.tvTipoSubtipo.Nodes, new negocioConcursoClases(AppManager.acuerdoMarco).obtenerTipoSubtipoClase());
+            this.tvTipoSubtipo.ExpandAll();
+        }
+
+        private void añadirNodos(TreeNodeCollection nodos, List<LotesViewModel> lotes)
+        {
+            if (lotes == null) return;
+            foreach (LotesViewModel lote in lotes)
+            {
+                int numero;
+                ClaseGlobal.Global_dicLoteNumeroArticulos.TryGetValue(lote.protConcursoClase.CODIGO_INTERNO, out numero);
+                TreeNode nodo = nodos.Add(lote.protConcursoClase.CODIGO_INTERNO, negocioConcursoClases.obtenerDescriptivo(lote.protConcursoClase) + " (" + numero + ")");
+                nodo.Tag = lote.protConcursoClase;
+                this.añadirNodos(nodo.Nodes, lote.hijos);
+            }
+        }
+
+        private List<articulo> articulosDelLote(PROT_CONCURSO_CLASES lote)
+        {
+            return new negocioPropuesta(AppManager.acuerdoMarco, lote.CODIGO_INTERNO).ObtenerPropuesta() ?? new List<articulo>();
+        }
+
+        private void tvTipoSubtipo_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            List<articulo> articulos = this.articulosDelLote(this.loteSeleccionado);
+            this._frmSegundoNivel.cargaInfArticulos(articulos, articulos.Count > 0 ? articulos[0] : null, this.loteSeleccionado, Enumerador.TipoAccion.VisualizaciónArticulo);
+        }
+
+        private void btnCopiar_Click(object sender, EventArgs e)
+        {
+            this._loteCopiado = this.loteSeleccionado;
+        }
+
+        private void btnPegar_Click(object sender, EventArgs e)
+        {
+            if (this._loteCopiado == null || this.loteSeleccionado == null) return;
+            List<articulo> destino = this.articulosDelLote(this.loteSeleccionado);
+            Enumerador.ResultadoCopiarPegar resultado = new negocioPropuesta(AppManager.acuerdoMarco, this.loteSeleccionado.CODIGO_INTERNO)
+                .CopiarPegar(this.articulosDelLote(this._loteCopiado), destino);
+            MessageBox.Show("Resultado de copiar y pegar: " + resultado, AppManager.descriptivoAplicacion() + "Aviso de aplicación.");
+            this.tvTipoSubtipo_AfterSelect(this, null);
+        }
+
+        private void InitializeComponent()
+        {
+            this.tvTipoSubtipo = new TreeView { Name = "tvTipoSubtipo", Dock = DockStyle.Fill, HideSelection = false };
+            this.btnCopiar = new Button { Text = "Copiar artículos", Dock = DockStyle.Bottom };
+            this.btnPegar = new Button { Text = "Pegar artículos", Dock = DockStyle.Bottom };
+            this.tvTipoSubtipo.AfterSelect += new TreeViewEventHandler(this.tvTipoSubtipo_AfterSelect);
+            this.btnCopiar.Click += new EventHandler(this.btnCopiar_Click);
+            this.btnPegar.Click += new EventHandler(this.btnPegar_Click);
+            this.Controls.Add(this.tvTipoSubtipo);
+            this.Controls.Add(this.btnCopiar);
+            this.Controls.Add(this.btnPegar);
+            this.ControlBox = false;
+            this.Text = "Tipos y subtipos";
+        }
+    }
+}

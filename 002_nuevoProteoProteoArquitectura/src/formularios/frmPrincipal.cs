@@ -1,0 +1,144 @@
+namespace nuevoProteo.Proteo.Arquitectura.formularios
+{
+    using nuevoProteo.Proteo.Arquitectura.clases;
+    using nuevoProteo.Proteo.Arquitectura.clases.Informes.clases;
+    using nuevoProteo.Proteo.Arquitectura.clases.negocio.Config;
+    using nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta;
+    using nuevoProteo.Proteo.Arquitectura.clases.objetos;
+    using System;
+    using System.IO;
+    using System.Linq;
+    using System.Windows.Forms;
+
+    /// <summary>
+    /// Ventana principal (MDI): sus hijas fijas son frmSegundoNivel (artículos) y frmPrimerNivel (lotes), en ese orden
+    /// </summary>
+    public class frmPrincipal : Form
+    {
+        private MenuStrip msMenu;
+        private frmSegundoNivel _frmSegundoNivel;
+        private frmPrimerNivel _frmPrimerNivel;
+
+        public frmPrincipal()
+        {
+            this.InitializeComponent();
+            this.Text = AppManager.descriptivoAplicacion() + AppManager.configuracion.descriptivoAplicacion;
+        }
+
+        /// <summary>
+        /// Carga en memoria los artículos del borrador de cada lote del acuerdo marco
+        /// </summary>
+        public static void cargarPropuesta()
+        {
+            ClaseGlobal.Global_propuesta = null;
+            ClaseGlobal.Global_propuesta = new negocioConcursoClases(AppManager.acuerdoMarco).ObtenerDatos<Framework.Infraestructura.Persistencia.Repositorio.nuevoProteo.PROT_CONCURSO_CLASES>()
+                .Select(l => new ClaseGlobal.Global_lotesPropuesta { lote = l.CODIGO_INTERNO, articulos = new negocioPropuesta(AppManager.acuerdoMarco, l.CODIGO_INTERNO).ObtenerPropuesta() ?? new System.Collections.Generic.List<articulo>() })
+                .ToList();
+        }
+
+        private void frmPrincipal_Load(object sender, EventArgs e)
+        {
+            this._frmSegundoNivel = new frmSegundoNivel { MdiParent = this };
+            this._frmPrimerNivel = new frmPrimerNivel(this._frmSegundoNivel) { MdiParent = this };
+            this._frmSegundoNivel.Show();
+            this._frmPrimerNivel.Show();
+            this.LayoutMdi(MdiLayout.TileVertical);
+            new ProgressForm().CargarVentanaInicio(this);
+        }
+
+        private void importar_Click(object sender, EventArgs e)
+        {
+            using (frmImportar f = new frmImportar())
+            {
+                f.ShowDialog(this);
+            }
+            this._frmPrimerNivel.cargarLotes();
+        }
+
+        private void exportar_Click(object sender, EventArgs e)
+        {
+            using (SaveFileDialog dialogo = new SaveFileDialog { Filter = "Propuesta (*.proteo)|*.proteo", FileName = negocioConcurso.obtenerCodigoConcurso(AppManager.acuerdoMarco) })
+            {
+                if (dialogo.ShowDialog(this) != DialogResult.OK) return;
+                bool resultado;
+                using (frmWorkInProcess espera = new frmWorkInProcess("Exportando la propuesta..."))
+                {
+                    espera.Show(this);
+                    espera.Refresh();
+                    resultado = new negocioExportacion(AppManager.acuerdoMarco).exportarPropuesta(Path.GetDirectoryName(dialogo.FileName),
+                        Path.GetFileNameWithoutExtension(dialogo.FileName), new negocioPropuesta(AppManager.acuerdoMarco).obtenerDirectorioDePropuesta());
+                }
+                MessageBox.Show(resultado ? "Propuesta exportada en " + dialogo.FileName : "No se ha podido exportar la propuesta.", AppManager.descriptivoAplicacion() + "Aviso de aplicación.");
+            }
+        }
+
+        private void generarOferta_Click(object sender, EventArgs e)
+        {
+            using (frmGenerarOferta f = new frmGenerarOferta())
+            {
+                f.ShowDialog(this);
+            }
+        }
+
+        private void validar_Click(object sender, EventArgs e)
+        {
+            new frmValidacion(sender == this.validarErroneos) { MdiParent = this }.Show();
+        }
+
+        private void informe_Click(object sender, EventArgs e)
+        {
+            ToolStripItem item = (ToolStripItem)sender;
+            System.Collections.IEnumerable datos;
+            if (item.Name == "informeLotes")
+                datos = new mapeadorTipoSubtipo().ObtenerProteoConcursoClase();
+            else if (item.Name == "informeCaracteristicas")
+            {
+                if (this._frmPrimerNivel.loteSeleccionado == null) return;
+                datos = new mapeadorCaracteristica().ObtenerCaracteristicasTipo(this._frmPrimerNivel.loteSeleccionado.CUES_CODIGO);
+            }
+            else
+                datos = new mapeadorArticulo().ObtenerArticulos((Enumerador.eFiltroEstadoArticulo)item.Tag);
+            new frmInforme(item.Text, datos) { MdiParent = this }.Show();
+        }
+
+        private void acercaDe_Click(object sender, EventArgs e)
+        {
+            using (frmAbout f = new frmAbout())
+            {
+                f.ShowDialog(this);
+            }
+        }
+
+        private ToolStripMenuItem validarErroneos;
+
+        private void InitializeComponent()
+        {
+            this.msMenu = new MenuStrip();
+            ToolStripMenuItem propuesta = new ToolStripMenuItem("&Propuesta");
+            propuesta.DropDownItems.Add("&Importar propuesta...", null, this.importar_Click);
+            propuesta.DropDownItems.Add("&Exportar propuesta...", null, this.exportar_Click);
+            propuesta.DropDownItems.Add("&Generar oferta...", null, this.generarOferta_Click);
+            propuesta.DropDownItems.Add(new ToolStripSeparator());
+            propuesta.DropDownItems.Add("&Salir", null, (s, e) => this.Close());
+            ToolStripMenuItem validacion = new ToolStripMenuItem("&Validación");
+            validacion.DropDownItems.Add("Validar &todos los lotes", null, this.validar_Click);
+            this.validarErroneos = new ToolStripMenuItem("Validar y ver sólo los &erróneos", null, this.validar_Click);
+            validacion.DropDownItems.Add(this.validarErroneos);
+            ToolStripMenuItem informes = new ToolStripMenuItem("&Informes");
+            informes.DropDownItems.Add(new ToolStripMenuItem("Tipos y subtipos del acuerdo marco", null, this.informe_Click, "informeLotes"));
+            informes.DropDownItems.Add(new ToolStripMenuItem("Características del lote seleccionado", null, this.informe_Click, "informeCaracteristicas"));
+            informes.DropDownItems.Add(new ToolStripMenuItem("Todos los artículos", null, this.informe_Click) { Tag = Enumerador.eFiltroEstadoArticulo.TODOS });
+            informes.DropDownItems.Add(new ToolStripMenuItem("Artículos correctos", null, this.informe_Click) { Tag = Enumerador.eFiltroEstadoArticulo.CORRECTOS });
+            informes.DropDownItems.Add(new ToolStripMenuItem("Artículos erróneos", null, this.informe_Click) { Tag = Enumerador.eFiltroEstadoArticulo.ERRONEOS });
+            ToolStripMenuItem ayuda = new ToolStripMenuItem("&Ayuda");
+            ayuda.DropDownItems.Add("&Acerca de...", null, this.acercaDe_Click);
+            this.msMenu.Items.AddRange(new ToolStripItem[] { propuesta, validacion, informes, ayuda });
+            this.MainMenuStrip = this.msMenu;
+            this.Controls.Add(this.msMenu);
+            this.IsMdiContainer = true;
+            this.ClientSize = new System.Drawing.Size(1000, 700);
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.Load += new EventHandler(this.frmPrincipal_Load);
+        }
+    }
+}
