@@ -228,7 +228,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
             List<dsArticuloInforme> lstArticulosInfo = new List<dsArticuloInforme>();
             try
             {
-                string pathDirectorioFicheros = Path.Combine(Application.StartupPath, "Propuesta", negocioConcurso.obtenerCodigoConcurso(AppManager.acuerdoMarco));
+                string pathDirectorioFicheros = Path.Combine(Application.StartupPath, "propuesta", negocioConcurso.obtenerCodigoConcurso(AppManager.acuerdoMarco));
 
                 FicherosManager fcher = new FicherosManager();
                 List<string> lstTodos = fcher.ObtenerFicherosPropuesta(pathDirectorioFicheros);

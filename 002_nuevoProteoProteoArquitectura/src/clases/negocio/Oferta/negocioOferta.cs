@@ -210,7 +210,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta
                 else
                     prot_cuestionarios = objetos.ClaseGlobal.Global_PROT_DEF_CUESTIONARIOS.DistinctBy(a => new { a.CUES_CODIGO, a.CARA_CODIGO }).ToList();
                 ConcursoClaseNoMostrados = ObtenerConcursosClaseNoMostrados(prot_cuestionarios);
-                lstFicheroPropuestas = new FicherosManager().ObtenerFicherosPropuesta(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Propuesta", negocioConcurso.obtenerCodigoConcurso(AppManager.acuerdoMarco)));
+                lstFicheroPropuestas = new FicherosManager().ObtenerFicherosPropuesta(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "propuesta", negocioConcurso.obtenerCodigoConcurso(AppManager.acuerdoMarco)));
             }
             catch (Exception)
             {

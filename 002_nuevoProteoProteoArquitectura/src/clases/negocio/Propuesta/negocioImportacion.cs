@@ -195,8 +195,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
         {
             try
             {
-                objetos.ClaseGlobal.Global_propuesta.Remove(objetos.ClaseGlobal.Global_propuesta.FirstOrDefault(a => a.lote == _lote));
-                objetos.ClaseGlobal.Global_propuesta.Add(new objetos.ClaseGlobal.Global_lotesPropuesta { lote = _lote, articulos = listaArticulos });
+                objetos.ClaseGlobal.Global_propuesta?.Remove(objetos.ClaseGlobal.Global_propuesta.FirstOrDefault(a => a.lote == _lote));
+                objetos.ClaseGlobal.Global_propuesta?.Add(new objetos.ClaseGlobal.Global_lotesPropuesta { lote = _lote, articulos = listaArticulos });
                 return new constructorNegocioImportacion<articulo>(_concurso, _lote, _directorioTemporal).GuardarDatos<articulo>(listaArticulos);
             }
             catch (Exception)
@@ -937,6 +937,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
         public bool rollbackContexto()
         {
             bool resultado = false;
+            // Sin copia de seguridad no hay nada que restaurar: no se borra el fichero del usuario ni la propuesta
+            if (propuestaBackup == null) return false;
             try
             {
                 // Eliminamos los directorios operativos pertinentes.
@@ -961,8 +963,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                 }
                 System.Threading.Thread.Sleep(500);
                 // ROLLBACK:
-                recuperarCopiaDeSeguridad();
-                resultado = true;
+                resultado = recuperarCopiaDeSeguridad();
             }
             catch
             {

@@ -827,13 +827,13 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
 
                                             longitud_car = valor.Length <= carac.longitud_maxima;
 
-                                            if (!String.IsNullOrEmpty(carac.valor_maximo.Trim()))
+                                            if (!String.IsNullOrWhiteSpace(carac.valor_maximo))
                                             {
-                                                intervalo_max = (numericoEntero.CompareTo(int.Parse(carac.valor_maximo)) <= 0) ? true : false;
+                                                intervalo_max = (decimal.Compare(numericoEntero, decimal.Parse(carac.valor_maximo)) <= 0) ? true : false;
                                             }
-                                            if (!String.IsNullOrEmpty(carac.valor_minimo.Trim()))
+                                            if (!String.IsNullOrWhiteSpace(carac.valor_minimo))
                                             {
-                                                intervalo_min = (numericoEntero.CompareTo(int.Parse(carac.valor_minimo)) >= 0) ? true : false;
+                                                intervalo_min = (decimal.Compare(numericoEntero, decimal.Parse(carac.valor_minimo)) >= 0) ? true : false;
                                             }
                                             intervalo = intervalo_max && intervalo_min ? true : false;
                                             #endregion
@@ -854,11 +854,11 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                                             }
                                             posH = carac.posiciones_enteras >= Math.Truncate(Math.Abs(numerico)).ToString().Length;
 
-                                            if (!String.IsNullOrEmpty(carac.valor_maximo.Trim()))
+                                            if (!String.IsNullOrWhiteSpace(carac.valor_maximo))
                                             {
                                                 intervalo_max = (decimal.Compare(numerico, decimal.Parse(carac.valor_maximo)) != 1) ? true : false;
                                             }
-                                            if (!String.IsNullOrEmpty(carac.valor_minimo.Trim()))
+                                            if (!String.IsNullOrWhiteSpace(carac.valor_minimo))
                                             {
                                                 intervalo_min = (decimal.Compare(decimal.Parse(carac.valor_minimo), numerico) != 1) ? true : false;
                                             }
