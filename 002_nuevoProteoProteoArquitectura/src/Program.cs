@@ -25,6 +25,7 @@ namespace nuevoProteo.Proteo.Arquitectura
                 ? AppManager.configuracion.refAcuerdoMarco : acuerdosMarco[0];
             AppManager.acuerdoMarco = new negocioConcurso(new PROT_CONCURSO { CONC_NUMERO = negocioConcurso.obtenerNumero(acuerdoMarco), CONC_FECHA = negocioConcurso.obtenerAño(acuerdoMarco).Value })
                 .obtenerConcurso(null);
+            frmPrincipal.cargarAcuerdoMarco();
             frmPrincipal.cargarPropuesta();
             Application.Run(new frmPrincipal());
         }

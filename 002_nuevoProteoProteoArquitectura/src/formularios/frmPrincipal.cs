@@ -5,6 +5,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
     using nuevoProteo.Proteo.Arquitectura.clases.negocio.Config;
     using nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta;
     using nuevoProteo.Proteo.Arquitectura.clases.objetos;
+    using nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.nuevoProteo;
     using System;
     using System.IO;
     using System.Linq;
@@ -23,6 +24,20 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
         {
             this.InitializeComponent();
             this.Text = AppManager.descriptivoAplicacion() + AppManager.configuracion.descriptivoAplicacion;
+        }
+
+        /// <summary>
+        /// Carga en memoria las tablas del acuerdo marco que leen los informes y las validaciones
+        /// </summary>
+        public static void cargarAcuerdoMarco()
+        {
+            ClaseGlobal.Global_PROT_CARACTERISTICAS = new constructorNegocio<PROT_CARACTERISTICA>(AppManager.acuerdoMarco).ObtenerDatos<PROT_CARACTERISTICA>();
+            ClaseGlobal.Global_PROT_CARACTERISTICAS_GRUPOS = new constructorNegocio<PROT_CARACTERISTICA_GRUPO>(AppManager.acuerdoMarco).ObtenerDatos<PROT_CARACTERISTICA_GRUPO>();
+            ClaseGlobal.Global_PROT_CONCURSO_CLASES = new constructorNegocio<PROT_CONCURSO_CLASES>(AppManager.acuerdoMarco).ObtenerDatos<PROT_CONCURSO_CLASES>();
+            ClaseGlobal.Global_PROT_CUESTIONARIOS = new constructorNegocio<PROT_CUESTIONARIO>(AppManager.acuerdoMarco).ObtenerDatos<PROT_CUESTIONARIO>();
+            ClaseGlobal.Global_PROT_DEF_CUESTIONARIOS = new constructorNegocio<PROT_DEF_CUESTIONARIO>(AppManager.acuerdoMarco).ObtenerDatos<PROT_DEF_CUESTIONARIO>();
+            ClaseGlobal.Global_PROT_VALORES = new constructorNegocio<PROT_VALOR>(AppManager.acuerdoMarco).ObtenerDatos<PROT_VALOR>();
+            ClaseGlobal.Global_PROT_VALORES_LISTAS = new constructorNegocio<PROT_VALOR_LISTA>(AppManager.acuerdoMarco).ObtenerDatos<PROT_VALOR_LISTA>();
         }
 
         /// <summary>

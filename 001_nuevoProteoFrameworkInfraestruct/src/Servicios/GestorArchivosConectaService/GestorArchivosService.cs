@@ -3,8 +3,8 @@
  * into this namespace's response types. The constructor builds one CSConectaRepositorio, and every
  * call uses it; the service keeps no other state. Each method passes its arguments through
  * unchanged, then copies the four status fields of the library reply into a new local response
- * object. When the library returns null the method returns null too, so callers must check for
- * null before reading TieneErrores.
+ * object, and a lookup the document bytes too. When the library returns null the method returns
+ * null too, so callers must check for null before reading TieneErrores.
  */
 using ConectaRepositorio;
 using nuevoProteo.Framework.Infraestructura.Servicios.GestorArchivosConectaService.Enums;
@@ -86,10 +86,11 @@ namespace nuevoProteo.Framework.Infraestructura.Servicios.GestorArchivosConectaS
             var responseAux = _conectaRepository.ConsultarDocumento(tipoEstructuraConecta, enabledAppSettingConfig, conectaRepositoryDataAccess, nombreFichero, rutaRelativa);
             if (responseAux != null)
             {
-                // Only the status fields are copied. Anything else the repository reply holds is
-                // not placed in the returned object.
+                // The status fields and the document bytes are copied. Anything else the repository
+                // reply holds is not placed in the returned object.
                 consultarDocumento = new ConsultarDocumentoRepositorioResponse()
                 {
+                    ContenidoBinario = responseAux.ContenidoBinario,
                     ConsultaProcesada = responseAux.ConsultaProcesada,
                     MensajeError = responseAux.MensajeError,
                     MensajeResumenProcesamiento = responseAux.MensajeResumenProcesamiento,
@@ -104,13 +105,14 @@ namespace nuevoProteo.Framework.Infraestructura.Servicios.GestorArchivosConectaS
         {
             ConsultarDocumentoRepositorioResponse consultarDocumento = null;
 
-            // Calls the library's stream-based lookup, but the result is reduced to the same four
+            // Calls the library's stream-based lookup, but the result is reduced to the same
             // fields as in ConsultarDocumento, so the reply does not show which call was used.
             var responseAux = _conectaRepository.ConsultarDocumentoByStream(tipoEstructuraConecta, enabledAppSettingConfig, conectaRepositoryDataAccess, nombreFichero, rutaRelativa);
             if (responseAux != null)
             {
                 consultarDocumento = new ConsultarDocumentoRepositorioResponse()
                 {
+                    ContenidoBinario = responseAux.ContenidoBinario,
                     ConsultaProcesada = responseAux.ConsultaProcesada,
                     MensajeError = responseAux.MensajeError,
                     MensajeResumenProcesamiento = responseAux.MensajeResumenProcesamiento,

@@ -63,8 +63,6 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.BBDD.oracle
             // DUAL yields exactly one row, so success only proves that the connection opens and a
             // query runs.
             String strSQL = "SELECT SYSDATE FROM DUAL";
-            Console.WriteLine("SELECT SYSDATE FROM DUAL");
-            Console.ReadKey();
             DataTable auxTabla = null;
             OracleConnection conexion = null;
 

@@ -1,0 +1,152 @@
+/*
+ * One test per job of the framework part, each going through the framework's classes the way a
+ * caller does: XML records, database records through GestorOracle, worksheet reading, mail,
+ * encrypted XML files, ASCII reading and the document repository. Settings come from App.config.
+ */
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
+using System.Net;
+using nuevoProteo.Framework.Infraestructura.Operaciones;
+using nuevoProteo.Framework.Infraestructura.Operaciones.BBDD.oracle;
+using nuevoProteo.Framework.Infraestructura.Operaciones.GestionFicheros;
+using nuevoProteo.Framework.Infraestructura.Operaciones.Mailing;
+using nuevoProteo.Framework.Infraestructura.Servicios.GestorArchivosConectaService;
+using nuevoProteo.Framework.Infraestructura.Servicios.GestorArchivosConectaService.Enums;
+using netDumbster.smtp;
+using Xunit;
+using ICONECTA = nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.ICONECTA;
+using nP = nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.nuevoProteo;
+
+namespace Framework.Tests
+{
+    public class TrabajosFrameworkTest : IDisposable
+    {
+        internal static readonly string CadenaConexion = ConfigurationManager.ConnectionStrings["ICONECTA"].ConnectionString;
+        internal static readonly string LibroExcel = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "datos", "libro.xlsx");
+        internal const string ConexionExcel = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=$$$fileName$$$;Extended Properties=\"Excel 12.0 Xml;HDR=YES\"";
+
+        readonly string _carpeta = Path.Combine(Path.GetTempPath(), "framework-tests-" + Guid.NewGuid().ToString("N"));
+
+        public TrabajosFrameworkTest() { Directory.CreateDirectory(_carpeta); }
+
+        public void Dispose() { Directory.Delete(_carpeta, true); }
+
+        [Fact]
+        public void RegistrosXML_SeGuardanCambianYVuelvenALeerse()
+        {
+            var registro = new nP.PROT_CONCURSO(Path.Combine(_carpeta, "concursos.xml"));
+            Assert.True(registro.guardar(new List<nP.PROT_CONCURSO> {
+                new nP.PROT_CONCURSO { CONC_NUMERO = "01/2024", DESCRIPCION = "Papelería", VIGENCIA_FECHAINICIAL = new DateTime(2024, 1, 2) },
+                new nP.PROT_CONCURSO { CONC_NUMERO = "02/2024", DESCRIPCION = "Mobiliario", SDA = 1 } }));
+
+            List<nP.PROT_CONCURSO> leidos = registro.leer<nP.PROT_CONCURSO>();
+            leidos[1].DESCRIPCION = "Mobiliario de oficina";
+            Assert.True(registro.guardar(leidos));
+
+            leidos = registro.leer<nP.PROT_CONCURSO>();
+            Assert.Equal(2, leidos.Count);
+            Assert.Equal(new DateTime(2024, 1, 2), leidos[0].VIGENCIA_FECHAINICIAL);
+            Assert.Equal("Mobiliario de oficina", leidos[1].DESCRIPCION);
+            Assert.Equal(1, leidos[1].SDA);
+            Assert.Null(leidos[1].VIGENCIA_FECHAINICIAL);
+        }
+
+        [Fact]
+        public void RegistroEnBaseDeDatos_SeInsertaLeeActualizaYBorra()
+        {
+            Assert.True(new GestorOracle(CadenaConexion).probarComunicacion());
+            var proceso = new ICONECTA.PROT_PROCESO(CadenaConexion) { ID_TRAMITE = "T" + Guid.NewGuid().ToString("N").Substring(0, 8), ID_TIPO_PROCESO = 20, ID_ESTADO = 10, FECHA_INICIO_EJECUCION = new DateTime(2024, 5, 6, 7, 8, 9) };
+            Assert.NotNull(proceso.insertar());
+            Assert.Equal(proceso.ID_TRAMITE + "-10-20240506070809", proceso.ID_PROCESO);
+
+            ICONECTA.PROT_PROCESO leido = new ICONECTA.PROT_PROCESO(CadenaConexion).obtenerProceso(proceso.ID_PROCESO);
+            Assert.Equal(proceso.FECHA_INICIO_EJECUCION, leido.FECHA_INICIO_EJECUCION);
+            Assert.Equal(DateTime.MinValue, leido.FECHA_FIN_EJECUCION);
+
+            proceso.ID_ESTADO = 30;
+            proceso.FECHA_FIN_EJECUCION = new DateTime(2024, 5, 6, 8, 0, 0);
+            Assert.NotNull(proceso.actualizar());
+            leido = new ICONECTA.PROT_PROCESO(CadenaConexion).obtenerProceso(proceso.ID_PROCESO);
+            Assert.Equal(30, leido.ID_ESTADO);
+            Assert.Equal(proceso.FECHA_FIN_EJECUCION, leido.FECHA_FIN_EJECUCION);
+
+            Assert.Equal(1, new GestorOracle(CadenaConexion).ejecutarSentencia("DELETE FROM PROT_PROCESO WHERE ID_PROCESO='" + proceso.ID_PROCESO + "'"));
+            Assert.Null(new ICONECTA.PROT_PROCESO(CadenaConexion).obtenerProceso(proceso.ID_PROCESO));
+        }
+
+        [Fact]
+        public void HojaExcel_SeListaYSeCarga()
+        {
+            var excel = new XLSOleDbManager(ConexionExcel);
+            Assert.Equal(new List<string> { "Hoja1$" }, excel.dameListaDeHojas(LibroExcel));
+
+            var hoja = excel.cargarHoja(LibroExcel, "Hoja1");
+            Assert.Equal(2, hoja.Rows.Count);
+            Assert.Equal("dos", hoja.Rows[1]["VALOR"]);
+            Assert.Equal(2, Convert.ToInt32(hoja.Rows[1]["CODIGO"]));
+        }
+
+        [Fact]
+        public void Correo_LlegaAlServidorSMTPConAsuntoYCuerpo()
+        {
+            using (SimpleSmtpServer servidor = netDumbster.smtp.Configuration.Configure().WithAddress(IPAddress.Loopback).WithRandomPort().Build())
+            {
+                EMailManager.dispose();
+                EMailManager.getInstance("127.0.0.1", servidor.Configuration.Port, false, false, null, "uno@localhost,dos@localhost", "proteo@localhost", "copia@localhost")
+                    .enviarEmail("<p>Proceso terminado</p>", "Aviso de Proteo");
+                EMailManager.dispose();
+
+                SmtpMessage correo = Assert.Single(servidor.ReceivedEmail);
+                Assert.Equal("Aviso de Proteo", correo.Headers["Subject"]);
+                Assert.Contains("<p>Proceso terminado</p>", correo.MessageParts[0].BodyData);
+                Assert.Equal(3, correo.ToAddresses.Length + correo.CcAddresses.Length);
+            }
+        }
+
+        [Fact]
+        public void XMLCifrado_SeGuardaIlegibleYSeRecupera()
+        {
+            string cifrado = Path.Combine(_carpeta, "config.xml"), temporal = Path.Combine(_carpeta, "config.tmp");
+            var ficheros = new FicherosManager();
+            Assert.True(ficheros.generarXML(new List<nP.PROT_VALOR> { new nP.PROT_VALOR { VALOR = "Ñandú" } }, temporal, cifrado));
+            Assert.False(File.Exists(temporal));
+            Assert.DoesNotContain("Ñandú", File.ReadAllText(cifrado));
+
+            List<nP.PROT_VALOR> leidos = ficheros.obtenerXML<nP.PROT_VALOR>(cifrado, temporal);
+            Assert.Equal("Ñandú", Assert.Single(leidos).VALOR);
+            Assert.False(File.Exists(temporal));
+        }
+
+        [Fact]
+        public void FicheroASCII_SeLeeEntero()
+        {
+            string fichero = Path.Combine(_carpeta, "traza.txt");
+            File.WriteAllText(fichero, "línea 1\r\nlínea 2\r\n");
+            Assert.Equal("línea 1\r\nlínea 2\r\n", ASCIIManager.getInstance().leerASCII(fichero));
+        }
+
+        [Fact]
+        public void DocumentoRepositorio_SeAgregaConsultaYElimina()
+        {
+            var servicio = new GestorArchivosService();
+            byte[] contenido = { 0x25, 0x50, 0x44, 0x46, 0x00, 0xFF };
+            string nombre = Guid.NewGuid().ToString("N") + ".pdf";
+
+            var alta = servicio.CrearDocumento(EnumTipoEstructuraConecta.PROTEO, true, null, nombre, contenido, "PET1", "AM23", 2024);
+            Assert.True(alta.AgregacionProcesada, alta.MensajeError);
+            Assert.True(File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "repositorio", "PROTEO", "AM23", "2024", "PET1", nombre)));
+
+            var consulta = servicio.ConsultarDocumento(EnumTipoEstructuraConecta.PROTEO, true, null, nombre, "AM23/2024/PET1");
+            Assert.True(consulta.ConsultaProcesada);
+            Assert.Equal(contenido, consulta.ContenidoBinario);
+
+            Assert.True(servicio.EliminarDocumento(EnumTipoEstructuraConecta.PROTEO, true, null, nombre, "AM23/2024/PET1").EliminaciónProcesada);
+            consulta = servicio.ConsultarDocumento(EnumTipoEstructuraConecta.PROTEO, true, null, nombre, "AM23/2024/PET1");
+            Assert.True(consulta.TieneErrores);
+            Assert.False(consulta.ConsultaProcesada);
+            Assert.Null(consulta.ContenidoBinario);
+        }
+    }
+}

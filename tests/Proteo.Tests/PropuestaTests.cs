@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using nuevoProteo.Proteo.Arquitectura.clases;
+using nuevoProteo.Proteo.Arquitectura.clases.Informes.clases;
+using nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta;
+using nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta;
+using nuevoProteo.Proteo.Arquitectura.clases.objetos;
+using Xunit;
+
+namespace Proteo.Tests
+{
+    public class PropuestaTests : Entorno
+    {
+        private static List<articulo> Lote(string lote) => new negocioPropuesta(AppManager.acuerdoMarco, lote).ObtenerPropuesta();
+
+        [Fact]
+        public void Validar_lote_marca_correctos_e_incompletos_con_sus_errores()
+        {
+            List<articuloValidacion> validados = new List<articuloValidacion>();
+            Enumerador.ResultadoValidacion resultado = new negocioPropuesta(AppManager.acuerdoMarco, "010100").Validar(Lote("010100"), ref validados);
+
+            Assert.Equal(Enumerador.ResultadoValidacion.loteNOValidado, resultado);
+            Assert.Equal(new[] { 1, 2 }, Lote("010100").Select(a => a.resultado_validacion));
+            List<string> errores = validados[1].caracteristicasV.Where(c => c.listaValidaciones != null).SelectMany(c => c.listaValidaciones).Select(v => v.sPROPIEDAD + v.sVALOR).ToList();
+            Assert.Equal(2, errores.Count);
+            Assert.Contains(errores, e => e.StartsWith("Peso") && e.Contains("intervalo"));
+            Assert.Contains(errores, e => e.StartsWith("Color"));
+        }
+
+        [Fact]
+        public void Validar_numero_decimal_comprueba_posiciones_decimales_y_limite_minimo_decimal()
+        {
+            List<articulo> lote = Lote("010100");
+            lote[0].caracteristicas.First(c => c.codigo_caracteristica == "3").valor_caracteristica = "0,4";
+            List<articuloValidacion> validados = new List<articuloValidacion>();
+            new negocioPropuesta(AppManager.acuerdoMarco, "010100").Validar(lote.Take(1).ToList(), ref validados, false);
+
+            List<string> errores = validados[0].caracteristicasV.Single(c => c.listaValidaciones != null).listaValidaciones.Select(v => v.sVALOR).ToList();
+            Assert.Contains(errores, e => e.Contains("posiciones decimales"));
+            Assert.Contains(errores, e => e.Contains("intervalo entre 0,5 y 9999,99"));
+        }
+
+        [Fact]
+        public void CopiarPegar_anade_copias_al_destino_sin_tocar_el_origen()
+        {
+            List<articulo> origen = Lote("010100");
+            List<articulo> destino = Lote("010200");
+
+            Assert.Equal(Enumerador.ResultadoCopiarPegar.copiadoPegadoTodoOK, new negocioPropuesta(AppManager.acuerdoMarco, "010200").CopiarPegar(origen, destino));
+
+            Assert.Equal(3, Lote("010200").Count);
+            Assert.All(origen.SelectMany(a => a.caracteristicas), c => Assert.Equal("1", c.codigo_cuestionario));
+            destino[1].caracteristicas[0].valor_caracteristica = "Otra marca";
+            Assert.Equal("Marca A", origen[0].caracteristicas[0].valor_caracteristica);
+            Assert.Equal(new[] { 0, 0 }, Lote("010100").Select(a => a.resultado_validacion));
+        }
+
+        [Fact]
+        public void GenerarOferta_escribe_el_sobre_con_los_articulos_del_borrador()
+        {
+            string directorio = DirectorioTemporal();
+
+            Assert.Equal(Enumerador.ResultadoGeneracionOferta.resultadoGeneracionOfertaOK, new negocioOferta().GenerarOferta(directorio));
+
+            string sobre = File.ReadAllText(Directory.GetFiles(directorio, "Sobre_Lote_01OFER0124B00000000-*.xml").Single());
+            Assert.Contains("Silla ergonómica", sobre);
+            Assert.Contains("Mesa de reunión", sobre);
+        }
+
+        [Fact]
+        public void Informes_de_lotes_y_articulos_salen_del_acuerdo_y_del_borrador()
+        {
+            Assert.Equal(3, new mapeadorTipoSubtipo().ObtenerProteoConcursoClase().Count);
+            Assert.Equal(3, new mapeadorArticulo().ObtenerArticulos(Enumerador.eFiltroEstadoArticulo.TODOS).Count);
+        }
+    }
+}
