@@ -41,12 +41,12 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
         }
 
         /// <summary>
-        /// Carga en memoria los artículos del borrador de cada lote del acuerdo marco
+        /// Carga en memoria los artículos del borrador de cada lote del acuerdo marco (tras cargarAcuerdoMarco)
         /// </summary>
         public static void cargarPropuesta()
         {
             ClaseGlobal.Global_propuesta = null;
-            ClaseGlobal.Global_propuesta = new negocioConcursoClases(AppManager.acuerdoMarco).ObtenerDatos<Framework.Infraestructura.Persistencia.Repositorio.nuevoProteo.PROT_CONCURSO_CLASES>()
+            ClaseGlobal.Global_propuesta = ClaseGlobal.Global_PROT_CONCURSO_CLASES
                 .Select(l => new ClaseGlobal.Global_lotesPropuesta { lote = l.CODIGO_INTERNO, articulos = new negocioPropuesta(AppManager.acuerdoMarco, l.CODIGO_INTERNO).ObtenerPropuesta() ?? new System.Collections.Generic.List<articulo>() })
                 .ToList();
         }
