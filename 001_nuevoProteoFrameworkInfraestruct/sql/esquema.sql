@@ -4,13 +4,26 @@
 -- tools/iniciar-postgres.sh; se puede volver a aplicar (idempotente).
 -- Además da en la base de datos lo que el SQL de Oracle del código espera: la vista DUAL con SYSDATE
 -- (GestorOracle.probarComunicacion) y TO_DATE(texto, 'DD/MM/RRRR HH24:MI:SS') devolviendo fecha y
--- hora (RegistroDeDatos.generarINSERT/generarUPDATE).
+-- hora (RegistroDeDatos.generarINSERT/generarUPDATE); NVL(entero, entero)
+-- (PROT_PROCESO_TRAZAS.dameMaxID) y LIKE sobre columnas enteras, que Oracle compara como texto
+-- (eliminarPorAMYYYY, PROT_CUESTIONARIOWEB.obtenerPorAMYYYY).
 
 CREATE OR REPLACE VIEW dual AS SELECT LOCALTIMESTAMP(0) AS sysdate;
 
 CREATE OR REPLACE FUNCTION public.to_date(text, text) RETURNS timestamp
     LANGUAGE sql STABLE
     AS $$ SELECT pg_catalog.to_timestamp($1, replace(replace($2, 'RRRR', 'YYYY'), 'RR', 'YY'))::timestamp $$;
+
+CREATE OR REPLACE FUNCTION public.nvl(integer, integer) RETURNS integer
+    LANGUAGE sql IMMUTABLE
+    AS $$ SELECT COALESCE($1, $2) $$;
+
+CREATE OR REPLACE FUNCTION public.like_entero(integer, text) RETURNS boolean
+    LANGUAGE sql IMMUTABLE
+    AS $$ SELECT $1::text LIKE $2 $$;
+
+DROP OPERATOR IF EXISTS public.~~ (integer, text);
+CREATE OPERATOR public.~~ (LEFTARG = integer, RIGHTARG = text, FUNCTION = public.like_entero);
 
 -- public antes que pg_catalog, para que TO_DATE(text, text) resuelva a public.to_date.
 DO $$ BEGIN

@@ -8,10 +8,13 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Net;
+using System.Xml;
+using System.Xml.Serialization;
 using nuevoProteo.Framework.Infraestructura.Operaciones;
 using nuevoProteo.Framework.Infraestructura.Operaciones.BBDD.oracle;
 using nuevoProteo.Framework.Infraestructura.Operaciones.GestionFicheros;
 using nuevoProteo.Framework.Infraestructura.Operaciones.Mailing;
+using nuevoProteo.Framework.Infraestructura.Operaciones.Seguridad;
 using nuevoProteo.Framework.Infraestructura.Servicios.GestorArchivosConectaService;
 using nuevoProteo.Framework.Infraestructura.Servicios.GestorArchivosConectaService.Enums;
 using netDumbster.smtp;
@@ -77,6 +80,24 @@ namespace Framework.Tests
         }
 
         [Fact]
+        public void SQLDeOracle_NVLYLIKESobreEnteros_CorrenEnLaBase()
+        {
+            string id = "P" + Guid.NewGuid().ToString("N");
+            var traza = new ICONECTA.PROT_PROCESO_TRAZAS(CadenaConexion) { ID_PROCESO = id, ID_TIPO_TRAZA = 1, FECHA_ALTA_REGISTRO = new DateTime(2024, 5, 6) };
+            Assert.NotNull(traza.insertar());
+            Assert.Equal(traza.ID_TRAZA, Assert.Single(new ICONECTA.PROT_PROCESO_TRAZAS(CadenaConexion).obtenerTrazasDeUnProceso(id)).ID_TRAZA);
+
+            // CODIGO LIKE '%973141' sobre la columna integer borra solo el código que acaba así.
+            foreach (int codigo in new[] { 1973141, 1973142 })
+                Assert.NotNull(new ICONECTA.PROT_VALOR(CadenaConexion) { CODIGO = codigo, ID_PROCESO = id }.insertar());
+            new ICONECTA.PROT_VALOR(CadenaConexion).eliminarPorAMYYYY("97", "3141");
+            Assert.Equal(1973142, Assert.Single(new ICONECTA.PROT_VALOR(CadenaConexion).obtenerPorProceso(new ICONECTA.PROT_PROCESO { ID_PROCESO = id })).CODIGO);
+
+            new GestorOracle(CadenaConexion).ejecutarSentencia("DELETE FROM PROT_VALOR WHERE ID_PROCESO='" + id + "'");
+            new GestorOracle(CadenaConexion).ejecutarSentencia("DELETE FROM PROT_PROCESO_TRAZAS WHERE ID_PROCESO='" + id + "'");
+        }
+
+        [Fact]
         public void HojaExcel_SeListaYSeCarga()
         {
             var excel = new XLSOleDbManager(ConexionExcel);
@@ -117,6 +138,34 @@ namespace Framework.Tests
             List<nP.PROT_VALOR> leidos = ficheros.obtenerXML<nP.PROT_VALOR>(cifrado, temporal);
             Assert.Equal("Ñandú", Assert.Single(leidos).VALOR);
             Assert.False(File.Exists(temporal));
+        }
+
+        [Fact]
+        public void XMLSinTagArray_EscribeCadaElementoSinLista()
+        {
+            string fichero = Path.Combine(_carpeta, "oferta.xml");
+            Assert.True(new FicherosManager().generarXMLSinTagArray(new List<nP.PROT_VALOR> { new nP.PROT_VALOR { VALOR = "uno" }, new nP.PROT_VALOR { VALOR = "dos" } }, fichero));
+
+            var leidos = new List<string>();
+            var serializador = new XmlSerializer(typeof(nP.PROT_VALOR));
+            using (XmlReader lector = XmlReader.Create(fichero, new XmlReaderSettings { ConformanceLevel = ConformanceLevel.Fragment }))
+                while (lector.MoveToContent() == XmlNodeType.Element)
+                    leidos.Add(((nP.PROT_VALOR)serializador.Deserialize(lector)).VALOR);
+            Assert.Equal(new List<string> { "uno", "dos" }, leidos);
+        }
+
+        [Fact]
+        public void CifradoBinario_SobreFicherosExistentes_LosReemplaza()
+        {
+            string claro = Path.Combine(_carpeta, "claro.bin"), cifrado = Path.Combine(_carpeta, "cifrado.bin"), descifrado = Path.Combine(_carpeta, "descifrado.bin");
+            File.WriteAllBytes(claro, new byte[] { 1, 2, 3 });
+            File.WriteAllBytes(cifrado, new byte[1000]);
+            File.WriteAllBytes(descifrado, new byte[1000]);
+
+            var seguridad = new SeguridadManager();
+            Assert.True(seguridad.EncriptarBinario(claro, cifrado));
+            Assert.True(seguridad.DesencriptarBinario(cifrado, descifrado));
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(descifrado));
         }
 
         [Fact]

@@ -103,14 +103,15 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.GestionFicheros
                 settings.ConformanceLevel = ConformanceLevel.Auto;
                 settings.Indent = true;
 
-                using (XmlWriter x = XmlWriter.Create(rutaFicheroFisico, settings))
+                using (FileStream x = new FileStream(rutaFicheroFisico, FileMode.Create))
                 {
                     foreach (T item in listaDeElementos)
                     {
-                        xml.Serialize(x, item, ns);
+                        // One writer per item, since a writer's document takes a single root element.
+                        using (XmlWriter w = XmlWriter.Create(x, settings)) xml.Serialize(w, item, ns);
                     }
 
-                    // XmlWriter.Create has already created the file at this point, so this call
+                    // The FileStream has already created the file at this point, so this call
                     // returns after its first one-second sleep and adds that second to every
                     // write.
                     XMLManager.SleepWhileFileCreated(rutaArchivoXML);

@@ -240,7 +240,7 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.Seguridad
                 _triple.Key = keyArray;
                 _triple.Mode = CipherMode.ECB;
                 //Write the decrypted data to a file.
-                FileStream fout = new FileStream(outputFile, FileMode.OpenOrCreate, FileAccess.Write);
+                FileStream fout = new FileStream(outputFile, FileMode.Create, FileAccess.Write);
                 CryptoStream cout = new CryptoStream(fout, _triple.CreateDecryptor(),CryptoStreamMode.Write) ;
                 int _actualLengh = Convert.ToInt32(_len);
                 cout.Write(_byteArrayEncrypted, 0, _actualLengh);
@@ -281,7 +281,7 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.Seguridad
 
                 _triple.Mode = CipherMode.ECB;
                 
-                CryptoStream _out = new CryptoStream(new FileStream(outputFile, FileMode.OpenOrCreate, FileAccess.Write), _triple.CreateEncryptor(), CryptoStreamMode.Write);
+                CryptoStream _out = new CryptoStream(new FileStream(outputFile, FileMode.Create, FileAccess.Write), _triple.CreateEncryptor(), CryptoStreamMode.Write);
 
 
                 //Write the encrypted data to a file.
