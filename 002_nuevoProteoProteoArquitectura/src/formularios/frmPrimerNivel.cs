@@ -8,6 +8,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
     using nuevoProteo.Proteo.Arquitectura.clases.ViewModels;
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using System.Windows.Forms;
 
     /// <summary>
@@ -45,11 +46,34 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             if (lotes == null) return;
             foreach (LotesViewModel lote in lotes)
             {
-                int numero;
-                ClaseGlobal.Global_dicLoteNumeroArticulos.TryGetValue(lote.protConcursoClase.CODIGO_INTERNO, out numero);
-                TreeNode nodo = nodos.Add(lote.protConcursoClase.CODIGO_INTERNO, negocioConcursoClases.obtenerDescriptivo(lote.protConcursoClase) + " (" + numero + ")");
+                TreeNode nodo = nodos.Add(lote.protConcursoClase.CODIGO_INTERNO, textoNodo(lote.protConcursoClase));
                 nodo.Tag = lote.protConcursoClase;
                 this.añadirNodos(nodo.Nodes, lote.hijos);
+            }
+        }
+
+        private static string textoNodo(PROT_CONCURSO_CLASES lote)
+        {
+            int numero;
+            ClaseGlobal.Global_dicLoteNumeroArticulos.TryGetValue(lote.CODIGO_INTERNO, out numero);
+            return negocioConcursoClases.obtenerDescriptivo(lote) + " (" + numero + ")";
+        }
+
+        /// <summary>
+        /// Vuelve a contar los artículos de cada lote del borrador en memoria y los muestra en el árbol
+        /// </summary>
+        public void actualizarNumeroArticulos()
+        {
+            new negocioConcursoClases(AppManager.acuerdoMarco).actualizarGlobal_dicLoteNumeroArticulos();
+            this.actualizarNodos(this.tvTipoSubtipo.Nodes);
+        }
+
+        private void actualizarNodos(TreeNodeCollection nodos)
+        {
+            foreach (TreeNode nodo in nodos)
+            {
+                nodo.Text = textoNodo((PROT_CONCURSO_CLASES)nodo.Tag);
+                this.actualizarNodos(nodo.Nodes);
             }
         }
 
@@ -60,6 +84,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
 
         private void tvTipoSubtipo_AfterSelect(object sender, TreeViewEventArgs e)
         {
+            this.btnPegar.Enabled = new negocioProtCuestionario(AppManager.acuerdoMarco).LoteConCuestionarioAsociado(this.loteSeleccionado);
             List<articulo> articulos = this.articulosDelLote(this.loteSeleccionado);
             this._frmSegundoNivel.cargaInfArticulos(articulos, articulos.Count > 0 ? articulos[0] : null, this.loteSeleccionado, Enumerador.TipoAccion.VisualizaciónArticulo);
         }
@@ -72,11 +97,22 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
         private void btnPegar_Click(object sender, EventArgs e)
         {
             if (this._loteCopiado == null || this.loteSeleccionado == null) return;
-            List<articulo> destino = this.articulosDelLote(this.loteSeleccionado);
-            Enumerador.ResultadoCopiarPegar resultado = new negocioPropuesta(AppManager.acuerdoMarco, this.loteSeleccionado.CODIGO_INTERNO)
-                .CopiarPegar(this.articulosDelLote(this._loteCopiado), destino);
-            MessageBox.Show("Resultado de copiar y pegar: " + resultado, AppManager.descriptivoAplicacion() + "Aviso de aplicación.");
+            MessageBox.Show("Resultado de copiar y pegar: " + this.pegarArticulos(this._loteCopiado, this.loteSeleccionado), AppManager.descriptivoAplicacion() + "Aviso de aplicación.");
             this.tvTipoSubtipo_AfterSelect(this, null);
+        }
+
+        /// <summary>
+        /// Pega los artículos del lote origen en el destino: en un lote vacío con el cuestionario del lote, en uno con artículos añadiéndolos
+        /// </summary>
+        public Enumerador.ResultadoCopiarPegar pegarArticulos(PROT_CONCURSO_CLASES origen, PROT_CONCURSO_CLASES destino)
+        {
+            List<articulo> articulos = this.articulosDelLote(destino);
+            negocioPropuesta negocio = new negocioPropuesta(AppManager.acuerdoMarco, destino.CODIGO_INTERNO);
+            Enumerador.ResultadoCopiarPegar resultado = articulos.Any()
+                ? negocio.CopiarPegar(this.articulosDelLote(origen), articulos)
+                : negocio.CopiarPegar(this.articulosDelLote(origen), destino.CUES_CODIGO.ToString(), ref articulos);
+            this.actualizarNumeroArticulos();
+            return resultado;
         }
 
         private void InitializeComponent()
