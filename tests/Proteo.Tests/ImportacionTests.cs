@@ -1,7 +1,11 @@
 using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using nuevoProteo.Proteo.Arquitectura.clases;
 using nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta;
 using nuevoProteo.Proteo.Arquitectura.clases.objetos;
+using nuevoProteo.Proteo.Arquitectura.formularios;
 using Xunit;
 
 namespace Proteo.Tests
@@ -61,6 +65,45 @@ namespace Proteo.Tests
 
             Assert.True(File.Exists(fichero));
             Assert.False(importacion.rollbackContexto());
+        }
+
+        [Fact]
+        public void Tras_importar_desde_el_menu_el_programa_termina()
+        {
+            string fichero = Exportar();
+            bool importando = false;
+            Thread programa = new Thread(() =>
+            {
+                frmPrincipal principal = new frmPrincipal();
+                //Responde como el usuario a la ventana que está encima: importar, elegir el fichero, aceptar cada aviso
+                System.Windows.Forms.Timer usuario = new System.Windows.Forms.Timer { Interval = 300 };
+                usuario.Tick += (s, e) =>
+                {
+                    Form arriba = Application.OpenForms.Cast<Form>().LastOrDefault();
+                    if (arriba is frmImportar importar && !importando)
+                    {
+                        importando = true;
+                        importar.Controls.Find("txtPathFicheroImportable", true)[0].Text = fichero;
+                        Button aceptar = (Button)importar.Controls.Find("btnAceptar", true)[0];
+                        aceptar.Enabled = true;
+                        importar.BeginInvoke(new MethodInvoker(aceptar.PerformClick));
+                    }
+                    else if (arriba is frmImportarResultados || arriba?.GetType().Name == "MessageBoxForm")
+                        arriba.DialogResult = DialogResult.Yes;
+                };
+                principal.Shown += (s, e) =>
+                {
+                    usuario.Start();
+                    principal.BeginInvoke(new MethodInvoker(principal.MainMenuStrip.Items.OfType<ToolStripMenuItem>().First()
+                        .DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "&Importar propuesta...").PerformClick));
+                };
+                Application.Run(principal);
+                usuario.Stop();
+            }) { IsBackground = true };
+            programa.Start();
+
+            Assert.True(programa.Join(60000));
+            Assert.True(importando);
         }
 
         [Fact]

@@ -281,7 +281,8 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
                     Cursor.Current = Cursors.Default;
                     MessageBox.Show("PROTEO se cerrará para consolidar los cambios y deberá iniciar la aplicación de nuevo.",
                        AppManager.descriptivoAplicacion() + "Aviso de aplicación.", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    Application.Exit();
+                    //Application.Exit() dentro de este ShowDialog deja vivo en Mono el bucle principal: lo cierra frmPrincipal
+                    this.DialogResult = DialogResult.Abort;
                 }
                 catch (Exception)
                 {

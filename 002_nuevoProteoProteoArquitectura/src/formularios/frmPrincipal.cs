@@ -65,7 +65,8 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
         {
             using (frmImportar f = new frmImportar())
             {
-                f.ShowDialog(this);
+                //frmImportar termina con Abort cuando PROTEO debe cerrarse tras la importación
+                if (f.ShowDialog(this) == DialogResult.Abort) Application.Exit();
             }
             this._frmPrimerNivel.cargarLotes();
         }
