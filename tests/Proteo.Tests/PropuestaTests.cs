@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using nuevoProteo.Proteo.Arquitectura.clases;
 using nuevoProteo.Proteo.Arquitectura.clases.Informes.clases;
 using nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta;
@@ -66,6 +67,30 @@ namespace Proteo.Tests
             string sobre = File.ReadAllText(Directory.GetFiles(directorio, "Sobre_Lote_01OFER0124B00000000-*.xml").Single());
             Assert.Contains("Silla ergonómica", sobre);
             Assert.Contains("Mesa de reunión", sobre);
+        }
+
+        [Fact]
+        public void El_tipo_de_tramitacion_se_lee_de_config_SDA_al_cargar_la_configuracion()
+        {
+            AppManager aplicacion = AppManager.getInstance(Application.StartupPath);
+            string ruta = Path.Combine(Application.StartupPath, "config", "Aplicacion", "config.xml");
+            byte[] original = File.ReadAllBytes(ruta);
+            System.DateTime fecha = File.GetLastWriteTimeUtc(ruta);
+            Assert.Equal("Oferta generada correctamente.", FuncionesAuxiliares.formatearResultadoOferta(Enumerador.ResultadoGeneracionOferta.resultadoGeneracionOfertaOK));
+            try
+            {
+                AppManager.configuracion.SDA = (int)ClaseGlobal.enumTipoTramitacion.SDA;
+                aplicacion.guardarConfiguracion(AppManager.configuracion);
+                aplicacion.obtenerConfiguracion();
+
+                Assert.Equal("Formulario generado correctamente.", FuncionesAuxiliares.formatearResultadoOferta(Enumerador.ResultadoGeneracionOferta.resultadoGeneracionOfertaOK));
+            }
+            finally
+            {
+                File.WriteAllBytes(ruta, original);
+                File.SetLastWriteTimeUtc(ruta, fecha);
+                aplicacion.obtenerConfiguracion();
+            }
         }
 
         [Fact]

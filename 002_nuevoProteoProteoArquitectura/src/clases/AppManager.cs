@@ -51,6 +51,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases
                 string pathArchivoConfiguracion = Path.Combine(_pathRaiz, DIRECTORIO_CONFIGURACION, DIRECTORIO_CONFIGURACION_APLICACION, ARCHIVO_CONFIGURACION_APLICACION);
                 string pathArchivoConfiguracionTemporal = Path.Combine(_pathRaiz, DIRECTORIO_CONFIGURACION, DIRECTORIO_CONFIGURACION_APLICACION, ARCHIVO_CONFIGURACION_APLICACION + EXTENSION_ARCHIVO_TMP);
                 configuracion = new FicherosManager().obtenerXML<config>(pathArchivoConfiguracion, pathArchivoConfiguracionTemporal)[0];
+                //Tipo de tramitación (1 acuerdo marco: "oferta"; 2 SDA: "formulario")
+                ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada = configuracion.SDA;
 
                 resultado = true;
             }
