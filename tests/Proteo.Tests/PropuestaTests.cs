@@ -7,6 +7,7 @@ using nuevoProteo.Proteo.Arquitectura.clases.Informes.clases;
 using nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta;
 using nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta;
 using nuevoProteo.Proteo.Arquitectura.clases.objetos;
+using nuevoProteo.Proteo.Arquitectura.formularios;
 using Xunit;
 
 namespace Proteo.Tests
@@ -67,6 +68,31 @@ namespace Proteo.Tests
             string sobre = File.ReadAllText(Directory.GetFiles(directorio, "Sobre_Lote_01OFER0124B00000000-*.xml").Single());
             Assert.Contains("Silla ergonómica", sobre);
             Assert.Contains("Mesa de reunión", sobre);
+        }
+
+        [Fact]
+        public void Datos_de_la_empresa_se_guardan_desde_su_ventana_y_salen_en_la_oferta()
+        {
+            using (frmEmpresa ventana = new frmEmpresa())
+            {
+                ventana.Show();
+                ventana.Controls["txtCif"].Text = "A12345674";
+                ComboBox provincias = (ComboBox)ventana.Controls["cmbProvincia"];
+                provincias.SelectedItem = provincias.Items.Cast<provincia>().Single(p => p.id == "08");
+                ComboBox municipios = (ComboBox)ventana.Controls["cmbMunicipio"];
+                Assert.Equal(new[] { "Barcelona", "L'Hospitalet de Llobregat" }, municipios.Items.Cast<municipio>().Select(m => m.descripcion));
+                municipios.SelectedIndex = 1;
+                ((Button)ventana.Controls["btnAceptar"]).PerformClick();
+                Assert.Equal(DialogResult.OK, ventana.DialogResult);
+            }
+            empresa guardada = new negocioEmpresa(AppManager.acuerdoMarco).obtenerEmpresa();
+            Assert.Equal(new[] { "08", "Barcelona", "L'Hospitalet de Llobregat", "Empresa de Ejemplo S.L." },
+                new[] { guardada.codProvincia, guardada.provincia, guardada.municipio, guardada.nombre });
+            string directorio = DirectorioTemporal();
+
+            new negocioOferta().GenerarOferta(directorio);
+
+            Assert.Contains("<CIF>A12345674</CIF>", File.ReadAllText(Directory.GetFiles(directorio, "Sobre_Lote_01OFER0124A12345674-*.xml").Single()));
         }
 
         [Fact]

@@ -71,6 +71,20 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             this._frmPrimerNivel.cargarLotes();
         }
 
+        private void frmPrincipal_Shown(object sender, EventArgs e)
+        {
+            if (AppManager.configuracion.acceso1eraVez == 1 || !new negocioEmpresa(AppManager.acuerdoMarco).existeDatosDeEmpresaEnAcuerdoMarco())
+                this.empresa_Click(sender, e);
+        }
+
+        private void empresa_Click(object sender, EventArgs e)
+        {
+            using (frmEmpresa f = new frmEmpresa())
+            {
+                f.ShowDialog(this);
+            }
+        }
+
         private void exportar_Click(object sender, EventArgs e)
         {
             using (SaveFileDialog dialogo = new SaveFileDialog { Filter = "Propuesta (*.proteo)|*.proteo", FileName = negocioConcurso.obtenerCodigoConcurso(AppManager.acuerdoMarco) })
@@ -134,6 +148,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             propuesta.DropDownItems.Add("&Importar propuesta...", null, this.importar_Click);
             propuesta.DropDownItems.Add("&Exportar propuesta...", null, this.exportar_Click);
             propuesta.DropDownItems.Add("&Generar oferta...", null, this.generarOferta_Click);
+            propuesta.DropDownItems.Add("&Datos de la empresa...", null, this.empresa_Click);
             propuesta.DropDownItems.Add(new ToolStripSeparator());
             propuesta.DropDownItems.Add("&Salir", null, (s, e) => this.Close());
             ToolStripMenuItem validacion = new ToolStripMenuItem("&Validación");
@@ -155,6 +170,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             this.ClientSize = new System.Drawing.Size(1000, 700);
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Load += new EventHandler(this.frmPrincipal_Load);
+            this.Shown += new EventHandler(this.frmPrincipal_Shown);
         }
     }
 }
