@@ -96,6 +96,32 @@ namespace Proteo.Tests
         }
 
         [Fact]
+        public void Eliminar_propuesta_desde_el_menu_vacia_los_lotes_y_deja_importar_de_nuevo()
+        {
+            string copia = DirectorioTemporal();
+            Assert.True(new negocioExportacion(AppManager.acuerdoMarco).exportarPropuesta(copia, "copia", Borrador));
+            using (frmPrincipal principal = new frmPrincipal())
+            {
+                principal.Show();
+                System.Windows.Forms.Timer confirmar = new System.Windows.Forms.Timer { Interval = 300 };
+                confirmar.Tick += (s, e) =>
+                {
+                    Form aviso = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                    if (aviso != null) aviso.DialogResult = DialogResult.Yes;
+                };
+                confirmar.Start();
+                principal.MainMenuStrip.Items.OfType<ToolStripMenuItem>().First().DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "E&liminar propuesta...").PerformClick();
+                confirmar.Stop();
+            }
+
+            Assert.All(ClaseGlobal.Global_propuesta, l => Assert.Empty(l.articulos));
+            Assert.Equal("B00000000", new negocioEmpresa(AppManager.acuerdoMarco).obtenerEmpresa().cif);
+            Assert.Single(Directory.GetFiles(Path.GetDirectoryName(Borrador), "012024.*.bak"));
+            Assert.Equal(Enumerador.RESULTADO_IMPORTACION.OK, new negocioImportacion(AppManager.acuerdoMarco, negocioImportacion.TIPO_IMPORTACION.REEMPLAZAR)
+                .importarPropuesta(Path.Combine(copia, "copia.proteo")));
+        }
+
+        [Fact]
         public void El_tipo_de_tramitacion_se_lee_de_config_SDA_al_cargar_la_configuracion()
         {
             AppManager aplicacion = AppManager.getInstance(Application.StartupPath);

@@ -85,6 +85,18 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             }
         }
 
+        private void eliminar_Click(object sender, EventArgs e)
+        {
+            if (MessageBox.Show("¿Está seguro de eliminar la propuesta actual? Se borrarán los artículos de todos los lotes y se conservarán los datos de la empresa.",
+                AppManager.descriptivoAplicacion() + "Aviso de aplicación.", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) return;
+            negocioPropuesta propuesta = new negocioPropuesta(AppManager.acuerdoMarco);
+            //EliminarPropuesta sólo conserva empresa.xml; sin el PROT_CONCURSO.xml del borrador no se podría importar ni generar la oferta
+            if (!propuesta.EliminarPropuesta() || !propuesta.GuardarConcurso())
+                MessageBox.Show("No se ha podido eliminar la propuesta.", AppManager.descriptivoAplicacion() + "Aviso de aplicación.", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            cargarPropuesta();
+            this._frmPrimerNivel.cargarLotes();
+        }
+
         private void exportar_Click(object sender, EventArgs e)
         {
             using (SaveFileDialog dialogo = new SaveFileDialog { Filter = "Propuesta (*.proteo)|*.proteo", FileName = negocioConcurso.obtenerCodigoConcurso(AppManager.acuerdoMarco) })
@@ -148,6 +160,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             propuesta.DropDownItems.Add("&Importar propuesta...", null, this.importar_Click);
             propuesta.DropDownItems.Add("&Exportar propuesta...", null, this.exportar_Click);
             propuesta.DropDownItems.Add("&Generar oferta...", null, this.generarOferta_Click);
+            propuesta.DropDownItems.Add("E&liminar propuesta...", null, this.eliminar_Click);
             propuesta.DropDownItems.Add("&Datos de la empresa...", null, this.empresa_Click);
             propuesta.DropDownItems.Add(new ToolStripSeparator());
             propuesta.DropDownItems.Add("&Salir", null, (s, e) => this.Close());
