@@ -1,11 +1,13 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using nuevoProteo.Proteo.Arquitectura.clases;
 using nuevoProteo.Proteo.Arquitectura.clases.Informes.clases;
 using nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta;
 using nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta;
 using nuevoProteo.Proteo.Arquitectura.clases.objetos;
+using nuevoProteo.Proteo.Arquitectura.formularios;
 using Xunit;
 
 namespace Proteo.Tests
@@ -66,6 +68,81 @@ namespace Proteo.Tests
             string sobre = File.ReadAllText(Directory.GetFiles(directorio, "Sobre_Lote_01OFER0124B00000000-*.xml").Single());
             Assert.Contains("Silla ergonómica", sobre);
             Assert.Contains("Mesa de reunión", sobre);
+        }
+
+        [Fact]
+        public void Datos_de_la_empresa_se_guardan_desde_su_ventana_y_salen_en_la_oferta()
+        {
+            using (frmEmpresa ventana = new frmEmpresa())
+            {
+                ventana.Show();
+                ventana.Controls["txtCif"].Text = "A12345674";
+                ComboBox provincias = (ComboBox)ventana.Controls["cmbProvincia"];
+                provincias.SelectedItem = provincias.Items.Cast<provincia>().Single(p => p.id == "08");
+                ComboBox municipios = (ComboBox)ventana.Controls["cmbMunicipio"];
+                Assert.Equal(new[] { "Barcelona", "L'Hospitalet de Llobregat" }, municipios.Items.Cast<municipio>().Select(m => m.descripcion));
+                municipios.SelectedIndex = 1;
+                ((Button)ventana.Controls["btnAceptar"]).PerformClick();
+                Assert.Equal(DialogResult.OK, ventana.DialogResult);
+            }
+            empresa guardada = new negocioEmpresa(AppManager.acuerdoMarco).obtenerEmpresa();
+            Assert.Equal(new[] { "08", "Barcelona", "L'Hospitalet de Llobregat", "Empresa de Ejemplo S.L." },
+                new[] { guardada.codProvincia, guardada.provincia, guardada.municipio, guardada.nombre });
+            string directorio = DirectorioTemporal();
+
+            new negocioOferta().GenerarOferta(directorio);
+
+            Assert.Contains("<CIF>A12345674</CIF>", File.ReadAllText(Directory.GetFiles(directorio, "Sobre_Lote_01OFER0124A12345674-*.xml").Single()));
+        }
+
+        [Fact]
+        public void Eliminar_propuesta_desde_el_menu_vacia_los_lotes_y_deja_importar_de_nuevo()
+        {
+            string copia = DirectorioTemporal();
+            Assert.True(new negocioExportacion(AppManager.acuerdoMarco).exportarPropuesta(copia, "copia", Borrador));
+            using (frmPrincipal principal = new frmPrincipal())
+            {
+                principal.Show();
+                System.Windows.Forms.Timer confirmar = new System.Windows.Forms.Timer { Interval = 300 };
+                confirmar.Tick += (s, e) =>
+                {
+                    Form aviso = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                    if (aviso != null) aviso.DialogResult = DialogResult.Yes;
+                };
+                confirmar.Start();
+                principal.MainMenuStrip.Items.OfType<ToolStripMenuItem>().First().DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "E&liminar propuesta...").PerformClick();
+                confirmar.Stop();
+            }
+
+            Assert.All(ClaseGlobal.Global_propuesta, l => Assert.Empty(l.articulos));
+            Assert.Equal("B00000000", new negocioEmpresa(AppManager.acuerdoMarco).obtenerEmpresa().cif);
+            Assert.Single(Directory.GetFiles(Path.GetDirectoryName(Borrador), "012024.*.bak"));
+            Assert.Equal(Enumerador.RESULTADO_IMPORTACION.OK, new negocioImportacion(AppManager.acuerdoMarco, negocioImportacion.TIPO_IMPORTACION.REEMPLAZAR)
+                .importarPropuesta(Path.Combine(copia, "copia.proteo")));
+        }
+
+        [Fact]
+        public void El_tipo_de_tramitacion_se_lee_de_config_SDA_al_cargar_la_configuracion()
+        {
+            AppManager aplicacion = AppManager.getInstance(Application.StartupPath);
+            string ruta = Path.Combine(Application.StartupPath, "config", "Aplicacion", "config.xml");
+            byte[] original = File.ReadAllBytes(ruta);
+            System.DateTime fecha = File.GetLastWriteTimeUtc(ruta);
+            Assert.Equal("Oferta generada correctamente.", FuncionesAuxiliares.formatearResultadoOferta(Enumerador.ResultadoGeneracionOferta.resultadoGeneracionOfertaOK));
+            try
+            {
+                AppManager.configuracion.SDA = (int)ClaseGlobal.enumTipoTramitacion.SDA;
+                aplicacion.guardarConfiguracion(AppManager.configuracion);
+                aplicacion.obtenerConfiguracion();
+
+                Assert.Equal("Formulario generado correctamente.", FuncionesAuxiliares.formatearResultadoOferta(Enumerador.ResultadoGeneracionOferta.resultadoGeneracionOfertaOK));
+            }
+            finally
+            {
+                File.WriteAllBytes(ruta, original);
+                File.SetLastWriteTimeUtc(ruta, fecha);
+                aplicacion.obtenerConfiguracion();
+            }
         }
 
         [Fact]

@@ -65,8 +65,35 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
         {
             using (frmImportar f = new frmImportar())
             {
+                //frmImportar termina con Abort cuando PROTEO debe cerrarse tras la importación
+                if (f.ShowDialog(this) == DialogResult.Abort) Application.Exit();
+            }
+            this._frmPrimerNivel.cargarLotes();
+        }
+
+        private void frmPrincipal_Shown(object sender, EventArgs e)
+        {
+            if (AppManager.configuracion.acceso1eraVez == 1 || !new negocioEmpresa(AppManager.acuerdoMarco).existeDatosDeEmpresaEnAcuerdoMarco())
+                this.empresa_Click(sender, e);
+        }
+
+        private void empresa_Click(object sender, EventArgs e)
+        {
+            using (frmEmpresa f = new frmEmpresa())
+            {
                 f.ShowDialog(this);
             }
+        }
+
+        private void eliminar_Click(object sender, EventArgs e)
+        {
+            if (MessageBox.Show("¿Está seguro de eliminar la propuesta actual? Se borrarán los artículos de todos los lotes y se conservarán los datos de la empresa.",
+                AppManager.descriptivoAplicacion() + "Aviso de aplicación.", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) return;
+            negocioPropuesta propuesta = new negocioPropuesta(AppManager.acuerdoMarco);
+            //EliminarPropuesta sólo conserva empresa.xml; sin el PROT_CONCURSO.xml del borrador no se podría importar ni generar la oferta
+            if (!propuesta.EliminarPropuesta() || !propuesta.GuardarConcurso())
+                MessageBox.Show("No se ha podido eliminar la propuesta.", AppManager.descriptivoAplicacion() + "Aviso de aplicación.", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            cargarPropuesta();
             this._frmPrimerNivel.cargarLotes();
         }
 
@@ -133,6 +160,8 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             propuesta.DropDownItems.Add("&Importar propuesta...", null, this.importar_Click);
             propuesta.DropDownItems.Add("&Exportar propuesta...", null, this.exportar_Click);
             propuesta.DropDownItems.Add("&Generar oferta...", null, this.generarOferta_Click);
+            propuesta.DropDownItems.Add("E&liminar propuesta...", null, this.eliminar_Click);
+            propuesta.DropDownItems.Add("&Datos de la empresa...", null, this.empresa_Click);
             propuesta.DropDownItems.Add(new ToolStripSeparator());
             propuesta.DropDownItems.Add("&Salir", null, (s, e) => this.Close());
             ToolStripMenuItem validacion = new ToolStripMenuItem("&Validación");
@@ -154,6 +183,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             this.ClientSize = new System.Drawing.Size(1000, 700);
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Load += new EventHandler(this.frmPrincipal_Load);
+            this.Shown += new EventHandler(this.frmPrincipal_Shown);
         }
     }
 }
