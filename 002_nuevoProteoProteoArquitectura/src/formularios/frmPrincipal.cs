@@ -1,12 +1,14 @@
 namespace nuevoProteo.Proteo.Arquitectura.formularios
 {
     using nuevoProteo.Proteo.Arquitectura.clases;
+    using nuevoProteo.Proteo.Arquitectura.clases.DataSource;
     using nuevoProteo.Proteo.Arquitectura.clases.Informes.clases;
     using nuevoProteo.Proteo.Arquitectura.clases.negocio.Config;
     using nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta;
     using nuevoProteo.Proteo.Arquitectura.clases.objetos;
     using nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.nuevoProteo;
     using System;
+    using System.Collections.Generic;
     using System.IO;
     using System.Linq;
     using System.Windows.Forms;
@@ -138,9 +140,39 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
                 if (this._frmPrimerNivel.loteSeleccionado == null) return;
                 datos = new mapeadorCaracteristica().ObtenerCaracteristicasTipo(this._frmPrimerNivel.loteSeleccionado.CUES_CODIGO);
             }
+            else if (item.Name == "informeCuestionario")
+            {
+                if (this._frmPrimerNivel.loteSeleccionado == null) return;
+                datos = new GenerarCaracCues().ObtenerCaracteristicasTipo(this._frmPrimerNivel.loteSeleccionado.CUES_CODIGO);
+            }
+            else if (item.Name == "informeConcursoClases")
+                datos = new GenerarPCC().ObtenerProteoConcursoClase();
+            else if (item.Name == "informeArticulo")
+                datos = new mapeadorArticulo().ObtenerArticulo((string)item.Tag);
+            else if (item.Name == "informeArticulosNiveles")
+                datos = new mapeadorArticulo().ObtenerArticulosNiveles((Enumerador.eFiltroEstadoArticulo)item.Tag);
+            else if (item.Name == "informeArticulosCaracteristicas")
+            {
+                List<dsCaracteristicaInforme> caracteristicas = new List<dsCaracteristicaInforme>();
+                datos = new mapeadorArticuloInforme().ObtenerArticulos(ref caracteristicas, "", (mapeadorArticuloInforme.ESTADO_ARTICULO)item.Tag)
+                    .Join(caracteristicas, a => a.CODIGO_ARTICULO, c => c.CODIGO_ARTICULO, (a, c) => new { a.COD_LOTE, a.CODIGO_ARTICULO, a.DESCRIPCION_CORTA,
+                        a.RESULTADO_VALIDACION, c.CODIGO_CARACTERISTICA, c.DESCRIPCION, c.VALOR, c.INDICACION_VALIDACION }).ToList();
+            }
             else
                 datos = new mapeadorArticulo().ObtenerArticulos((Enumerador.eFiltroEstadoArticulo)item.Tag);
-            new frmInforme(item.Text, datos) { MdiParent = this }.Show();
+            new frmInforme(item.OwnerItem?.OwnerItem != null ? item.OwnerItem.Text + ": " + item.Text : item.Text, datos) { MdiParent = this }.Show();
+        }
+
+        /// <summary>
+        /// Submenú de un informe de artículos con sus tres filtros por estado
+        /// </summary>
+        private ToolStripMenuItem informePorEstado(string texto, string nombre, object todos, object correctos, object erroneos)
+        {
+            ToolStripMenuItem menu = new ToolStripMenuItem(texto);
+            menu.DropDownItems.Add(new ToolStripMenuItem("Todos", null, this.informe_Click, nombre) { Tag = todos });
+            menu.DropDownItems.Add(new ToolStripMenuItem("Correctos", null, this.informe_Click, nombre) { Tag = correctos });
+            menu.DropDownItems.Add(new ToolStripMenuItem("Erróneos", null, this.informe_Click, nombre) { Tag = erroneos });
+            return menu;
         }
 
         private void acercaDe_Click(object sender, EventArgs e)
@@ -174,6 +206,21 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             informes.DropDownItems.Add(new ToolStripMenuItem("Todos los artículos", null, this.informe_Click) { Tag = Enumerador.eFiltroEstadoArticulo.TODOS });
             informes.DropDownItems.Add(new ToolStripMenuItem("Artículos correctos", null, this.informe_Click) { Tag = Enumerador.eFiltroEstadoArticulo.CORRECTOS });
             informes.DropDownItems.Add(new ToolStripMenuItem("Artículos erróneos", null, this.informe_Click) { Tag = Enumerador.eFiltroEstadoArticulo.ERRONEOS });
+            informes.DropDownItems.Add(new ToolStripMenuItem("Lotes del acuerdo marco (detalle)", null, this.informe_Click, "informeConcursoClases"));
+            informes.DropDownItems.Add(new ToolStripMenuItem("Cuestionario del lote seleccionado", null, this.informe_Click, "informeCuestionario"));
+            informes.DropDownItems.Add(this.informePorEstado("Artículos con sus características", "informeArticulosCaracteristicas",
+                mapeadorArticuloInforme.ESTADO_ARTICULO.TODOS, mapeadorArticuloInforme.ESTADO_ARTICULO.CORRECTOS, mapeadorArticuloInforme.ESTADO_ARTICULO.ERRONEOS));
+            informes.DropDownItems.Add(this.informePorEstado("Artículos por tipo y subtipo", "informeArticulosNiveles",
+                Enumerador.eFiltroEstadoArticulo.TODOS, Enumerador.eFiltroEstadoArticulo.CORRECTOS, Enumerador.eFiltroEstadoArticulo.ERRONEOS));
+            ToolStripMenuItem informeArticulo = new ToolStripMenuItem("Artículo");
+            informes.DropDownItems.Add(informeArticulo);
+            //El submenú de un artículo lista los artículos del borrador al abrir Informes
+            informes.DropDownOpening += (s, e) =>
+            {
+                informeArticulo.DropDownItems.Clear();
+                foreach (articulo a in ClaseGlobal.Global_propuesta.SelectMany(l => l.articulos))
+                    informeArticulo.DropDownItems.Add(new ToolStripMenuItem(a.secuencial + " " + a.descripcion_corta, null, this.informe_Click, "informeArticulo") { Tag = a.codigo_articulo });
+            };
             ToolStripMenuItem ayuda = new ToolStripMenuItem("&Ayuda");
             ayuda.DropDownItems.Add("&Acerca de...", null, this.acercaDe_Click);
             this.msMenu.Items.AddRange(new ToolStripItem[] { propuesta, validacion, informes, ayuda });
