@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using nuevoProteo.Proteo.Arquitectura.clases;
+using nuevoProteo.Proteo.Arquitectura.clases.DataSource;
 using nuevoProteo.Proteo.Arquitectura.clases.Informes.clases;
 using nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta;
 using nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta;
@@ -150,6 +151,14 @@ namespace Proteo.Tests
         {
             Assert.Equal(3, new mapeadorTipoSubtipo().ObtenerProteoConcursoClase().Count);
             Assert.Equal(3, new mapeadorArticulo().ObtenerArticulos(Enumerador.eFiltroEstadoArticulo.TODOS).Count);
+            Assert.Equal(3, new GenerarPCC().ObtenerProteoConcursoClase().Count);
+            Assert.Equal(new[] { "010100.0001", "010100.0002", "010200.0001" }, new mapeadorArticulo()
+                .ObtenerArticulosNiveles(Enumerador.eFiltroEstadoArticulo.TODOS).Select(a => a.CODIGO_SECUENCIAL));
+            string codigo = Lote("010200")[0].codigo_articulo;
+            Assert.Equal(codigo, new mapeadorArticulo().ObtenerArticulo(codigo).Single().CODIGO_ARTICULO);
+            List<dsCaracteristicaInforme> caracteristicas = new List<dsCaracteristicaInforme>();
+            Assert.Equal(3, new mapeadorArticuloInforme().ObtenerArticulos(ref caracteristicas, "", mapeadorArticuloInforme.ESTADO_ARTICULO.TODOS).Count);
+            Assert.Contains(caracteristicas, c => c.CODIGO_ARTICULO == codigo && c.VALOR == "3;Gris");
         }
     }
 }
