@@ -104,6 +104,8 @@ namespace Proteo.Tests
             using (frmPrincipal principal = new frmPrincipal())
             {
                 principal.Show();
+                TreeView arbol = (TreeView)principal.MdiChildren.OfType<frmPrimerNivel>().Single().Controls.Find("tvTipoSubtipo", true).Single();
+                arbol.SelectedNode = arbol.Nodes.Find("010200", true).Single();
                 System.Windows.Forms.Timer confirmar = new System.Windows.Forms.Timer { Interval = 300 };
                 confirmar.Tick += (s, e) =>
                 {
@@ -113,6 +115,9 @@ namespace Proteo.Tests
                 confirmar.Start();
                 principal.MainMenuStrip.Items.OfType<ToolStripMenuItem>().First().DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "E&liminar propuesta...").PerformClick();
                 confirmar.Stop();
+                //los artículos mostrados son los del borrador vacío: guardarlos no devuelve el lote borrado
+                principal.MdiChildren.OfType<frmSegundoNivel>().Single().guardarArticulos();
+                Assert.False(File.Exists(Path.Combine(Borrador, "010200.xml")));
             }
 
             Assert.All(ClaseGlobal.Global_propuesta, l => Assert.Empty(l.articulos));

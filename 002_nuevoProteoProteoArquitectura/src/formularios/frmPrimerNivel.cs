@@ -34,11 +34,16 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             this.cargarLotes();
         }
 
+        /// <summary>
+        /// Rehace el árbol con los lotes y, si había un lote elegido, lo vuelve a elegir para que los artículos mostrados sean los del borrador
+        /// </summary>
         public void cargarLotes()
         {
+            string seleccionado = this.loteSeleccionado?.CODIGO_INTERNO;
             this.tvTipoSubtipo.Nodes.Clear();
             this.añadirNodos(this.tvTipoSubtipo.Nodes, new negocioConcursoClases(AppManager.acuerdoMarco).obtenerTipoSubtipoClase());
             this.tvTipoSubtipo.ExpandAll();
+            if (seleccionado != null) this.tvTipoSubtipo.SelectedNode = this.tvTipoSubtipo.Nodes.Find(seleccionado, true).FirstOrDefault();
         }
 
         private void añadirNodos(TreeNodeCollection nodos, List<LotesViewModel> lotes)
