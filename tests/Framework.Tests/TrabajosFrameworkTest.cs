@@ -6,8 +6,11 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Globalization;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using System.Xml;
 using System.Xml.Serialization;
 using nuevoProteo.Framework.Infraestructura.Operaciones;
@@ -79,6 +82,51 @@ namespace Framework.Tests
             Assert.Null(new ICONECTA.PROT_PROCESO(CadenaConexion).obtenerProceso(proceso.ID_PROCESO));
         }
 
+        class RegistroNumerico : nuevoProteo.Framework.Infraestructura.Persistencia.Bases.ICONECTA.RegistroDeDatos
+        {
+            public RegistroNumerico() : base(CadenaConexion) { }
+            public long GRANDE { get; set; }
+            public double FRACCION { get; set; }
+            public bool ACTIVO { get; set; }
+            public decimal IMPORTE { get; set; }
+            public string ETIQUETA => "solo lectura";
+            public string Insert() => generarINSERT(this);
+            public string Update() => generarUPDATE(this);
+        }
+
+        class RegistroXMLNumerico : nuevoProteo.Framework.Infraestructura.Persistencia.Bases.nuevoProteo.RegistroDeDatos
+        {
+            public RegistroXMLNumerico(string ruta) : base(ruta) { }
+            public long GRANDE { get; set; }
+            public bool ACTIVO { get; set; }
+            public int DOBLE => 2;
+        }
+
+        [Fact]
+        public void Registros_ConLongDoubleBoolYSoloLectura_SeCreanYSuSQLGuardaLosValores()
+        {
+            Assert.Equal(0, new ICONECTA.PROT_ESTADOS_TRAMITES_AM(CadenaConexion).COD_ESTADO);
+            Assert.False(new RegistroXMLNumerico(Path.Combine(_carpeta, "r.xml")).ACTIVO);
+
+            CultureInfo cultura = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("es-ES");
+            try
+            {
+                var registro = new RegistroNumerico { GRANDE = 5000000000, FRACCION = 1.5, ACTIVO = true, IMPORTE = 2.25m };
+                foreach (string sql in new[] { registro.Insert(), registro.Update() })
+                {
+                    Assert.Contains("5000000000", sql);
+                    Assert.Contains("1.5", sql);
+                    Assert.Contains("'2.25'", sql);
+                    Assert.DoesNotContain("ETIQUETA", sql);
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = cultura;
+            }
+        }
+
         [Fact]
         public void SQLDeOracle_NVLYLIKESobreEnteros_CorrenEnLaBase()
         {
@@ -92,6 +140,14 @@ namespace Framework.Tests
                 Assert.NotNull(new ICONECTA.PROT_VALOR(CadenaConexion) { CODIGO = codigo, ID_PROCESO = id }.insertar());
             new ICONECTA.PROT_VALOR(CadenaConexion).eliminarPorAMYYYY("97", "3141");
             Assert.Equal(1973142, Assert.Single(new ICONECTA.PROT_VALOR(CadenaConexion).obtenerPorProceso(new ICONECTA.PROT_PROCESO { ID_PROCESO = id })).CODIGO);
+            // Con el hueco del código borrado, el último ID es el mayor código y no el número de filas.
+            Assert.Equal(1973142, new ICONECTA.PROT_VALOR(CadenaConexion).dameIDUltimoRegistro());
+
+            // El borrado por AM y año filtra, como la lectura, por el código de cuestionario.
+            Assert.NotNull(new ICONECTA.PROT_CUESTIONARIOWEB(CadenaConexion) { CODIGO = 1, CODIGO_INTERNO = id, CUES_CODIGO = 1972024 }.insertar());
+            Assert.Single(new ICONECTA.PROT_CUESTIONARIOWEB(CadenaConexion).obtenerPorAMYYYY("97", "2024"));
+            Assert.Equal(1, new ICONECTA.PROT_CUESTIONARIOWEB(CadenaConexion).eliminarPorAMYYYY("97", "2024"));
+            Assert.Empty(new ICONECTA.PROT_CUESTIONARIOWEB(CadenaConexion).obtenerPorAMYYYY("97", "2024"));
 
             new GestorOracle(CadenaConexion).ejecutarSentencia("DELETE FROM PROT_VALOR WHERE ID_PROCESO='" + id + "'");
             new GestorOracle(CadenaConexion).ejecutarSentencia("DELETE FROM PROT_PROCESO_TRAZAS WHERE ID_PROCESO='" + id + "'");
@@ -124,6 +180,24 @@ namespace Framework.Tests
                 Assert.Contains("<p>Proceso terminado</p>", correo.MessageParts[0].BodyData);
                 Assert.Equal(3, correo.ToAddresses.Length + correo.CcAddresses.Length);
             }
+        }
+
+        [Fact]
+        public void Correo_ConAdjunto_DejaLibreElFicheroAunqueElEnvioFalle()
+        {
+            string adjunto = Path.Combine(_carpeta, "informe.txt");
+            File.WriteAllText(adjunto, "informe");
+            var sinServidor = new TcpListener(IPAddress.Loopback, 0);
+            sinServidor.Start();
+            int puerto = ((IPEndPoint)sinServidor.LocalEndpoint).Port;
+            sinServidor.Stop();
+
+            EMailManager.dispose();
+            Assert.ThrowsAny<Exception>(() => EMailManager.getInstance("127.0.0.1", puerto, false, false, null, "uno@localhost", "proteo@localhost", null)
+                .enviarEmail("<p>Adjunto</p>", new List<string> { adjunto }));
+            EMailManager.dispose();
+
+            File.Open(adjunto, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
         }
 
         [Fact]
@@ -166,6 +240,13 @@ namespace Framework.Tests
             Assert.True(seguridad.EncriptarBinario(claro, cifrado));
             Assert.True(seguridad.DesencriptarBinario(cifrado, descifrado));
             Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(descifrado));
+
+            // El cifrado con clave y vector tampoco cambia bytes que no son texto UTF-8.
+            byte[] binario = { 0xFF, 0x00, 0xE9, 0x41, 0xC3 };
+            File.WriteAllBytes(claro, binario);
+            Assert.True(seguridad.EncriptarArchivo(claro, cifrado, "0123456789abcdef", "fedcba9876543210"));
+            Assert.True(seguridad.DesencriptarArchivo(cifrado, descifrado, "0123456789abcdef", "fedcba9876543210"));
+            Assert.Equal(binario, File.ReadAllBytes(descifrado));
         }
 
         [Fact]

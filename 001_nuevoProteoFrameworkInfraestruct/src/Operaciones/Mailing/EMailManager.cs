@@ -256,6 +256,12 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.Mailing
 			{
 				throw ee;
 			}
+			finally
+			{
+				_email.Attachments.Dispose();
+				_email.Dispose();
+				_smtpClient.Dispose();
+			}
 		}
 
 		#endregion METODOS

@@ -124,9 +124,7 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.Seguridad
 
 								using (FileStream fileInput = new FileStream(inputFile,FileMode.Open))
 								{
-                                    String _toEncrypte = new StreamReader(fileInput).ReadToEnd();
-                                    Byte[] _arrayToEncrypt = new UTF8Encoding(true).GetBytes(_toEncrypte);
-                                    cs.Write(_arrayToEncrypt, 0, _arrayToEncrypt.Length);
+                                    fileInput.CopyTo(cs);
 								}
 
 							}
@@ -182,9 +180,7 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.Seguridad
 
 								using (CryptoStream cs = new CryptoStream(fsCrypt, decryptor, CryptoStreamMode.Read))
 								{
-                                    String _toDcrypte = new StreamReader(cs).ReadToEnd();
-                                    Byte[] _arrayToDecrypt = new UTF8Encoding(true).GetBytes(_toDcrypte);
-                                    fsOut.Write(_arrayToDecrypt, 0, _arrayToDecrypt.Length);
+                                    cs.CopyTo(fsOut);
 
 								}
 							}
@@ -240,11 +236,13 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.Seguridad
                 _triple.Key = keyArray;
                 _triple.Mode = CipherMode.ECB;
                 //Write the decrypted data to a file.
-                FileStream fout = new FileStream(outputFile, FileMode.Create, FileAccess.Write);
-                CryptoStream cout = new CryptoStream(fout, _triple.CreateDecryptor(),CryptoStreamMode.Write) ;
-                int _actualLengh = Convert.ToInt32(_len);
-                cout.Write(_byteArrayEncrypted, 0, _actualLengh);
-                cout.Close();
+                using (FileStream fout = new FileStream(outputFile, FileMode.Create, FileAccess.Write))
+                {
+                    CryptoStream cout = new CryptoStream(fout, _triple.CreateDecryptor(),CryptoStreamMode.Write) ;
+                    int _actualLengh = Convert.ToInt32(_len);
+                    cout.Write(_byteArrayEncrypted, 0, _actualLengh);
+                    cout.Close();
+                }
                 _decrypted = true;
             }
             catch(Exception ee)

@@ -69,7 +69,7 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Bases.ICONECTA
 
 					// Una propiedad de tipo genérico tendrá valor NULL
 					// A una propiedad genérica, ni me voy a molestar en inicializarla.
-					if(!_isGenericType)
+					if(!_isGenericType && _pi.CanWrite)
 					{
 
 						switch (_valorTipo)
@@ -80,7 +80,7 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Bases.ICONECTA
 								continue;
                             case "System.Decimal": _pi.SetValue(Objeto, Convert.ToDecimal(_ZERO), null);
                                 continue;
-							default					: _pi.SetValue(Objeto, _ZERO, null);
+							default					: _pi.SetValue(Objeto, _pi.PropertyType.IsValueType ? Activator.CreateInstance(_pi.PropertyType) : null, null);
 								continue;
 						}
 					}
@@ -374,7 +374,7 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Bases.ICONECTA
                                 if (_valor != null)
                                 {
                                     decimal _vDecimal = Convert.ToDecimal(_valor);
-                                    __valores += "'" + _vDecimal.ToString() + "', ";
+                                    __valores += "'" + _vDecimal.ToString(CultureInfo.InvariantCulture) + "', ";
                                 }
                                 else
                                 {
@@ -385,8 +385,8 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Bases.ICONECTA
                                 _valor = _pi.GetValue(Objeto, null);
                                 if (_valor != null)
                                 {
-                                    int _vInt = Convert.ToInt32(_valor);
-                                    __valores += _vInt.ToString() + ", ";
+                                    decimal _vNumero = Convert.ToDecimal(_valor);
+                                    __valores += _vNumero.ToString(CultureInfo.InvariantCulture) + ", ";
                                 }
                                 else
                                 {
@@ -502,7 +502,7 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Bases.ICONECTA
                                 if (_valor != null)
                                 {
                                     decimal _vDecimal = Convert.ToDecimal(_valor);
-                                    __columnasValores += _pi.Name + "='" + _vDecimal.ToString() + "', ";
+                                    __columnasValores += _pi.Name + "='" + _vDecimal.ToString(CultureInfo.InvariantCulture) + "', ";
                                 }
                                 else
                                 {
@@ -513,8 +513,8 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Bases.ICONECTA
                                 _valor = _pi.GetValue(Objeto, null);
                                 if (_valor != null)
                                 {
-                                    int _vInt = Convert.ToInt32(_valor);
-                                    __columnasValores += _pi.Name + "=" + _vInt.ToString() + ", ";
+                                    decimal _vNumero = Convert.ToDecimal(_valor);
+                                    __columnasValores += _pi.Name + "=" + _vNumero.ToString(CultureInfo.InvariantCulture) + ", ";
                                 }
                                 else
                                 {

@@ -65,8 +65,8 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Bases.nuevoProteo {
         /// En el caso de las fechas a '1/01/01'
         /// </summary>
         public void initialize(Object Objeto) {
-            // Properties whose type has generic arguments, such as Nullable<int>, are detected
-            // below and left untouched, so they keep their current value.
+            // Properties whose type has generic arguments, such as Nullable<int>, and read-only
+            // properties are left untouched, so they keep their current value.
             PropertyInfo[] Campos = Objeto.GetType().GetProperties();
 
             try {
@@ -82,14 +82,14 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Bases.nuevoProteo {
                         pTipo = campo.PropertyType.GetGenericArguments()[0].FullName;
                         booAnonima = true;
                     }
-                    if (booAnonima == false) {
+                    if (booAnonima == false && campo.CanWrite) {
                         switch (pTipo) {
                             case "System.String": { campo.SetValue(Objeto, string.Empty, null); break; }
                             case "System.DateTime": { campo.SetValue(Objeto, DateTime.MinValue, null); break; }// "'1/1/0001 00:00:00'"
                             case "System.Decimal": { campo.SetValue(Objeto, Convert.ToDecimal(_ZERO), null); break; }
-                            // Any other non-generic type, such as int or long, receives the int
-                            // value _ZERO.
-                            default: { campo.SetValue(Objeto, _ZERO, null); break; }
+                            // Any other non-generic value type, such as int, long or bool, receives
+                            // its own zero value; a class-typed property receives null.
+                            default: { campo.SetValue(Objeto, campo.PropertyType.IsValueType ? Activator.CreateInstance(campo.PropertyType) : null, null); break; }
                         }
                     }
                 }
@@ -207,14 +207,14 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Bases.nuevoProteo {
             string auxElementos = string.Empty;
             if (lstPropiedades != null && lstPropiedades.Count > 0) {
                 try {
-                    // Matching is a case-insensitive substring test against the joined names, so a
-                    // property named ID would also be picked when the list holds only ID_PROCESO.
-                    auxElementos = string.Join(";", lstPropiedades.ToArray()).ToUpper();
+                    // Matching is a case-insensitive test of whole names against the joined list, so a
+                    // property named ID is not picked when the list holds only ID_PROCESO.
+                    auxElementos = ";" + string.Join(";", lstPropiedades.ToArray()).ToUpper() + ";";
                     PropertyInfo[] Campos = Objeto.GetType().GetProperties();
                     // Output order follows the object's properties, not the order of
                     // lstPropiedades, and names in the list that match no property are ignored.
                     foreach (PropertyInfo campo in Campos) {
-                        if (auxElementos.Contains(campo.Name.ToUpper())) {
+                        if (auxElementos.Contains(";" + campo.Name.ToUpper() + ";")) {
                             if (auxRegistro == null) {
                                 auxRegistro = new List<string>();
                             }

@@ -104,13 +104,13 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.ICONECT
         }
    
     /// <summary>
-    /// COUNT(CODIGO) counts non-null codes, so rows coded 10, 20 and 30 give 3; the single
+    /// NVL(MAX(CODIGO),0) gives the highest code, so rows coded 10, 20 and 30 give 30; the single
     /// aggregate row means Rows[0][0] is always present.
     /// </summary>
     public int dameIDUltimoRegistro()
         {
             int respuesta = 0;
-            string sql = "SELECT COUNT(CODIGO) FROM PROT_CARACTERISTICA";
+            string sql = "SELECT NVL(MAX(CODIGO),0) FROM PROT_CARACTERISTICA";
             try
             {
                 respuesta = Convert.ToInt32(_gestorOracle.ejecutarSELECT(sql).Rows[0][0]);

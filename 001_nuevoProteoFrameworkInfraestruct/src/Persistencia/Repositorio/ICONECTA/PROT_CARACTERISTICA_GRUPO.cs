@@ -53,13 +53,13 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.ICONECT
         }
 
         /// <summary>
-        /// Returns how many rows have a non-null CODIGO; an empty table yields 0 because the
+        /// Returns the highest CODIGO; an empty table yields 0 through NVL because the
         /// aggregate still returns a single row.
         /// </summary>
         public int dameIDUltimoRegistro()
         {
             int respuesta = 0;
-            string sql = "SELECT COUNT(CODIGO) FROM PROT_CARACTERISTICA_GRUPO";
+            string sql = "SELECT NVL(MAX(CODIGO),0) FROM PROT_CARACTERISTICA_GRUPO";
             try
             {
                 respuesta = Convert.ToInt32(_gestorOracle.ejecutarSELECT(sql).Rows[0][0]);

@@ -76,12 +76,12 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.ICONECT
 
 
     /// <summary>
-    /// Number of rows with a non-null CODIGO; an empty table gives 0, since COUNT returns one row.
+    /// Highest CODIGO; an empty table gives 0, since MAX returns one row and NVL turns its null into 0.
     /// </summary>
     public int dameIDUltimoRegistro()
         {
             int respuesta = 0;
-            string sql = "SELECT COUNT(CODIGO) FROM PROT_CUESTIONARIO";
+            string sql = "SELECT NVL(MAX(CODIGO),0) FROM PROT_CUESTIONARIO";
             try
             {
                 respuesta = Convert.ToInt32(_gestorOracle.ejecutarSELECT(sql).Rows[0][0]);

@@ -104,13 +104,12 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.ICONECT
         }
         
     /// <summary>
-    /// Counts rows whose CODIGO is not null, so codes 3, 7 and 9 give 3; an empty table gives 0,
-    /// since COUNT always yields one row.
+    /// Highest CODIGO, so codes 3, 7 and 9 give 9; an empty table gives 0 through NVL.
     /// </summary>
     public int dameIDUltimoRegistro()
         {
             int respuesta = 0;
-            string sql = "SELECT COUNT(CODIGO) FROM PROT_CUESTIONARIOWEB";
+            string sql = "SELECT NVL(MAX(CODIGO),0) FROM PROT_CUESTIONARIOWEB";
             try
             {
                 respuesta = Convert.ToInt32(_gestorOracle.ejecutarSELECT(sql).Rows[0][0]);
@@ -170,10 +169,10 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.ICONECT
         {
             int respuesta = -1;
 
-            // This filter tests CODIGO, while obtenerPorAMYYYY tests CUES_CODIGO; each part is
-            // null-guarded and quote-doubled on its own, so 12 and 3456 give CODIGO LIKE
+            // Like obtenerPorAMYYYY, this filter tests CUES_CODIGO; each part is
+            // null-guarded and quote-doubled on its own, so 12 and 3456 give CUES_CODIGO LIKE
             // '%123456'. Returns ejecutarSentencia's result, which overwrites the initial -1.
-            string sql = generarDELETE(this) + string.Format("CODIGO LIKE '%{0}{1}'", (auxAM2digitos ?? string.Empty).Replace("'", "''"), (auxAño4digitos ?? string.Empty).Replace("'", "''"));
+            string sql = generarDELETE(this) + string.Format("CUES_CODIGO LIKE '%{0}{1}'", (auxAM2digitos ?? string.Empty).Replace("'", "''"), (auxAño4digitos ?? string.Empty).Replace("'", "''"));
 
             try
             {

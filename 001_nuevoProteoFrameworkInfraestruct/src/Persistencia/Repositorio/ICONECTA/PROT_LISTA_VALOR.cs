@@ -53,13 +53,12 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.ICONECT
         }
    
     /// <summary>
-    /// Returns the number of rows with a non-null CODIGO, so codes 2, 5 and 11 give 3; an empty
-    /// table gives 0.
+    /// Returns the highest CODIGO, so codes 2, 5 and 11 give 11; an empty table gives 0.
     /// </summary>
     public int dameIDUltimoRegistro()
         {
             int respuesta = 0;
-            string sql = "SELECT COUNT(CODIGO) FROM PROT_LISTA_VALOR";
+            string sql = "SELECT NVL(MAX(CODIGO),0) FROM PROT_LISTA_VALOR";
             try
             {
                 respuesta = Convert.ToInt32(_gestorOracle.ejecutarSELECT(sql).Rows[0][0]);

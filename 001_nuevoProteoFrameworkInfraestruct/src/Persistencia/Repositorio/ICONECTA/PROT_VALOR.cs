@@ -82,13 +82,13 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.ICONECT
         }
 
         /// <summary>
-        /// COUNT(CODIGO) skips null codes and always returns one row, so Rows[0][0] exists even for
-        /// an empty table and gives 0; four coded rows give 4.
+        /// MAX(CODIGO) always returns one row, so Rows[0][0] exists even for an empty table, where
+        /// NVL gives 0; codes 1, 2 and 7 give 7.
         /// </summary>
         public int dameIDUltimoRegistro()
         {
             int respuesta = 0;
-            string sql = "SELECT COUNT(CODIGO) FROM PROT_VALOR";
+            string sql = "SELECT NVL(MAX(CODIGO),0) FROM PROT_VALOR";
             try
             {
                 respuesta = Convert.ToInt32(_gestorOracle.ejecutarSELECT(sql).Rows[0][0]);
