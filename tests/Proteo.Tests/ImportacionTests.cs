@@ -43,6 +43,31 @@ namespace Proteo.Tests
         }
 
         [Fact]
+        public void Exportar_otra_vez_con_la_misma_exportacion_escribe_la_segunda_copia()
+        {
+            string directorio = DirectorioTemporal();
+            negocioExportacion exportacion = new negocioExportacion(AppManager.acuerdoMarco);
+
+            Assert.True(exportacion.exportarPropuesta(directorio, "primera", Borrador));
+            Assert.True(exportacion.exportarPropuesta(directorio, "segunda", Borrador));
+
+            Assert.True(File.Exists(Path.Combine(directorio, "segunda.proteo")));
+        }
+
+        [Fact]
+        public void Importar_con_una_carpeta_temporal_anterior_no_borra_el_fichero_elegido_y_deja_el_borrador()
+        {
+            string fichero = Exportar();
+            Directory.CreateDirectory(Borrador + ".tmp");
+            File.WriteAllText(Path.Combine(Borrador + ".tmp", "010100.xml"), "");
+
+            Assert.Equal(Enumerador.RESULTADO_IMPORTACION.ERROR_CREARCONTEXTO, Importar(negocioImportacion.TIPO_IMPORTACION.REEMPLAZAR, fichero));
+
+            Assert.True(File.Exists(fichero));
+            Assert.Equal(2, ArticulosDelLote("010100"));
+        }
+
+        [Fact]
         public void Mezclar_guarda_el_lote_importado_aunque_no_haya_articulos_en_memoria()
         {
             string fichero = Exportar();

@@ -5,9 +5,13 @@ using System.Windows.Forms;
 using nuevoProteo.Proteo.Arquitectura.clases;
 using nuevoProteo.Proteo.Arquitectura.clases.DataSource;
 using nuevoProteo.Proteo.Arquitectura.clases.Informes.clases;
+using nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.nuevoProteo;
+using nuevoProteo.Proteo.Arquitectura.clases.negocio.Config;
 using nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta;
 using nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta;
 using nuevoProteo.Proteo.Arquitectura.clases.objetos;
+using nuevoProteo.Proteo.Arquitectura.clases.ViewModels;
+using nuevoProteo.Proteo.Arquitectura.controles;
 using nuevoProteo.Proteo.Arquitectura.formularios;
 using Xunit;
 
@@ -42,6 +46,52 @@ namespace Proteo.Tests
             List<string> errores = validados[0].caracteristicasV.Single(c => c.listaValidaciones != null).listaValidaciones.Select(v => v.sVALOR).ToList();
             Assert.Contains(errores, e => e.Contains("posiciones decimales"));
             Assert.Contains(errores, e => e.Contains("intervalo entre 0,5 y 9999,99"));
+        }
+
+        [Fact]
+        public void Validar_texto_en_un_numero_y_entero_fuera_de_un_limite_decimal_dan_error()
+        {
+            List<articulo> lote = Lote("010100");
+            lote[0].caracteristicas.First(c => c.codigo_caracteristica == "2").valor_caracteristica = "abc";
+            lote[0].caracteristicas.First(c => c.codigo_caracteristica == "3").valor_caracteristica = "10000";
+            List<articuloValidacion> validados = new List<articuloValidacion>();
+            new negocioPropuesta(AppManager.acuerdoMarco, "010100").Validar(lote.Take(1).ToList(), ref validados, false);
+
+            List<string> errores = validados[0].caracteristicasV.Where(c => c.listaValidaciones != null).SelectMany(c => c.listaValidaciones).Select(v => v.sPROPIEDAD + v.sVALOR).ToList();
+            Assert.Contains(errores, e => e.StartsWith("Peso") && e.Contains("numérico"));
+            Assert.Contains(errores, e => e.StartsWith("Precio") && e.Contains("intervalo entre 0,5 y 9999,99"));
+        }
+
+        [Fact]
+        public void Validacion_de_un_tipo_muestra_cada_error_con_su_caracteristica_aunque_otro_lote_este_correcto()
+        {
+            List<articuloValidacion> validados = new List<articuloValidacion>();
+            new negocioPropuesta(AppManager.acuerdoMarco, "010100").Validar(Lote("010100"), ref validados);
+            new negocioPropuesta(AppManager.acuerdoMarco, "010200").Validar(Lote("010200"), ref validados);
+            LotesViewModel tipo = new LotesViewModel { protConcursoClase = ClaseGlobal.Global_PROT_CONCURSO_CLASES.Single(l => l.CODIGO_INTERNO == "010000") };
+            using (Form ventana = new Form())
+            {
+                itemListValidacionLote control = new itemListValidacionLote(tipo, null, validados, false);
+                ventana.Controls.Add(control);
+                ventana.Show();
+
+                string errores = control.Controls.Find("gbContenido_Incidencias", true).Single().Text;
+                Assert.Contains("ERROR: Característica 2-", errores);
+                Assert.Contains("ERROR: Característica 4-", errores);
+            }
+        }
+
+        [Fact]
+        public void Arbol_de_lotes_con_el_tipo_oculto_muestra_los_subtipos_con_sus_clases()
+        {
+            ClaseGlobal.Global_PROT_CONCURSO_CLASES.Single(l => l.CODIGO_INTERNO == "010000").NO_MOSTRAR = 1;
+            ClaseGlobal.Global_PROT_CONCURSO_CLASES.Add(new PROT_CONCURSO_CLASES { CODIGO_INTERNO = "010101", DESCRIPCION = "Sillas de oficina", CUES_CODIGO = 1 });
+            ClaseGlobal.Global_PROT_CONCURSO_CLASES.Add(new PROT_CONCURSO_CLASES { CODIGO_INTERNO = "010201", DESCRIPCION = "Mesas de reunión", CUES_CODIGO = 1 });
+
+            List<LotesViewModel> arbol = new negocioConcursoClases(AppManager.acuerdoMarco).obtenerTipoSubtipoClase();
+
+            Assert.Equal(new[] { "010100", "010200" }, arbol.Select(l => l.protConcursoClase.CODIGO_INTERNO));
+            Assert.Equal("010201", Assert.Single(arbol[1].hijos).protConcursoClase.CODIGO_INTERNO);
         }
 
         [Fact]
@@ -164,6 +214,12 @@ namespace Proteo.Tests
             List<dsCaracteristicaInforme> caracteristicas = new List<dsCaracteristicaInforme>();
             Assert.Equal(3, new mapeadorArticuloInforme().ObtenerArticulos(ref caracteristicas, "", mapeadorArticuloInforme.ESTADO_ARTICULO.TODOS).Count);
             Assert.Contains(caracteristicas, c => c.CODIGO_ARTICULO == codigo && c.VALOR == "3;Gris");
+
+            // Sin característica de importe en el cuestionario los artículos salen igual, con el precio vacío.
+            ClaseGlobal.Global_PROT_DEF_CUESTIONARIOS.ForEach(c => c.IMPORTEGEBAC = 0);
+            Assert.All(new mapeadorArticulo().ObtenerArticulos(Enumerador.eFiltroEstadoArticulo.TODOS), a => Assert.Equal("", a.PRECIO));
+            Assert.Equal(3, new mapeadorArticulo().ObtenerArticulosNiveles(Enumerador.eFiltroEstadoArticulo.TODOS).Count);
+            Assert.Single(new mapeadorArticulo().ObtenerArticulo(codigo));
         }
     }
 }

@@ -93,6 +93,9 @@ namespace nuevoProteo.Proteo.Arquitectura.clases
                 case RESULTADO_IMPORTACION.OK:
                     resultadoValidacion = @"Importación realizada con éxito.";
                     break;
+                case RESULTADO_IMPORTACION.OK_PARCIAL:
+                    resultadoValidacion = @"Se ha realizado la importación de forma parcial. Revise la información importada.";
+                    break;
                 case RESULTADO_IMPORTACION.OK_CERRARCONTEXTO:
                     resultadoValidacion = @"Se ha realizado la importación, pero hay archivos temporales que no han sido cerrados al finalizar el proceso.";
                     break;

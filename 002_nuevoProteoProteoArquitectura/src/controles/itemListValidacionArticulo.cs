@@ -70,7 +70,7 @@ namespace nuevoProteo.Proteo.Arquitectura.controles
                     List<Proteo.Arquitectura.clases.objetos.caracteristicaValidacion.stValidacion> listaValidaciones = caracteristicaValidacion.listaValidaciones;
                     if ((listaValidaciones != null) && (listaValidaciones.Count<Proteo.Arquitectura.clases.objetos.caracteristicaValidacion.stValidacion>() > 0))
                     {
-                        str = str + string.Format("ERROR:", caracteristicaValidacion.caracteristi.codigo_caracteristica, caracteristicaValidacion.descripcion) + Environment.NewLine;
+                        str = str + string.Format("ERROR: Característica {0}-{1}:", caracteristicaValidacion.caracteristi.codigo_caracteristica, caracteristicaValidacion.descripcion) + Environment.NewLine;
                         str = str + this.formatearListaDeValidaciones(caracteristicaValidacion.listaValidaciones);
                     }
                     else

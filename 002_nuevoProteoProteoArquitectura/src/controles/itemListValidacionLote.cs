@@ -58,7 +58,7 @@ namespace nuevoProteo.Proteo.Arquitectura.controles
                         {
                             List<articuloValidacion> lstArticulosValidados = new List<articuloValidacion>();
 
-                            lstArticulosValidados = _lstArticulosValidados.FindAll(x => x.articuloV.secuencial.Split('.')[0] == codarticulo).FindAll(y => y.articuloV.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto) == false).ToList();
+                            lstArticulosValidados = _lstArticulosValidados.FindAll(y => y.articuloV.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto) == false).ToList();
 
                             if (lstArticulosValidados.Count == 0)
                             {

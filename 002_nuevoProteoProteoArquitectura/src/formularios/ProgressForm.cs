@@ -8,7 +8,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
 
     public class ProgressForm : Form
     {
-        private static System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+        private System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
         private int tiempoDeEspera;
         private IContainer components;
         private Label label1;
@@ -44,6 +44,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             timer.Start();
             timer.Interval = 30;
             this.progressBar2.Maximum = 100;
+            timer.Tick -= new EventHandler(this.timer1_Tick);
             timer.Tick += new EventHandler(this.timer1_Tick);
         }
 
@@ -62,6 +63,8 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
                 (form = this).tiempoDeEspera = (num = form.tiempoDeEspera) + 1;
                 if (num > 5)
                 {
+                    timer.Stop();
+                    this.tiempoDeEspera = 0;
                     base.Hide();
                 }
             }
@@ -75,7 +78,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             if (!screen.Primary)
             {
                 int x = screen.Bounds.Left + (((screen.Bounds.Right - screen.Bounds.Left) / 2) - (base.Width / 2));
-                int y = (screen.Bounds.Bottom / 2) - (base.Height / 2);
+                int y = screen.Bounds.Top + (((screen.Bounds.Bottom - screen.Bounds.Top) / 2) - (base.Height / 2));
                 base.StartPosition = FormStartPosition.Manual;
                 base.Location = new Point(x, y);
             }
@@ -94,6 +97,10 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();
+            }
+            if (disposing)
+            {
+                timer.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -129,15 +129,8 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
         /// <param name="valorProgreso">Valor de la barra de progreso.</param>
         private void gbContenedorSecundario_pbEstadoImportacion_actualizarInfo(string informacion, int valorProgreso)
         {
-            if (Cursor.Current == Cursors.WaitCursor)
-            {
-                Cursor.Current = Cursors.Default;
-            }
-            else
-            {
-                //El mouse debe estar apuntando a WAIT ya que está procesándose -los que llaman a este evento-.
-                Cursor.Current = Cursors.WaitCursor;
-            }
+            //El mouse debe estar apuntando a WAIT ya que está procesándose -los que llaman a este evento-.
+            Cursor.Current = Cursors.WaitCursor;
             this.gbContenedorSecundario_pbEstadoImportacion.Value = valorProgreso;
             this.gbContenedorSecundario_lblGradoAvance.Text = String.Format("{0} {1}", Convert.ToInt32(valorProgreso), "%");
             this.gbContenedorSecundario.Text = informacion;
@@ -151,15 +144,8 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
         /// <param name="informacion">Información a mostrar -en label- al usuario.</param>
         private void gbContenedorSecundario_pbEstadoImportacion_actualizarInfo(string informacion)
         {
-            if (Cursor.Current == Cursors.WaitCursor)
-            {
-                Cursor.Current = Cursors.Default;
-            }
-            else
-            {
-                //El mouse debe estar apuntando a WAIT ya que está procesándose -los que llaman a este evento-.
-                Cursor.Current = Cursors.WaitCursor;
-            }
+            //El mouse debe estar apuntando a WAIT ya que está procesándose -los que llaman a este evento-.
+            Cursor.Current = Cursors.WaitCursor;
             this.gbContenedorSecundario.Text = informacion;
             this.Refresh();                   
         }        

@@ -117,7 +117,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
                                                     a.protConcursoClase.CODIGO_INTERNO == loteViewModel.protConcursoClase.CODIGO_INTERNO ||
                                                     a.hijos.Any(b =>
                                                             b.protConcursoClase.CODIGO_INTERNO == loteViewModel.protConcursoClase.CODIGO_INTERNO ||
-                                                            b.hijos.Any(c => c.protConcursoClase.CODIGO_INTERNO == loteViewModel.protConcursoClase.CODIGO_INTERNO))))
+                                                            (b.hijos != null && b.hijos.Any(c => c.protConcursoClase.CODIGO_INTERNO == loteViewModel.protConcursoClase.CODIGO_INTERNO)))))
                         {
                             objListaResultado.Add(loteViewModel);
                         }

@@ -146,7 +146,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                 { a.CUES_CODIGO, a.CARA_CODIGO }).ToList();
 
                 List<PROT_CARACTERISTICA> lstCaract = new List<PROT_CARACTERISTICA>();
-                if(ClaseGlobal.Global_PROT_DEF_CUESTIONARIOS == null) lstCaract = new constructorNegocio<PROT_CARACTERISTICA>(AppManager.acuerdoMarco).ObtenerDatos<PROT_CARACTERISTICA>().DistinctBy(a => a.CODIGO).ToList();
+                if(ClaseGlobal.Global_PROT_CARACTERISTICAS == null) lstCaract = new constructorNegocio<PROT_CARACTERISTICA>(AppManager.acuerdoMarco).ObtenerDatos<PROT_CARACTERISTICA>().DistinctBy(a => a.CODIGO).ToList();
                 else lstCaract = ClaseGlobal.Global_PROT_CARACTERISTICAS.DistinctBy(a => a.CODIGO).ToList();
 
                 var lstinner = from cues in lstCues join carac in lstCaract on cues.CARA_CODIGO equals carac.CODIGO
@@ -379,7 +379,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                         break;
 
                 }
-                stCaracteristicas stCaract = lstCarArt.FirstOrDefault(a => a.Importegebac == 1);
+                stCaracteristicas stCaract = lstCarArt.DefaultIfEmpty(new stCaracteristicas(string.Empty, 1)).FirstOrDefault(a => a.Importegebac == 1);
                 string valor_caract = string.Empty;
                 if (stCaract.Valor_Caracteristica.IndexOf(";") == -1)
                 {
@@ -481,7 +481,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                                 estado = "No revisado";
                                 break;
                         }
-                        stCaracteristicas stCaract = lstCarArt.FirstOrDefault(a => a.Importegebac
+                        stCaracteristicas stCaract = lstCarArt.DefaultIfEmpty(new stCaracteristicas(string.Empty, 1)).FirstOrDefault(a => a.Importegebac
                                             == 1);
 
 
@@ -672,7 +672,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                                 estado = "No revisado";
                                 break;
                         }
-                        stCaracteristicas stCaract = lstCarArt.FirstOrDefault(a => a.Importegebac
+                        stCaracteristicas stCaract = lstCarArt.DefaultIfEmpty(new stCaracteristicas(string.Empty, 1)).FirstOrDefault(a => a.Importegebac
                                             == 1);
 
 

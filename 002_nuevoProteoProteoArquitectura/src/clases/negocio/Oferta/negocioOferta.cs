@@ -185,7 +185,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta
             }
             finally
             {
-                if (lstResultados.All(a => a))
+                if (lstResultados.Any() && lstResultados.All(a => a))
                     retorno = Enumerador.ResultadoGeneracionOferta.resultadoGeneracionOfertaOK;
                 else if (lstResultados.Any(a => a))
                     retorno = Enumerador.ResultadoGeneracionOferta.resultadoGeneracionOfertaErrorParcial;
@@ -376,7 +376,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta
                     articuloOferta.DESLARGA = nm.DESCRIPCION;
 
                     List<ARTICULO> lstArticulos = listaArticulosCorrectosAux.ARTICULO.Concat(listaArticulosIncompletosAux.ARTICULO).ToList();
-                    articuloOferta.SECUENCIAL = ((lstArticulos.Max(a => Convert.ToInt32(a.SECUENCIAL))) + 1).ToString();
+                    articuloOferta.SECUENCIAL = ((lstArticulos.Select(a => Convert.ToInt32(a.SECUENCIAL)).DefaultIfEmpty(0).Max()) + 1).ToString();
 
                     articuloOferta.CUESTION = lstCuestionariosFicticios;
                     articuloOferta.CLAVECONCURSO = AppManager.acuerdoMarco.CONC_NUMERO;

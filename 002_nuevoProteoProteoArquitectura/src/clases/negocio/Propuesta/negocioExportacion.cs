@@ -45,6 +45,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
 
             try
             {
+                _pasoRealizado = 0;
                 generandoEventoDeNotificacionDeAvance(); //empieza la operación
     
                 String archivoTemporalComprimido = Path.Combine(directorioExportacion, String.Format("{0}.zip", nombreFichero));

@@ -274,7 +274,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                 directorioDestino = new DirectoryInfo(new negocioPropuesta(_concurso, Application.StartupPath).obtenerDirectorioDePropuesta());
                 directorioExportable = new DirectoryInfo(directorioDestino.FullName);
                 directorioDePropuestas = directorioDestino.Parent;
-                proteoExportable = new FileInfo(ficheroExportable);
+                FileInfo ficheroOrigen = new FileInfo(ficheroExportable);
                 generandoEventoDeNotificacionDeAvance();
                 bool bEjecucionBACKUPOK = crearCopiaDeSeguridad();
                 generandoEventoDeNotificacionDeAvance();
@@ -286,9 +286,9 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                     System.Threading.Thread.Sleep(500);
                     directorioDestino = new DirectoryInfo(directorioDestino + EXTENSION_TMP);
                     // Transportamos el fichero Proteo Exportable al directorio "Propuestas"
-                    File.Copy(ficheroExportable, Path.Combine(directorioDePropuestas.FullName, proteoExportable.Name), true);
+                    File.Copy(ficheroExportable, Path.Combine(directorioDePropuestas.FullName, ficheroOrigen.Name), true);
                     System.Threading.Thread.Sleep(500);
-                    proteoExportable = new FileInfo(Path.Combine(directorioDePropuestas.FullName, proteoExportable.Name));
+                    proteoExportable = new FileInfo(Path.Combine(directorioDePropuestas.FullName, ficheroOrigen.Name));
                     // Copiamos el fichero Proteo Exportable a un ".zip" en el directorio de destino
                     File.Copy(proteoExportable.FullName, directorioExportable.FullName + EXTENSION_ZIP, true);
                     System.Threading.Thread.Sleep(500);
@@ -438,7 +438,6 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                         else
                         {
                             resultado = Enumerador.RESULTADO_IMPORTACION.OK_CERRARCONTEXTO;
-                            rollbackContexto();
                         }
                         _detalleDeOperaciones.Add("Fin tratamiento de reemplazo.");
 
@@ -589,7 +588,6 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                         else
                         {
                             resultado = Enumerador.RESULTADO_IMPORTACION.OK_CERRARCONTEXTO;
-                            rollbackContexto();
                         }
                         generandoEventoDeNotificacionDeAvance();
                     }
@@ -744,7 +742,6 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                         else
                         {
                             resultado = Enumerador.RESULTADO_IMPORTACION.OK_CERRARCONTEXTO;
-                            rollbackContexto();
                         }
                         generandoEventoDeNotificacionDeAvance();
                     }
@@ -859,7 +856,6 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                                         repetidos++;
                                     }
                                 }
-                                separados = añadirArticulos.Count();
                                 // Actualizamos el valor secuencial de cada artículo a su valor real
                                 for (int i = 0; i < añadirArticulos.Count(); i++)
                                 {
@@ -902,7 +898,6 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                         else
                         {
                             resultado = Enumerador.RESULTADO_IMPORTACION.OK_CERRARCONTEXTO;
-                            rollbackContexto();
                         }
                         generandoEventoDeNotificacionDeAvance();
                     }

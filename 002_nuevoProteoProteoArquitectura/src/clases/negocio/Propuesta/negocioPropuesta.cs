@@ -358,12 +358,11 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
             Enumerador.ResultadoCopiarPegar respuesta;
             try
             {
-                int numeroMaximoDeArticulos = new negocioConcursoClases(this._concurso).ConcursoClaseNumeroMaximoArticulos(int.Parse(codCuestionarioDestino), this._lote);
-
                 if (articulosOrigen == null || !articulosOrigen.Any() || String.IsNullOrEmpty(codCuestionarioDestino) || articulosDestino.Count() > 0)
                 {
                     return Enumerador.ResultadoCopiarPegar.copiadoPegadoNoPosible;
                 }
+                int numeroMaximoDeArticulos = new negocioConcursoClases(this._concurso).ConcursoClaseNumeroMaximoArticulos(int.Parse(codCuestionarioDestino), this._lote);
                 if (numeroMaximoDeArticulos > 0 && (numeroMaximoDeArticulos < articulosOrigen.Count()))
                 {
                     return Enumerador.ResultadoCopiarPegar.superadoNumeroMaximoArticulos;
@@ -492,14 +491,13 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
             Enumerador.ResultadoCopiarPegar respuesta;
             try
             {
-                string codCuestionarioDestino = articulosDestino.First().caracteristicas.First().codigo_cuestionario;
-
-                int numeroMaximoDeArticulos = new negocioConcursoClases(this._concurso).ConcursoClaseNumeroMaximoArticulos(int.Parse(codCuestionarioDestino), this._lote);
-
                 if (articulosOrigen == null || !articulosOrigen.Any() || (articulosDestino == null || !articulosDestino.Any()))
                 {
                     return Enumerador.ResultadoCopiarPegar.copiadoPegadoNoPosible;
                 }
+                string codCuestionarioDestino = articulosDestino.First().caracteristicas.First().codigo_cuestionario;
+
+                int numeroMaximoDeArticulos = new negocioConcursoClases(this._concurso).ConcursoClaseNumeroMaximoArticulos(int.Parse(codCuestionarioDestino), this._lote);
                 if (numeroMaximoDeArticulos > 0 && (numeroMaximoDeArticulos < (articulosOrigen.Count() + articulosDestino.Count())))
                 {
                     return Enumerador.ResultadoCopiarPegar.superadoNumeroMaximoArticulos;
@@ -865,6 +863,14 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                                             intervalo = intervalo_max && intervalo_min ? true : false;
 
                                             #endregion
+                                        }
+                                        else
+                                        {
+                                            validacionresultado.Add(new caracteristicaValidacion.stValidacion()
+                                            {
+                                                sPROPIEDAD = carac.etiqueta + ": ",
+                                                sVALOR = "El valor debe ser numérico"
+                                            });
                                         }
 
                                         if (!longitud_car)
