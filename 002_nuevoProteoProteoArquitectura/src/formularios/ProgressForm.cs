@@ -53,15 +53,11 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             this.progressBar2.Visible = true;
             if (this.progressBar2.Value < 100)
             {
-                ProgressBar bar2;
-                (bar2 = this.progressBar2).Value = bar2.Value + 1;
+                this.progressBar2.Value++;
             }
             else
             {
-                ProgressForm form;
-                int num;
-                (form = this).tiempoDeEspera = (num = form.tiempoDeEspera) + 1;
-                if (num > 5)
+                if (this.tiempoDeEspera++ > 5)
                 {
                     timer.Stop();
                     this.tiempoDeEspera = 0;

@@ -354,7 +354,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                 var lstAllCaract = from caractArticulo in articulo.caracteristicas
                                    join caract in lstCarac on int.Parse(caractArticulo.codigo_caracteristica) equals caract.CODIGO
                                    join cues in lstCues on new { CA = int.Parse(caractArticulo.codigo_caracteristica), CU = int.Parse(caractArticulo.codigo_cuestionario) }
-                                                           equals new { CA = (int)cues.CARA_CODIGO, CU = (int)cues.CUES_CODIGO }
+                                                           equals new { CA = cues.CARA_CODIGO, CU = cues.CUES_CODIGO }
 
                                    select new { caractArticulo.valor_caracteristica, caractArticulo.codigo_cuestionario, caract.CODIGO, caract.DESCRIPCION, importegebac = cues.IMPORTEGEBAC };
 
@@ -459,7 +459,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                         var lstAllCaract = from caractArticulo in articulo.caracteristicas
                                            join caract in lstCarac on int.Parse(caractArticulo.codigo_caracteristica) equals caract.CODIGO
                                            join cues in lstCues on new { CA = int.Parse(caractArticulo.codigo_caracteristica), CU = int.Parse(caractArticulo.codigo_cuestionario) }
-                                                                   equals new { CA = (int)cues.CARA_CODIGO, CU = (int)cues.CUES_CODIGO }
+                                                                   equals new { CA = cues.CARA_CODIGO, CU = cues.CUES_CODIGO }
 
                                            select new { caractArticulo.valor_caracteristica, caractArticulo.codigo_cuestionario, caract.CODIGO, caract.DESCRIPCION, importegebac= cues.IMPORTEGEBAC };
 
@@ -651,7 +651,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                         var lstAllCaract = from caractArticulo in articulo.caracteristicas
                                            join caract in lstCarac on int.Parse(caractArticulo.codigo_caracteristica) equals caract.CODIGO
                                            join cues in lstCues on new { CA = int.Parse(caractArticulo.codigo_caracteristica), CU = int.Parse(caractArticulo.codigo_cuestionario) }
-                                                                   equals new { CA = (int)cues.CARA_CODIGO, CU = (int)cues.CUES_CODIGO }
+                                                                   equals new { CA = cues.CARA_CODIGO, CU = cues.CUES_CODIGO }
                                            select new { caractArticulo.valor_caracteristica, caractArticulo.codigo_cuestionario, caract.CODIGO, caract.DESCRIPCION, cues.IMPORTEGEBAC };
 
                                         var lstCarArt = from caracArt in lstAllCaract
