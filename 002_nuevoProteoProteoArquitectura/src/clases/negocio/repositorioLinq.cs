@@ -27,28 +27,24 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio
 
         public List<T> ObtenerDatos<T>() where T : class, new()
         {
-            FicherosManager objeto = new FicherosManager();
-            List<T> listaObjetos = new List<T>();
-            listaObjetos = objeto.obtenerXML<T>(_rutaArchivoXMLEncriptado, _rutaArchivoXMLDesencriptado).ToList();
-            return listaObjetos;
+            FicherosManager ficherosManager = new FicherosManager();
+            return ficherosManager.obtenerXML<T>(_rutaArchivoXMLEncriptado, _rutaArchivoXMLDesencriptado).ToList();
         }
 
         public List<T> ObtenerDatosFiltrados<T>(Func<T, Boolean> filtro) where T : class, new()
         {
-            FicherosManager objeto = new FicherosManager();
-            List<T> listaObjetos = new List<T>();
-            listaObjetos = objeto.obtenerXML<T>(_rutaArchivoXMLEncriptado, _rutaArchivoXMLDesencriptado).Where(filtro).ToList();
-            return listaObjetos;
+            FicherosManager ficherosManager = new FicherosManager();
+            return ficherosManager.obtenerXML<T>(_rutaArchivoXMLEncriptado, _rutaArchivoXMLDesencriptado).Where(filtro).ToList();
         }
 
         public Boolean GuardarDatos<T>(T entidad) where T : class, new()
         {
             try
             {
-                FicherosManager objeto = new FicherosManager();
+                FicherosManager ficherosManager = new FicherosManager();
                 List<T> listaObjetos = new List<T>();
                 listaObjetos.Add(entidad);
-                return objeto.generarXML<T>(listaObjetos, _rutaArchivoXMLDesencriptado, _rutaArchivoXMLEncriptado);
+                return ficherosManager.generarXML<T>(listaObjetos, _rutaArchivoXMLDesencriptado, _rutaArchivoXMLEncriptado);
             }
             catch (Exception)
             {
@@ -60,8 +56,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio
         {
             try
             {
-                FicherosManager objeto = new FicherosManager();
-                return objeto.generarXML<T>(listaElementos, _rutaArchivoXMLDesencriptado, _rutaArchivoXMLEncriptado);
+                FicherosManager ficherosManager = new FicherosManager();
+                return ficherosManager.generarXML<T>(listaElementos, _rutaArchivoXMLDesencriptado, _rutaArchivoXMLEncriptado);
             }
             catch (Exception)
             {

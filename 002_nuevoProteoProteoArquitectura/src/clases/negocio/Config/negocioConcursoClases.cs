@@ -35,11 +35,11 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
                 {
                     if(ClaseGlobal.Global_PROT_CONCURSO_CLASES == null)
                     {
-                        objlstLotes = ObtenerDatosFiltrados<PROT_CONCURSO_CLASES>(l => l.NO_MOSTRAR == 0).OrderBy(x => x.CODIGO_INTERNO).ToList();
+                        objlstLotes = ObtenerDatosFiltrados<PROT_CONCURSO_CLASES>(l => l.NO_MOSTRAR == (int)Enumerador.enumNoMostrar.MOSTRAR).OrderBy(x => x.CODIGO_INTERNO).ToList();
                     }
                     else
                     {
-                        objlstLotes = ClaseGlobal.Global_PROT_CONCURSO_CLASES.Where(l => l.NO_MOSTRAR == 0).OrderBy(x => x.CODIGO_INTERNO).ToList();
+                        objlstLotes = ClaseGlobal.Global_PROT_CONCURSO_CLASES.Where(l => l.NO_MOSTRAR == (int)Enumerador.enumNoMostrar.MOSTRAR).OrderBy(x => x.CODIGO_INTERNO).ToList();
                     }
                     
                 }
@@ -57,9 +57,9 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
                
 
                 //Se convierten los lotes en un viewmodel
-                objListLotes = objlstLotes.Select(objlstTipoSubtipoClase => new LotesViewModel()
+                objListLotes = objlstLotes.Select(concursoClase => new LotesViewModel()
                 {
-                    protConcursoClase = objlstTipoSubtipoClase
+                    protConcursoClase = concursoClase
                 }).ToList();
 
 
@@ -170,11 +170,11 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
                 {
                     if (ClaseGlobal.Global_PROT_CONCURSO_CLASES == null)
                     {
-                        objlstLotes = ObtenerDatosFiltrados<PROT_CONCURSO_CLASES>(l => l.NO_MOSTRAR == 0).OrderBy(x => x.CODIGO_INTERNO).ToList();
+                        objlstLotes = ObtenerDatosFiltrados<PROT_CONCURSO_CLASES>(l => l.NO_MOSTRAR == (int)Enumerador.enumNoMostrar.MOSTRAR).OrderBy(x => x.CODIGO_INTERNO).ToList();
                     }
                     else
                     {
-                        objlstLotes = ClaseGlobal.Global_PROT_CONCURSO_CLASES.Where(l => l.NO_MOSTRAR == 0).OrderBy(x => x.CODIGO_INTERNO).ToList();
+                        objlstLotes = ClaseGlobal.Global_PROT_CONCURSO_CLASES.Where(l => l.NO_MOSTRAR == (int)Enumerador.enumNoMostrar.MOSTRAR).OrderBy(x => x.CODIGO_INTERNO).ToList();
                     }
 
                 }
@@ -192,9 +192,9 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
 
 
                 //Se convierten los lotes en un viewmodel
-                objListLotes = objlstLotes.Select(objlstTipoSubtipoClase => new LotesViewModel()
+                objListLotes = objlstLotes.Select(concursoClase => new LotesViewModel()
                 {
-                    protConcursoClase = objlstTipoSubtipoClase
+                    protConcursoClase = concursoClase
                 }).ToList();                
                 
             }
@@ -221,17 +221,17 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
 
                 if (ClaseGlobal.Global_PROT_CONCURSO_CLASES == null)
                 {
-                    objlstLotes = ObtenerDatosFiltrados<PROT_CONCURSO_CLASES>(l => l.NO_MOSTRAR == 0).OrderBy(x => x.CODIGO_INTERNO).ToList();
+                    objlstLotes = ObtenerDatosFiltrados<PROT_CONCURSO_CLASES>(l => l.NO_MOSTRAR == (int)Enumerador.enumNoMostrar.MOSTRAR).OrderBy(x => x.CODIGO_INTERNO).ToList();
                 }
                 else
                 {
-                    objlstLotes = ClaseGlobal.Global_PROT_CONCURSO_CLASES.Where(l => l.NO_MOSTRAR == 0).OrderBy(x => x.CODIGO_INTERNO).ToList();
+                    objlstLotes = ClaseGlobal.Global_PROT_CONCURSO_CLASES.Where(l => l.NO_MOSTRAR == (int)Enumerador.enumNoMostrar.MOSTRAR).OrderBy(x => x.CODIGO_INTERNO).ToList();
                 }
 
                 //Se convierten los lotes en un viewmodel
-                objList = objlstLotes.Select(objlstTipoSubtipoClase => new LotesViewModel()
+                objList = objlstLotes.Select(concursoClase => new LotesViewModel()
                 {
-                    protConcursoClase = objlstTipoSubtipoClase
+                    protConcursoClase = concursoClase
                 }).ToList();
 
 
@@ -310,8 +310,6 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
         /// <returns></returns>
         public static string obtenerDescriptivo(PROT_CONCURSO_CLASES concursoClase)
         {
-            string resultado = string.Empty;
-
             return string.Format(DESCRIPTIVO_CLASE, concursoClase.CODIGO_INTERNO, concursoClase.DESCRIPCION);
         }
         public static string formatearCodigoInterno(string codigoInterno)

@@ -175,7 +175,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
         /// <returns></returns>
         public List<dsTiposXAM> getTiposXAM()
         {
-            List<dsTiposXAM> lstPCC = new List<dsTiposXAM>();
+            List<dsTiposXAM> lstTiposXAM = new List<dsTiposXAM>();
             try
             {
                 new negocioConcursoClases(AppManager.acuerdoMarco).obtenerTipoSubtipoClase(true).ForEach(ptc =>
@@ -185,7 +185,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                         ptc.protConcursoClase.CODIGO_INTERNO,
                         ptc.protConcursoClase.CUES_CODIGO,
                         ptc.protConcursoClase.DESCRIPCION);
-                    lstPCC.Add(item);
+                    lstTiposXAM.Add(item);
 
                     ptc.hijos.ForEach(hijo =>
                     {
@@ -194,7 +194,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                            hijo.protConcursoClase.CODIGO_INTERNO,
                            hijo.protConcursoClase.CUES_CODIGO,
                            hijo.protConcursoClase.DESCRIPCION);
-                        lstPCC.Add(itemHijo);
+                        lstTiposXAM.Add(itemHijo);
 
                         hijo.hijos.ForEach(nieto =>
                         {
@@ -203,11 +203,11 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                                nieto.protConcursoClase.CODIGO_INTERNO,
                                nieto.protConcursoClase.CUES_CODIGO,
                                nieto.protConcursoClase.DESCRIPCION);
-                            lstPCC.Add(itemNieto);
+                            lstTiposXAM.Add(itemNieto);
                         });
                     });
                 });
-                return lstPCC;
+                return lstTiposXAM;
             }
             catch (Exception)
             {
@@ -305,7 +305,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                         }
                         else if (soloCorrectos && !soloIncorrectos) //solo corectos
                         {
-                            if (articulo.resultado_validacion.Equals(1))
+                            if (articulo.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto))
                             {
                                 lstArticulosInfo.Add(dsArticulosinfo);
                                 caracteristicas.AddRange(lstCarArt);
@@ -313,8 +313,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                         }
                         else if (soloIncorrectos && !soloCorrectos) // solo erroneos
                         {
-                            if (articulo.resultado_validacion.Equals(2) ||
-                                articulo.resultado_validacion.Equals(0))
+                            if (articulo.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloValidadoResultadoIncompleto) ||
+                                articulo.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloNOValidado))
                             {
                                 lstArticulosInfo.Add(dsArticulosinfo);
                                 caracteristicas.AddRange(lstCarArt);
@@ -359,27 +359,27 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                                    select new { caractArticulo.valor_caracteristica, caractArticulo.codigo_cuestionario, caract.CODIGO, caract.DESCRIPCION, importegebac = cues.IMPORTEGEBAC };
 
                 var lstCarArt = from caracArt in lstAllCaract
-                                where (caracArt.importegebac == 1) select new stCaracteristicas(caracArt.valor_caracteristica, caracArt.importegebac);
+                                where (caracArt.importegebac == (int)Enumerador.ImporteGBAC.Si) select new stCaracteristicas(caracArt.valor_caracteristica, caracArt.importegebac);
 
-                var Estado = articulo.resultado_validacion;
+                var resultadoValidacion = articulo.resultado_validacion;
                 string estado = "";
-                switch (Estado)
+                switch (resultadoValidacion)
                 {
-                    case 1:
+                    case (int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto:
                         estado = "Revisado correcto";
                         break;
-                    case 2:
+                    case (int)articulo.enumResultado_validacion.articuloValidadoResultadoIncompleto:
                         estado = "Revisado incorrecto";
                         break;
-                    case 0:
+                    case (int)articulo.enumResultado_validacion.articuloNOValidado:
                         estado = "No revisado";
                         break;
                     default:
-                        estado = Convert.ToString(Estado);
+                        estado = Convert.ToString(resultadoValidacion);
                         break;
 
                 }
-                stCaracteristicas stCaract = lstCarArt.DefaultIfEmpty(new stCaracteristicas(string.Empty, 1)).FirstOrDefault(a => a.Importegebac == 1);
+                stCaracteristicas stCaract = lstCarArt.DefaultIfEmpty(new stCaracteristicas(string.Empty, (int)Enumerador.ImporteGBAC.Si)).FirstOrDefault(a => a.Importegebac == (int)Enumerador.ImporteGBAC.Si);
                 string valor_caract = string.Empty;
                 if (stCaract.Valor_Caracteristica.IndexOf(";") == -1)
                 {
@@ -396,7 +396,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                     articulo.secuencial,
                     articulo.descripcion_corta,
                     articulo.descripcion_larga,
-                    estado.ToString(),
+                    estado,
                     valor_caract);
 
                 lstArticulosInfo.Add(dsArticulosinfo);
@@ -439,10 +439,10 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                     switch (estadoArticulos)
                     {
                         case Enumerador.eFiltroEstadoArticulo.ERRONEOS:
-                            lstArticulos = ficheroLotes.articulos.Where(a => a.resultado_validacion == 2 | a.resultado_validacion == 0).ToList();
+                            lstArticulos = ficheroLotes.articulos.Where(a => a.resultado_validacion == (int)articulo.enumResultado_validacion.articuloValidadoResultadoIncompleto | a.resultado_validacion == (int)articulo.enumResultado_validacion.articuloNOValidado).ToList();
                             break;
                         case Enumerador.eFiltroEstadoArticulo.CORRECTOS:
-                            lstArticulos = ficheroLotes.articulos.Where(a => a.resultado_validacion == 1).ToList();
+                            lstArticulos = ficheroLotes.articulos.Where(a => a.resultado_validacion == (int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto).ToList();
                             break;
                         case Enumerador.eFiltroEstadoArticulo.TODOS:
                             lstArticulos = ficheroLotes.articulos;
@@ -464,25 +464,25 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                                            select new { caractArticulo.valor_caracteristica, caractArticulo.codigo_cuestionario, caract.CODIGO, caract.DESCRIPCION, importegebac= cues.IMPORTEGEBAC };
 
                         var lstCarArt = from caracArt in lstAllCaract
-                                        where (caracArt.importegebac == 1)
+                                        where (caracArt.importegebac == (int)Enumerador.ImporteGBAC.Si)
                                         select new stCaracteristicas(caracArt.valor_caracteristica, caracArt.importegebac);
 
-                        var Estado = articulo.resultado_validacion;
+                        var resultadoValidacion = articulo.resultado_validacion;
                         string estado = "";
-                        switch (Estado)
+                        switch (resultadoValidacion)
                         {
-                            case 1:
+                            case (int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto:
                                 estado = "Revisado correcto";
                                 break;
-                            case 2:
+                            case (int)articulo.enumResultado_validacion.articuloValidadoResultadoIncompleto:
                                 estado = "Revisado incorrecto";
                                 break;
-                            case 0:
+                            case (int)articulo.enumResultado_validacion.articuloNOValidado:
                                 estado = "No revisado";
                                 break;
                         }
-                        stCaracteristicas stCaract = lstCarArt.DefaultIfEmpty(new stCaracteristicas(string.Empty, 1)).FirstOrDefault(a => a.Importegebac
-                                            == 1);
+                        stCaracteristicas stCaract = lstCarArt.DefaultIfEmpty(new stCaracteristicas(string.Empty, (int)Enumerador.ImporteGBAC.Si)).FirstOrDefault(a => a.Importegebac
+                                            == (int)Enumerador.ImporteGBAC.Si);
 
 
                         string valor_caract = string.Empty;
@@ -502,7 +502,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                             articulo.secuencial,
                             articulo.descripcion_corta,
                             articulo.descripcion_larga,
-                            estado.ToString(),
+                            estado,
                             valor_caract);
                                 
                         lstArticulosInfo.Add(dsArticulosinfo);
@@ -541,30 +541,29 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                 List<PROT_CONCURSO_CLASES> lstConcCla = null;
 
                 if (ClaseGlobal.Global_PROT_CONCURSO_CLASES == null) lstConcCla = new constructorNegocio<PROT_CONCURSO_CLASES>(AppManager.acuerdoMarco)
-                            .ObtenerDatosFiltrados<PROT_CONCURSO_CLASES>(l => l.NO_MOSTRAR == 0).OrderBy(x => x.CODIGO_INTERNO).ToList();
-                else lstConcCla = ClaseGlobal.Global_PROT_CONCURSO_CLASES.Where(l => l.NO_MOSTRAR == 0).OrderBy(x => x.CODIGO_INTERNO).ToList();
+                            .ObtenerDatosFiltrados<PROT_CONCURSO_CLASES>(l => l.NO_MOSTRAR == (int)Enumerador.enumNoMostrar.MOSTRAR).OrderBy(x => x.CODIGO_INTERNO).ToList();
+                else lstConcCla = ClaseGlobal.Global_PROT_CONCURSO_CLASES.Where(l => l.NO_MOSTRAR == (int)Enumerador.enumNoMostrar.MOSTRAR).OrderBy(x => x.CODIGO_INTERNO).ToList();
                 
                 string patronTIPO = @"^[0-9]{2}[0]{4}$";
                 string patronSUBTIPO = @"^[0-9]{4}[0]{2}$";
                 string patronCLASE = @"^[0-9]{6}$";
 
-                bool hijos, biznietos;
+                bool hayTipos, haySubtipos;
 
-                hijos = lstConcCla.Any(l => Regex.IsMatch(l.CODIGO_INTERNO.ToString(), patronTIPO.ToString()));
-                biznietos = lstConcCla.Any(l => Regex.IsMatch(l.CODIGO_INTERNO.ToString(), patronSUBTIPO.ToString())&&!Regex.IsMatch(l.CODIGO_INTERNO.ToString(), patronTIPO.ToString()));
-                var hnietos = lstConcCla.Any(l => Regex.IsMatch(l.CODIGO_INTERNO.ToString(), patronCLASE.ToString())&&!Regex.IsMatch(l.CODIGO_INTERNO.ToString(), patronSUBTIPO.ToString()));
+                hayTipos = lstConcCla.Any(l => Regex.IsMatch(l.CODIGO_INTERNO, patronTIPO));
+                haySubtipos = lstConcCla.Any(l => Regex.IsMatch(l.CODIGO_INTERNO, patronSUBTIPO)&&!Regex.IsMatch(l.CODIGO_INTERNO, patronTIPO));
 
                 Enumerador.NivelesAM NvlAM = Enumerador.NivelesAM.ERROR;
 
-                if (Regex.IsMatch(lstPropuesta.FirstOrDefault().lote, patronTIPO.ToString()))
+                if (Regex.IsMatch(lstPropuesta.FirstOrDefault().lote, patronTIPO))
                 {
                     NvlAM = Enumerador.NivelesAM.TIPO;
                 }
-                else if (Regex.IsMatch(lstPropuesta.FirstOrDefault().lote, patronSUBTIPO.ToString())&&!Regex.IsMatch(lstPropuesta.FirstOrDefault().lote, patronTIPO.ToString()))
+                else if (Regex.IsMatch(lstPropuesta.FirstOrDefault().lote, patronSUBTIPO)&&!Regex.IsMatch(lstPropuesta.FirstOrDefault().lote, patronTIPO))
                 {
                     NvlAM = Enumerador.NivelesAM.SUBTIPO;
                 }
-                else if (Regex.IsMatch(lstPropuesta.FirstOrDefault().lote, patronCLASE.ToString()) && !Regex.IsMatch(lstPropuesta.FirstOrDefault().lote, patronSUBTIPO.ToString()))
+                else if (Regex.IsMatch(lstPropuesta.FirstOrDefault().lote, patronCLASE) && !Regex.IsMatch(lstPropuesta.FirstOrDefault().lote, patronSUBTIPO))
                 {
                     NvlAM = Enumerador.NivelesAM.CLASE;
                 }              
@@ -573,7 +572,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                 {
                     PROT_CONCURSO_CLASES clases = ClaseGlobal.Global_PROT_CONCURSO_CLASES.FirstOrDefault(a => a.CODIGO_INTERNO == ficheroLotes.lote);
 
-                    PROT_CONCURSO_CLASES hermano = new PROT_CONCURSO_CLASES();
+                    PROT_CONCURSO_CLASES clasePadre = new PROT_CONCURSO_CLASES();
                     string cod_tipo = string.Empty; string desc_tipo = string.Empty;
                     string cod_codigo = string.Empty; string desc_codigo = string.Empty;
                     //Filtramos Los tipos
@@ -585,11 +584,11 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                                 desc_tipo = clases.DESCRIPCION;
                                 break;
                             case Enumerador.NivelesAM.SUBTIPO:
-                                if (hijos)
+                                if (hayTipos)
                                 {
-                                    hermano = ClaseGlobal.Global_PROT_CONCURSO_CLASES.FirstOrDefault(a => a.CODIGO_INTERNO == ficheroLotes.lote.Substring(0, 2) + "0000");
-                                    cod_tipo = hermano.CODIGO_INTERNO.Substring(0, 2);
-                                    desc_tipo = hermano.DESCRIPCION;
+                                    clasePadre = ClaseGlobal.Global_PROT_CONCURSO_CLASES.FirstOrDefault(a => a.CODIGO_INTERNO == ficheroLotes.lote.Substring(0, 2) + "0000");
+                                    cod_tipo = clasePadre.CODIGO_INTERNO.Substring(0, 2);
+                                    desc_tipo = clasePadre.DESCRIPCION;
                                 }
                                 else
                                 {
@@ -601,20 +600,20 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                                 desc_codigo = clases.DESCRIPCION;
                                 break;
                             case Enumerador.NivelesAM.CLASE:
-                                if (hijos)
+                                if (hayTipos)
                                 {
-                                    hermano = ClaseGlobal.Global_PROT_CONCURSO_CLASES.FirstOrDefault(a => a.CODIGO_INTERNO == ficheroLotes.lote.Substring(0, 2) + "0000");
-                                    cod_tipo = hermano.CODIGO_INTERNO.Substring(0, 2);
-                                    desc_tipo = hermano.DESCRIPCION;
-                                    PROT_CONCURSO_CLASES hermano2 = ClaseGlobal.Global_PROT_CONCURSO_CLASES.FirstOrDefault(a => a.CODIGO_INTERNO == ficheroLotes.lote.Substring(0, 4) + "00");
+                                    clasePadre = ClaseGlobal.Global_PROT_CONCURSO_CLASES.FirstOrDefault(a => a.CODIGO_INTERNO == ficheroLotes.lote.Substring(0, 2) + "0000");
+                                    cod_tipo = clasePadre.CODIGO_INTERNO.Substring(0, 2);
+                                    desc_tipo = clasePadre.DESCRIPCION;
+                                    PROT_CONCURSO_CLASES claseSubtipo = ClaseGlobal.Global_PROT_CONCURSO_CLASES.FirstOrDefault(a => a.CODIGO_INTERNO == ficheroLotes.lote.Substring(0, 4) + "00");
                                     cod_codigo = clases.CODIGO_INTERNO;
-                                    desc_codigo = (hermano2.DESCRIPCION + "/" + clases.DESCRIPCION);
+                                    desc_codigo = (claseSubtipo.DESCRIPCION + "/" + clases.DESCRIPCION);
                                 }
-                                else if (biznietos)
+                                else if (haySubtipos)
                                 {
-                                    hermano = ClaseGlobal.Global_PROT_CONCURSO_CLASES.FirstOrDefault(a => a.CODIGO_INTERNO == (ficheroLotes.lote.Substring(0, 4) + "00"));
-                                    cod_tipo = hermano.CODIGO_INTERNO.Substring(0, 2);
-                                    desc_tipo = hermano.DESCRIPCION;
+                                    clasePadre = ClaseGlobal.Global_PROT_CONCURSO_CLASES.FirstOrDefault(a => a.CODIGO_INTERNO == (ficheroLotes.lote.Substring(0, 4) + "00"));
+                                    cod_tipo = clasePadre.CODIGO_INTERNO.Substring(0, 2);
+                                    desc_tipo = clasePadre.DESCRIPCION;
                                 }
                                 else
                                 {
@@ -631,10 +630,10 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                     switch (estadoArticulos)
                     {
                         case Enumerador.eFiltroEstadoArticulo.ERRONEOS:
-                            lstArticulos = ficheroLotes.articulos.Where(a => a.resultado_validacion == 2 | a.resultado_validacion == 0).ToList();
+                            lstArticulos = ficheroLotes.articulos.Where(a => a.resultado_validacion == (int)articulo.enumResultado_validacion.articuloValidadoResultadoIncompleto | a.resultado_validacion == (int)articulo.enumResultado_validacion.articuloNOValidado).ToList();
                             break;
                         case Enumerador.eFiltroEstadoArticulo.CORRECTOS:
-                            lstArticulos = ficheroLotes.articulos.Where(a => a.resultado_validacion == 1).ToList();
+                            lstArticulos = ficheroLotes.articulos.Where(a => a.resultado_validacion == (int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto).ToList();
                             break;
                         case Enumerador.eFiltroEstadoArticulo.TODOS:
                             lstArticulos = ficheroLotes.articulos;
@@ -655,25 +654,25 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                                            select new { caractArticulo.valor_caracteristica, caractArticulo.codigo_cuestionario, caract.CODIGO, caract.DESCRIPCION, cues.IMPORTEGEBAC };
 
                                         var lstCarArt = from caracArt in lstAllCaract
-                                         where (caracArt.IMPORTEGEBAC == 1)
+                                         where (caracArt.IMPORTEGEBAC == (int)Enumerador.ImporteGBAC.Si)
                                          select new stCaracteristicas(caracArt.valor_caracteristica, caracArt.IMPORTEGEBAC);
 
-                        var Estado = articulo.resultado_validacion;
+                        var resultadoValidacion = articulo.resultado_validacion;
                         string estado = "";
-                        switch (Estado)
+                        switch (resultadoValidacion)
                         {
-                            case 1:
+                            case (int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto:
                                 estado = "Revisado correcto";
                                 break;
-                            case 2:
+                            case (int)articulo.enumResultado_validacion.articuloValidadoResultadoIncompleto:
                                 estado = "Revisado incorrecto";
                                 break;
-                            case 0:
+                            case (int)articulo.enumResultado_validacion.articuloNOValidado:
                                 estado = "No revisado";
                                 break;
                         }
-                        stCaracteristicas stCaract = lstCarArt.DefaultIfEmpty(new stCaracteristicas(string.Empty, 1)).FirstOrDefault(a => a.Importegebac
-                                            == 1);
+                        stCaracteristicas stCaract = lstCarArt.DefaultIfEmpty(new stCaracteristicas(string.Empty, (int)Enumerador.ImporteGBAC.Si)).FirstOrDefault(a => a.Importegebac
+                                            == (int)Enumerador.ImporteGBAC.Si);
 
 
                         string valor_caract = string.Empty;
@@ -695,7 +694,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                             articulo.secuencial,
                             articulo.descripcion_corta,
                             articulo.descripcion_larga,
-                            estado.ToString(),
+                            estado,
                             valor_caract);
 
                         lstArticulosInfo.Add(dsArticulosinfo);

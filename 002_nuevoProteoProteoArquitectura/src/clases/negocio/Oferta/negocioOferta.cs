@@ -78,12 +78,12 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta
         #endregion
 
         #region OBJETOS PARA ENVIAR EL ESTADO DEL PROCESO DE IMPORTACIÓN
-        protected virtual void negocioImportacion_OnRealizandoOperacion(string informacion,int pasoRealizado)
+        protected virtual void negocioOferta_OnRealizandoOperacion(string informacion,int pasoRealizado)
         {
             if (realizandoOperacion != null)
                 realizandoOperacion(informacion,pasoRealizado);
         }
-        protected virtual void negocioImportacion_OnRealizandoOperacionDetalle(string informacion)
+        protected virtual void negocioOferta_OnRealizandoOperacionDetalle(string informacion)
         {
             if (realizandoOperacionDetalle != null)
                 realizandoOperacionDetalle(informacion);
@@ -92,19 +92,19 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta
         #endregion
         private void generandoEventoDeNotificacionDeAvance()
         {
-            int pasoActual = Convert.ToInt32(((_pasoRealizado + 1) * 100) / _operaciones.Count);
-            negocioImportacion_OnRealizandoOperacion(_operaciones[_pasoRealizado], pasoActual);
+            int progreso = ((_pasoRealizado + 1) * 100) / _operaciones.Count;
+            negocioOferta_OnRealizandoOperacion(_operaciones[_pasoRealizado], progreso);
             _pasoRealizado++;
         }
         private void generandoEventoDeNotificacionDeAvanceEnDetalle(string informacion)
         {
-            negocioImportacion_OnRealizandoOperacionDetalle(informacion);
+            negocioOferta_OnRealizandoOperacionDetalle(informacion);
         }
 
         private string CIF1_UTE = string.Empty;
         public negocioOferta()
         {
-            _operaciones = new List<string>() { "Iniciando proceso...", "Obteniendo información de empresa...", "Obteniendo información de concurso...", "Verificando tipo de generación de " + (objetos.ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == 1 ? "oferta" : "formulario") + "...", "Generando " + (objetos.ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == 1 ? "oferta" : "formulario") + "...", "Almacenando informaciones de " + (objetos.ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == 1 ? "oferta" : "formulario") + "...", "Proceso terminado." };
+            _operaciones = new List<string>() { "Iniciando proceso...", "Obteniendo información de empresa...", "Obteniendo información de concurso...", "Verificando tipo de generación de " + (objetos.ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)objetos.ClaseGlobal.enumTipoTramitacion.AcuerdoMarco ? "oferta" : "formulario") + "...", "Generando " + (objetos.ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)objetos.ClaseGlobal.enumTipoTramitacion.AcuerdoMarco ? "oferta" : "formulario") + "...", "Almacenando informaciones de " + (objetos.ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)objetos.ClaseGlobal.enumTipoTramitacion.AcuerdoMarco ? "oferta" : "formulario") + "...", "Proceso terminado." };
             _pasoRealizado = 0;
         }
         public Enumerador.ResultadoGeneracionOferta GenerarOferta(string directorioDestino)
@@ -130,13 +130,13 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta
                 ObtenerDatosConfiguracion(out prot_caracteristicas, out prot_cuestionarios, out emp, out prot_concurso, out ConcursoClaseNoMostrados, out lstFicheroPropuestas);
 
                 //Comprobamos el sistema de generación de ofertas (un único fichero o uno por lote)
-                bool ofertaLoteIndividual = (prot_concurso.GENERACION_OFERTA == 0);
+                bool unFicheroTodosLosLotes = (prot_concurso.GENERACION_OFERTA == (int)Enumerador.enumGenerarOferta.unFicheroTodosLosLotes);
                 bool inicializar = true;
                 bool generar = false;
                 foreach (var fic in lstFicheroPropuestas)
                 {
                     //Se cambia la clase de generación para que caiga en el if y se inicialice la oferta de 0
-                    if (!ofertaLoteIndividual && !inicializar)
+                    if (!unFicheroTodosLosLotes && !inicializar)
                     {
                         generar = lstFicheroPropuestas[lstFicheroPropuestas.IndexOf(fic) - 1].Substring(0, 2) != fic.Substring(0, 2);
                     }
@@ -152,13 +152,13 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta
                         generarLote = true;
                     }
 
-                    GenerarOfertaLote((!ofertaLoteIndividual && (inicializar || generar)) || (ofertaLoteIndividual && inicializar), emp, prot_concurso, ref ofertaLote, ref listaArticulosCorrectos, ref listaArticulosIncompletos, fic, prot_caracteristicas, prot_cuestionarios, ConcursoClaseNoMostrados);
+                    GenerarOfertaLote((!unFicheroTodosLosLotes && (inicializar || generar)) || (unFicheroTodosLosLotes && inicializar), emp, prot_concurso, ref ofertaLote, ref listaArticulosCorrectos, ref listaArticulosIncompletos, fic, prot_caracteristicas, prot_cuestionarios, ConcursoClaseNoMostrados);
                     inicializar = false;
                     if (generarLote)
                     {
                         InformarArticuloOfertaNoMostrados(fic.Substring(0, 2), ConcursoClaseNoMostrados, prot_caracteristicas, prot_cuestionarios, ref listaArticulosCorrectos, ref listaArticulosIncompletos);
                     }
-                    if (ofertaLoteIndividual)
+                    if (unFicheroTodosLosLotes)
                     {
                         if(fic.Equals(lstFicheroPropuestas.Last()))
                         {
@@ -223,9 +223,9 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta
             {
                 List<PROT_CONCURSO_CLASES> listaCompleta = new List<PROT_CONCURSO_CLASES>();
                 if (objetos.ClaseGlobal.Global_PROT_CONCURSO_CLASES == null)
-                    listaCompleta = new constructorNegocio<PROT_CONCURSO_CLASES>(AppManager.acuerdoMarco).ObtenerDatosFiltrados<PROT_CONCURSO_CLASES>(pcc => pcc.NO_MOSTRAR == 1);
+                    listaCompleta = new constructorNegocio<PROT_CONCURSO_CLASES>(AppManager.acuerdoMarco).ObtenerDatosFiltrados<PROT_CONCURSO_CLASES>(pcc => pcc.NO_MOSTRAR == (int)Enumerador.enumNoMostrar.NO_MOSTRAR);
                 else
-                    listaCompleta = objetos.ClaseGlobal.Global_PROT_CONCURSO_CLASES.Where(pcc => pcc.NO_MOSTRAR == 1).ToList();
+                    listaCompleta = objetos.ClaseGlobal.Global_PROT_CONCURSO_CLASES.Where(pcc => pcc.NO_MOSTRAR == (int)Enumerador.enumNoMostrar.NO_MOSTRAR).ToList();
                 //Comprobamos los cuestionarios que están en la tabla PROT_CONCURSO_CLASES y se filtran por el concurso seleccionado
                 //se harán el envío de ficheros fictios
                 //Se obtiene el cruce de ambas listas para obtener los códigos que quitemos en la lista de articulos
@@ -354,7 +354,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta
                         caract.CODIGO = cues.Codigo.ToString();
                         caract.DESC = cues.Descripcion;
                         caract.ORDEN = cues.Orden.ToString();
-                        if (cues.Importegebac == 1)
+                        if (cues.Importegebac == (int)Enumerador.ImporteGBAC.Si)
                         {
                             caract.VALOR = "0;0,00";
                             if (cues.Valor_Caracteristica.IndexOf(";") == -1)
@@ -447,11 +447,11 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta
                         caract.DESC = arCarc.Descripcion;
                         caract.ORDEN = arCarc.Orden.ToString();
                         caract.VALOR = arCarc.Valor_Caracteristica;
-                        if (arCarc.Importegebac == 1 && arCarc.Valor_Caracteristica.IndexOf(";") == -1)
+                        if (arCarc.Importegebac == (int)Enumerador.ImporteGBAC.Si && arCarc.Valor_Caracteristica.IndexOf(";") == -1)
                         {
                             articuloOferta.PRECIO_OFERTADO = arCarc.Valor_Caracteristica;
                         }
-                        else if (arCarc.Importegebac == 1 && arCarc.Valor_Caracteristica.IndexOf(";") != -1)
+                        else if (arCarc.Importegebac == (int)Enumerador.ImporteGBAC.Si && arCarc.Valor_Caracteristica.IndexOf(";") != -1)
                         {
                             articuloOferta.PRECIO_OFERTADO = arCarc.Valor_Caracteristica.Substring(arCarc.Valor_Caracteristica.IndexOf(";") + 1);
                         }
@@ -484,7 +484,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta
                         articuloOferta.SUBTIPO = new SUBTIPO { CODIGO = codigoInterno.Substring(0, 4) + "00" };
                         articuloOferta.CLASE = new CLASE { CODIGO = codigoInterno };
                     }
-                    if (art.resultado_validacion != 1)
+                    if (art.resultado_validacion != (int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto)
                     {
                         listaArticulosIncompletos.ARTICULO.Add(articuloOferta);
                     }

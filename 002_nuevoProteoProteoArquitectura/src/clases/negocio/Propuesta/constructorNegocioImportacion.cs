@@ -20,15 +20,13 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
         const String EXTENSION_ARCHIVO_TMP = ".tmp";
         private string _pathRaiz = string.Empty;
         private string _archivoDatos = string.Empty;
-        private String _con = String.Empty;
+        private String _directorioConcurso = String.Empty;
         public constructorNegocioImportacion(PROT_CONCURSO concurso, string lote = "", Boolean dirTemporal = false)
     {
 
-         string name = typeof(T).Name;
+         string nombreTipoObjeto = typeof(T).Name;
 
-         string _name = typeof(T).Name;
-
-        if (_name == "articulo")
+        if (nombreTipoObjeto == "articulo")
         {
             _archivoDatos = lote + ".xml";
 
@@ -36,14 +34,14 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
         else
         {
 
-            _archivoDatos = name + ".xml";
+            _archivoDatos = nombreTipoObjeto + ".xml";
         }
 
 
-        _con = negocioConcurso.obtenerCodigoConcurso(concurso) + ((dirTemporal) ? EXTENSION_ARCHIVO_TMP : String.Empty);
+        _directorioConcurso = negocioConcurso.obtenerCodigoConcurso(concurso) + ((dirTemporal) ? EXTENSION_ARCHIVO_TMP : String.Empty);
 
-        RutaArchivoXMLEncriptado = Path.Combine(Application.StartupPath, DIRECTORIO_PROPUESTA, _con , _archivoDatos);
-        RutaArchivoXMLDesencriptado = Path.Combine(Application.StartupPath, DIRECTORIO_PROPUESTA, _con, _archivoDatos + EXTENSION_ARCHIVO_TMP);
+        RutaArchivoXMLEncriptado = Path.Combine(Application.StartupPath, DIRECTORIO_PROPUESTA, _directorioConcurso , _archivoDatos);
+        RutaArchivoXMLDesencriptado = Path.Combine(Application.StartupPath, DIRECTORIO_PROPUESTA, _directorioConcurso, _archivoDatos + EXTENSION_ARCHIVO_TMP);
         }
 
     }

@@ -34,7 +34,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
 
         private void generandoEventoDeNotificacionDeAvance()
         {
-            int progreso = Convert.ToInt32(((_pasoRealizado + 1) * 100) / _operaciones.Count);
+            int progreso = ((_pasoRealizado + 1) * 100) / _operaciones.Count;
             negocioExportacion_OnRealizandoOperacion(_operaciones[_pasoRealizado], progreso);
             _pasoRealizado++;
         }

@@ -138,8 +138,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
         }
         private void generandoEventoDeNotificacionDeAvance()
         {
-            int pasoActual = Convert.ToInt32((_pasoRealizado + 1) * 100 / _operaciones.Count);
-            negocioImportacion_OnRealizandoOperacion(_operaciones[_pasoRealizado],pasoActual);
+            int progreso = (_pasoRealizado + 1) * 100 / _operaciones.Count;
+            negocioImportacion_OnRealizandoOperacion(_operaciones[_pasoRealizado],progreso);
             _pasoRealizado ++;
         }
         private void generandoEventoDeNotificacionDeAvanceEnDetalle(string informacion)
@@ -387,34 +387,34 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
         private Enumerador.RESULTADO_IMPORTACION ejecutarREEMPLAZAR(string ficheroPropuesta)
         {
             Enumerador.RESULTADO_IMPORTACION resultado = Enumerador.RESULTADO_IMPORTACION.SIN_DETERMINAR;
-            bool roolBackSigueNecesario = true;
+            bool contextoCorrecto = true;
             _detalleDeOperaciones = new List<string> { };
 
             try
             {
                 // (0) Creamos el contexto de trabajo (directorios a utilizar, proteo exportable existente...)
                 generandoEventoDeNotificacionDeAvance();
-                roolBackSigueNecesario = inicializarContexto(ficheroPropuesta);
-                if (roolBackSigueNecesario)
+                contextoCorrecto = inicializarContexto(ficheroPropuesta);
+                if (contextoCorrecto)
                 {
                     //(1) Cargamos los datos del directorio y del proteo exportable.
                     generandoEventoDeNotificacionDeAvance();
                     //(2) Verificación Concurso
                     if (!verificarCoherenciaAM())
                     {
-                        roolBackSigueNecesario = false;
+                        contextoCorrecto = false;
                         resultado = Enumerador.RESULTADO_IMPORTACION.AM_INCOMPATIBLE_CONCURSO;
                         cerrarContexto();
                     }
                     //(3) Verificación Empresa
-                    if (roolBackSigueNecesario && !verificarCoherenciaEmpresa())
+                    if (contextoCorrecto && !verificarCoherenciaEmpresa())
                     {
-                        roolBackSigueNecesario = false;
+                        contextoCorrecto = false;
                         resultado = Enumerador.RESULTADO_IMPORTACION.AM_INCOMPATIBLE_EMPRESA;
                         cerrarContexto();
                     }
                     //(4) Realizamos el proceso de operaciones con datos de proteo exportable.
-                    if (roolBackSigueNecesario)
+                    if (contextoCorrecto)
                     {
                         generandoEventoDeNotificacionDeAvance();
                         _detalleDeOperaciones.Add(string.Format("ORIGEN:{0};", proteoExportable));
@@ -430,8 +430,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                         _detalleDeOperaciones.Add(string.Format("[ORIGEN={1} archivos.];[DESTINO=Hay {0} artículos.]=>[DESTINO={1} archivos copiados.]", iNumeroArchivosExportableDestino, iNumeroArchivosExportableOrigen));
 
                         // (5) Cerramos el contexto de trabajo (directorios a utilizar, proteo exportable existente...)
-                        roolBackSigueNecesario = cerrarContexto();
-                        if (roolBackSigueNecesario)
+                        contextoCorrecto = cerrarContexto();
+                        if (contextoCorrecto)
                         {
                             resultado = Enumerador.RESULTADO_IMPORTACION.OK;
                         }
@@ -470,32 +470,32 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
         {
             Enumerador.RESULTADO_IMPORTACION resultado = Enumerador.RESULTADO_IMPORTACION.SIN_DETERMINAR;
             _detalleDeOperaciones = new List<string> { };
-            bool roolBackSigueNecesario = true;
+            bool contextoCorrecto = true;
             try
             {
                 // (0) Creamos el contexto de trabajo (directorios a utilizar, proteo exportable existente...)
                 generandoEventoDeNotificacionDeAvance();
-                roolBackSigueNecesario = inicializarContexto(ficheroPropuesta);
-                if (roolBackSigueNecesario)
+                contextoCorrecto = inicializarContexto(ficheroPropuesta);
+                if (contextoCorrecto)
                 {
                     //(1) Cargamos los datos del directorio y del proteo exportable.
                     generandoEventoDeNotificacionDeAvance();
                     //(2) Verificación Concurso
                     if (!verificarCoherenciaAM())
                     {
-                        roolBackSigueNecesario = false;
+                        contextoCorrecto = false;
                         resultado = Enumerador.RESULTADO_IMPORTACION.AM_INCOMPATIBLE_CONCURSO;
                         cerrarContexto();
                     }
                     //(3) Verificación Empresa
-                    if (roolBackSigueNecesario && !verificarCoherenciaEmpresa())
+                    if (contextoCorrecto && !verificarCoherenciaEmpresa())
                     {
-                        roolBackSigueNecesario = false;
+                        contextoCorrecto = false;
                         resultado = Enumerador.RESULTADO_IMPORTACION.AM_INCOMPATIBLE_EMPRESA;
                         cerrarContexto();
                     }
                     //(4) Realizamos el proceso de operaciones con datos de proteo exportable.
-                    if (roolBackSigueNecesario)
+                    if (contextoCorrecto)
                     {
                         generandoEventoDeNotificacionDeAvance();
                         List<LotesViewModel> vm = new negocioConcursoClases(AppManager.acuerdoMarco).obtenerListaDeTiposSubtiposClaseDondeIncluirArticulos(false);
@@ -504,15 +504,15 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                         _detalleDeOperaciones.Add("Inicio de proceso de mezcla ORIGEN => DESTINO;");
                         foreach (LotesViewModel vmLote in vm)
                         {
-                            _detalleDeOperaciones.Add(string.Format("Tratando Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO.ToString()));
-                            generandoEventoDeNotificacionDeAvanceEnDetalle(string.Format("Tratando Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO.ToString()));
+                            _detalleDeOperaciones.Add(string.Format("Tratando Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO));
+                            generandoEventoDeNotificacionDeAvanceEnDetalle(string.Format("Tratando Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO));
                             bool bTratadoLote = false;
                             List<articulo> listaArticulosOrigen = obtenerArticulos(vmLote.protConcursoClase.CODIGO_INTERNO, false);
                             List<articulo> listaArticulosDestino = obtenerArticulos(vmLote.protConcursoClase.CODIGO_INTERNO, true);
                             if ((!bTratadoLote) && (listaArticulosOrigen == null) && (listaArticulosDestino == null))
                             {
                                 bTratadoLote = true;
-                                _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=No hay artículos.];[DESTINO=No hay artículos.]=>[NO se opera.];", vmLote.protConcursoClase.CODIGO_INTERNO.ToString()));
+                                _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=No hay artículos.];[DESTINO=No hay artículos.]=>[NO se opera.];", vmLote.protConcursoClase.CODIGO_INTERNO));
                             }
 
                             if ((!bTratadoLote) && (listaArticulosOrigen != null) && (listaArticulosOrigen.Count > 0) && (listaArticulosDestino == null))
@@ -521,13 +521,13 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                                 modificarArticulos(vmLote.protConcursoClase.CODIGO_INTERNO, listaArticulosDestino, true);
                                 bTratadoLote = true;
                                 _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=Hay {1} artículos.];[DESTINO=No hay artículos.]=>[DESTINO=Se han copiado {2} artículos de origen.];"
-                                    , vmLote.protConcursoClase.CODIGO_INTERNO.ToString(), listaArticulosDestino.Count().ToString(), listaArticulosOrigen.Count().ToString()));
+                                    , vmLote.protConcursoClase.CODIGO_INTERNO, listaArticulosDestino.Count().ToString(), listaArticulosOrigen.Count().ToString()));
                             }
 
                             if ((!bTratadoLote) && (listaArticulosDestino != null) && (listaArticulosDestino.Count > 0) && (listaArticulosOrigen == null))
                             {
                                 bTratadoLote = true;
-                                _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=No hay artículos.];[DESTINO=Hay articulos.]=>[NO se opera.];", vmLote.protConcursoClase.CODIGO_INTERNO.ToString()));
+                                _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=No hay artículos.];[DESTINO=Hay articulos.]=>[NO se opera.];", vmLote.protConcursoClase.CODIGO_INTERNO));
                             }
 
                             if ((!bTratadoLote) && (listaArticulosDestino != null) && (listaArticulosDestino.Count > 0) && (listaArticulosOrigen != null) && (listaArticulosOrigen.Count > 0))
@@ -535,8 +535,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                                 // Añadimos a la lista de artículos del lote en la Puja
                                 // los artículos del lote externo
 
-                                int origenArticulos = listaArticulosDestino.Count();
-                                int importacionArticulos = listaArticulosOrigen.Count();
+                                int numArticulosDestino = listaArticulosDestino.Count();
+                                int numArticulosOrigen = listaArticulosOrigen.Count();
 
                                 string codigo_articuloAux = System.DateTime.UtcNow.Ticks.ToString();
                                 listaArticulosOrigen.ForEach(x =>
@@ -558,17 +558,17 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                                 {
                                     modificarArticulos(vmLote.protConcursoClase.CODIGO_INTERNO, listaArticulosDestino, true);
                                     _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=Hay {1} artículos.];[DESTINO=Hay {2} artículos.]=>[DESTINO=Se han copiado {1} artículos de origen. Total en DESTINO={3} artículos.];"
-                                        , vmLote.protConcursoClase.CODIGO_INTERNO.ToString(), importacionArticulos.ToString(), origenArticulos.ToString(), listaArticulosDestino.Count().ToString()));
+                                        , vmLote.protConcursoClase.CODIGO_INTERNO, numArticulosOrigen.ToString(), numArticulosDestino.ToString(), listaArticulosDestino.Count().ToString()));
                                 }
                                 else
                                 {
                                     _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=Hay {1} artículos.];[DESTINO=Hay {2} artículos.]=>[DESTINO=NO se han copiado los artículos de origen porque sobrepasamos el máximo de artículos permitidos: {4} artículos. Total en DESTINO={3} artículos.];"
-                                        , vmLote.protConcursoClase.CODIGO_INTERNO.ToString(), importacionArticulos.ToString(), origenArticulos.ToString(), listaArticulosDestino.Count().ToString(), iNumMaximoArticulos.ToString()));
+                                        , vmLote.protConcursoClase.CODIGO_INTERNO, numArticulosOrigen.ToString(), numArticulosDestino.ToString(), listaArticulosDestino.Count().ToString(), iNumMaximoArticulos.ToString()));
                                 }
                                 bTratadoLote = true;
                             }
-                            _detalleDeOperaciones.Add(string.Format("Fin tratamiento Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO.ToString()));
-                            generandoEventoDeNotificacionDeAvanceEnDetalle(string.Format("Fin tratamiento Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO.ToString()));
+                            _detalleDeOperaciones.Add(string.Format("Fin tratamiento Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO));
+                            generandoEventoDeNotificacionDeAvanceEnDetalle(string.Format("Fin tratamiento Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO));
                         }
                         string sOrigenEmpresaFile = Path.Combine(directorioDestino.FullName, NOMBRE_ARCHIVO_EMPRESA);
                         string sDestinoEmpresaFile = Path.Combine(directorioExportable.FullName, NOMBRE_ARCHIVO_EMPRESA);
@@ -580,8 +580,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                         System.Threading.Thread.Sleep(500);
 
                         // (5) Cerramos el contexto de trabajo (directorios a utilizar, proteo exportable existente...)
-                        roolBackSigueNecesario = cerrarContexto();
-                        if (roolBackSigueNecesario)
+                        contextoCorrecto = cerrarContexto();
+                        if (contextoCorrecto)
                         {
                             resultado = Enumerador.RESULTADO_IMPORTACION.OK;
                         }
@@ -615,32 +615,32 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
         {
             Enumerador.RESULTADO_IMPORTACION resultado = Enumerador.RESULTADO_IMPORTACION.SIN_DETERMINAR;
             _detalleDeOperaciones = new List<string> { };
-            bool roolBackSigueNecesario = true;
+            bool contextoCorrecto = true;
             try
             {
                 // (0) Creamos el contexto de trabajo (directorios a utilizar, proteo exportable existente...)
                 generandoEventoDeNotificacionDeAvance();
-                roolBackSigueNecesario = inicializarContexto(ficheroPropuesta);
-                if (roolBackSigueNecesario)
+                contextoCorrecto = inicializarContexto(ficheroPropuesta);
+                if (contextoCorrecto)
                 {
                     //(1) Cargamos los datos del directorio y del proteo exportable.
                     generandoEventoDeNotificacionDeAvance();
                     //(2) Verificación Concurso
                     if (!verificarCoherenciaAM())
                     {
-                        roolBackSigueNecesario = false;
+                        contextoCorrecto = false;
                         resultado = Enumerador.RESULTADO_IMPORTACION.AM_INCOMPATIBLE_CONCURSO;
                         cerrarContexto();
                     }
                     //(3) Verificación Empresa
-                    if (roolBackSigueNecesario && !verificarCoherenciaEmpresa())
+                    if (contextoCorrecto && !verificarCoherenciaEmpresa())
                     {
-                        roolBackSigueNecesario = false;
+                        contextoCorrecto = false;
                         resultado = Enumerador.RESULTADO_IMPORTACION.AM_INCOMPATIBLE_EMPRESA;
                         cerrarContexto();
                     }
                     //(4) Realizamos el proceso de operaciones con datos de proteo exportable.
-                    if (roolBackSigueNecesario)
+                    if (contextoCorrecto)
                     {
                         generandoEventoDeNotificacionDeAvance();
                         List<LotesViewModel> vm = new negocioConcursoClases(AppManager.acuerdoMarco).obtenerListaDeTiposSubtiposClaseDondeIncluirArticulos(false);
@@ -649,15 +649,15 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                         _detalleDeOperaciones.Add("Inicio de proceso de mezcla ORIGEN => DESTINO;");
                         foreach (LotesViewModel vmLote in vm)
                         {
-                            _detalleDeOperaciones.Add(string.Format("Tratando Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO.ToString()));
-                            generandoEventoDeNotificacionDeAvanceEnDetalle(string.Format("Tratando Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO.ToString()));
+                            _detalleDeOperaciones.Add(string.Format("Tratando Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO));
+                            generandoEventoDeNotificacionDeAvanceEnDetalle(string.Format("Tratando Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO));
                             bool bTratadoLote = false;
                             List<articulo> listaArticulosOrigen = obtenerArticulos(vmLote.protConcursoClase.CODIGO_INTERNO, false);
                             List<articulo> listaArticulosDestino = obtenerArticulos(vmLote.protConcursoClase.CODIGO_INTERNO, true);
                             if ((!bTratadoLote) && (listaArticulosOrigen == null) && (listaArticulosDestino == null))
                             {
                                 bTratadoLote = true;
-                                _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=No hay artículos.];[DESTINO=No hay artículos.]=>[NO se opera.];", vmLote.protConcursoClase.CODIGO_INTERNO.ToString()));
+                                _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=No hay artículos.];[DESTINO=No hay artículos.]=>[NO se opera.];", vmLote.protConcursoClase.CODIGO_INTERNO));
                             }
 
                             if ((!bTratadoLote) && (listaArticulosOrigen != null) && (listaArticulosOrigen.Count > 0) && (listaArticulosDestino == null))
@@ -666,22 +666,22 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                                 modificarArticulos(vmLote.protConcursoClase.CODIGO_INTERNO, listaArticulosDestino, true);
                                 bTratadoLote = true;
                                 _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=Hay {1} artículos.];[DESTINO=No hay artículos.]=>[DESTINO=Se han copiado {2} artículos de origen.];"
-                                    , vmLote.protConcursoClase.CODIGO_INTERNO.ToString(), listaArticulosDestino.Count().ToString(), listaArticulosOrigen.Count().ToString()));
+                                    , vmLote.protConcursoClase.CODIGO_INTERNO, listaArticulosDestino.Count().ToString(), listaArticulosOrigen.Count().ToString()));
                             }
 
                             if ((!bTratadoLote) && (listaArticulosDestino != null) && (listaArticulosDestino.Count > 0) && (listaArticulosOrigen == null))
                             {
                                 bTratadoLote = true;
-                                _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=No hay artículos.];[DESTINO=Hay articulos.]=>[NO se opera.];", vmLote.protConcursoClase.CODIGO_INTERNO.ToString()));
+                                _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=No hay artículos.];[DESTINO=Hay articulos.]=>[NO se opera.];", vmLote.protConcursoClase.CODIGO_INTERNO));
                             }
 
                             if ((!bTratadoLote) && (listaArticulosDestino != null) && (listaArticulosDestino.Count > 0) && (listaArticulosOrigen != null) && (listaArticulosOrigen.Count > 0))
                             {
                                 // Añadimos a la lista de artículos del lote en la Puja
                                 // los artículos del lote externo
-                                int origenArticulos = listaArticulosDestino.Count();
-                                int importacionArticulos = listaArticulosOrigen.Count();
-                                int separados = 0;
+                                int numArticulosDestino = listaArticulosDestino.Count();
+                                int numArticulosOrigen = listaArticulosOrigen.Count();
+                                int noRepetidos = 0;
                                 int repetidos = 0;
                                 List<articulo> añadirArticulos = new List<articulo> { };
                                 for (int i = 0; i < listaArticulosOrigen.Count(); i++)
@@ -692,7 +692,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                                         unArticuloAImportar.codigo_articulo = DateTime.Now.Ticks.ToString();
                                         System.Threading.Thread.Sleep(100);
                                         añadirArticulos.Add(unArticuloAImportar);
-                                        separados++;
+                                        noRepetidos++;
                                     }
                                     else
                                     {
@@ -712,17 +712,17 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                                 {
                                     modificarArticulos(vmLote.protConcursoClase.CODIGO_INTERNO, listaArticulosDestino, true);
                                     _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=Hay {1} artículos.];[DESTINO=Hay {2} artículos.]=>[Artículos NO repetidos: {3}. Artículos repetidos {4}. Total en DESTINO (Destino+NO repetidos)={5} artículos.];"
-                                        , vmLote.protConcursoClase.CODIGO_INTERNO.ToString(), importacionArticulos.ToString(), origenArticulos.ToString(), separados.ToString(), repetidos.ToString(), listaArticulosDestino.Count().ToString()));
+                                        , vmLote.protConcursoClase.CODIGO_INTERNO, numArticulosOrigen.ToString(), numArticulosDestino.ToString(), noRepetidos.ToString(), repetidos.ToString(), listaArticulosDestino.Count().ToString()));
                                 }
                                 else
                                 {
                                     _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=Hay {1} artículos.];[DESTINO=Hay {2} artículos.]=>[Artículos NO repetidos: {3}. Artículos repetidos {4}. Total en DESTINO (Destino+NO repetidos)={5} artículos.]=>[DESTINO=NO se han copiado los artículos de origen porque sobrepasamos el máximo de artículos permitidos: {6} artículos.];"
-                                        , vmLote.protConcursoClase.CODIGO_INTERNO.ToString(), importacionArticulos.ToString(), origenArticulos.ToString(), separados.ToString(), repetidos.ToString(), listaArticulosDestino.Count().ToString(), iNumMaximoArticulos));
+                                        , vmLote.protConcursoClase.CODIGO_INTERNO, numArticulosOrigen.ToString(), numArticulosDestino.ToString(), noRepetidos.ToString(), repetidos.ToString(), listaArticulosDestino.Count().ToString(), iNumMaximoArticulos));
                                 }
                                 bTratadoLote = true;
                             }
-                            _detalleDeOperaciones.Add(string.Format("Fin tratamiento Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO.ToString()));
-                            generandoEventoDeNotificacionDeAvanceEnDetalle(string.Format("Fin tratamiento Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO.ToString()));
+                            _detalleDeOperaciones.Add(string.Format("Fin tratamiento Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO));
+                            generandoEventoDeNotificacionDeAvanceEnDetalle(string.Format("Fin tratamiento Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO));
                         }
                         string sOrigenEmpresaFile = Path.Combine(directorioDestino.FullName, NOMBRE_ARCHIVO_EMPRESA);
                         string sDestinoEmpresaFile = Path.Combine(directorioExportable.FullName, NOMBRE_ARCHIVO_EMPRESA);
@@ -734,8 +734,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                         System.Threading.Thread.Sleep(500);
 
                         // (5) Cerramos el contexto de trabajo (directorios a utilizar, proteo exportable existente...)
-                        roolBackSigueNecesario = cerrarContexto();
-                        if (roolBackSigueNecesario)
+                        contextoCorrecto = cerrarContexto();
+                        if (contextoCorrecto)
                         {
                             resultado = Enumerador.RESULTADO_IMPORTACION.OK;
                         }
@@ -769,33 +769,33 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
         {
             Enumerador.RESULTADO_IMPORTACION resultado = Enumerador.RESULTADO_IMPORTACION.SIN_DETERMINAR;
             _detalleDeOperaciones = new List<string> { };
-            bool roolBackSigueNecesario = true;
+            bool contextoCorrecto = true;
 
             try
             {
                 // (0) Creamos el contexto de trabajo (directorios a utilizar, proteo exportable existente...)
                 generandoEventoDeNotificacionDeAvance();
-                roolBackSigueNecesario = inicializarContexto(ficheroPropuesta);
-                if (roolBackSigueNecesario)
+                contextoCorrecto = inicializarContexto(ficheroPropuesta);
+                if (contextoCorrecto)
                 {
                     //(1) Cargamos los datos del directorio y del proteo exportable.
                     generandoEventoDeNotificacionDeAvance();
                     //(2) Verificación Concurso
                     if (!verificarCoherenciaAM())
                     {
-                        roolBackSigueNecesario = false;
+                        contextoCorrecto = false;
                         resultado = Enumerador.RESULTADO_IMPORTACION.AM_INCOMPATIBLE_CONCURSO;
                         cerrarContexto();
                     }
                     //(3) Verificación Empresa
-                    if (roolBackSigueNecesario && !verificarCoherenciaEmpresa())
+                    if (contextoCorrecto && !verificarCoherenciaEmpresa())
                     {
-                        roolBackSigueNecesario = false;
+                        contextoCorrecto = false;
                         resultado = Enumerador.RESULTADO_IMPORTACION.AM_INCOMPATIBLE_EMPRESA;
                         cerrarContexto();
                     }
                     //(4) Realizamos el proceso de operaciones con datos de proteo exportable.
-                    if (roolBackSigueNecesario)
+                    if (contextoCorrecto)
                     {
                         generandoEventoDeNotificacionDeAvance();
                         List<LotesViewModel> vm = new negocioConcursoClases(AppManager.acuerdoMarco).obtenerListaDeTiposSubtiposClaseDondeIncluirArticulos(false);
@@ -804,15 +804,15 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                         _detalleDeOperaciones.Add("Inicio de proceso de mezcla ORIGEN => DESTINO;");
                         foreach (LotesViewModel vmLote in vm)
                         {
-                            _detalleDeOperaciones.Add(string.Format("Tratando Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO.ToString()));
-                            generandoEventoDeNotificacionDeAvanceEnDetalle(string.Format("Tratando Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO.ToString()));
+                            _detalleDeOperaciones.Add(string.Format("Tratando Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO));
+                            generandoEventoDeNotificacionDeAvanceEnDetalle(string.Format("Tratando Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO));
                             bool bTratadoLote = false;
                             List<articulo> listaArticulosOrigen = obtenerArticulos(vmLote.protConcursoClase.CODIGO_INTERNO, false);
                             List<articulo> listaArticulosDestino = obtenerArticulos(vmLote.protConcursoClase.CODIGO_INTERNO, true);
                             if ((!bTratadoLote) && (listaArticulosOrigen == null) && (listaArticulosDestino == null))
                             {
                                 bTratadoLote = true;
-                                _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=No hay artículos.];[DESTINO=No hay artículos.]=>[NO se opera.];", vmLote.protConcursoClase.CODIGO_INTERNO.ToString()));
+                                _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=No hay artículos.];[DESTINO=No hay artículos.]=>[NO se opera.];", vmLote.protConcursoClase.CODIGO_INTERNO));
                             }
 
                             if ((!bTratadoLote) && (listaArticulosOrigen != null) && (listaArticulosOrigen.Count > 0) && (listaArticulosDestino == null))
@@ -821,35 +821,35 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                                 modificarArticulos(vmLote.protConcursoClase.CODIGO_INTERNO, listaArticulosDestino, true);
                                 bTratadoLote = true;
                                 _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=Hay {1} artículos.];[DESTINO=No hay artículos.]=>[DESTINO=Se han copiado {2} artículos de origen.];"
-                                    , vmLote.protConcursoClase.CODIGO_INTERNO.ToString(), listaArticulosDestino.Count().ToString(), listaArticulosOrigen.Count().ToString()));
+                                    , vmLote.protConcursoClase.CODIGO_INTERNO, listaArticulosDestino.Count().ToString(), listaArticulosOrigen.Count().ToString()));
                             }
 
                             if ((!bTratadoLote) && (listaArticulosDestino != null) && (listaArticulosDestino.Count > 0) && (listaArticulosOrigen == null))
                             {
                                 bTratadoLote = true;
-                                _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=No hay artículos.];[DESTINO=Hay articulos.]=>[NO se opera.];", vmLote.protConcursoClase.CODIGO_INTERNO.ToString()));
+                                _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=No hay artículos.];[DESTINO=Hay articulos.]=>[NO se opera.];", vmLote.protConcursoClase.CODIGO_INTERNO));
                             }
 
                             if ((!bTratadoLote) && (listaArticulosDestino != null) && (listaArticulosDestino.Count > 0) && (listaArticulosOrigen != null) && (listaArticulosOrigen.Count > 0))
                             {
                                 // Añadimos a la lista de artículos del lote en la Puja
                                 // los artículos del lote externo
-                                int origenArticulos = listaArticulosDestino.Count();
-                                int importacionArticulos = listaArticulosOrigen.Count();
+                                int numArticulosDestino = listaArticulosDestino.Count();
+                                int numArticulosOrigen = listaArticulosOrigen.Count();
 
-                                int separados = 0;
+                                int noRepetidos = 0;
                                 int repetidos = 0;
                                 List<articulo> añadirArticulos = new List<articulo> { };
                                 añadirArticulos.AddRange(listaArticulosOrigen);
                                 for (int i = 0; i < listaArticulosDestino.Count(); i++)
                                 {
-                                    articulo unArticuloAImportar = listaArticulosDestino[i];
-                                    if (añadirArticulos.Find(x => x.EqualsXCaracteristicas(unArticuloAImportar)) == null)
+                                    articulo articuloDestino = listaArticulosDestino[i];
+                                    if (añadirArticulos.Find(x => x.EqualsXCaracteristicas(articuloDestino)) == null)
                                     {
-                                        separados++;
-                                        unArticuloAImportar.codigo_articulo = DateTime.Now.Ticks.ToString();
+                                        noRepetidos++;
+                                        articuloDestino.codigo_articulo = DateTime.Now.Ticks.ToString();
                                         System.Threading.Thread.Sleep(100);
-                                        añadirArticulos.Add(unArticuloAImportar);
+                                        añadirArticulos.Add(articuloDestino);
                                     }
                                     else
                                     {
@@ -868,17 +868,17 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                                 {
                                     modificarArticulos(vmLote.protConcursoClase.CODIGO_INTERNO, añadirArticulos, true);
                                     _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=Hay {1} artículos.];[DESTINO=Hay {2} artículos.]=>[Artículos NO repetidos: {3}. Artículos repetidos {4}. Total en DESTINO (ORIGEN+NO repetidos)={5} artículos.];"
-                                        , vmLote.protConcursoClase.CODIGO_INTERNO.ToString(), importacionArticulos.ToString(), origenArticulos.ToString(), separados.ToString(), repetidos.ToString(), añadirArticulos.Count().ToString()));
+                                        , vmLote.protConcursoClase.CODIGO_INTERNO, numArticulosOrigen.ToString(), numArticulosDestino.ToString(), noRepetidos.ToString(), repetidos.ToString(), añadirArticulos.Count().ToString()));
                                 }
                                 else
                                 {
                                     _detalleDeOperaciones.Add(string.Format("Lote:{0}=[ORIGEN=Hay {1} artículos.];[DESTINO=Hay {2} artículos.]=>[Artículos NO repetidos: {3}. Artículos repetidos {4}. Total en DESTINO (ORIGEN+NO repetidos)={5} artículos.]=>[DESTINO=NO se han copiado los artículos de origen porque sobrepasamos el máximo de artículos permitidos: {6} artículos.];"
-                                        , vmLote.protConcursoClase.CODIGO_INTERNO.ToString(), importacionArticulos.ToString(), origenArticulos.ToString(), separados.ToString(), repetidos.ToString(), añadirArticulos.Count().ToString(), iNumMaximoArticulos));
+                                        , vmLote.protConcursoClase.CODIGO_INTERNO, numArticulosOrigen.ToString(), numArticulosDestino.ToString(), noRepetidos.ToString(), repetidos.ToString(), añadirArticulos.Count().ToString(), iNumMaximoArticulos));
                                 }
                                 bTratadoLote = true;
                             }
-                            _detalleDeOperaciones.Add(string.Format("Fin tratamiento Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO.ToString()));
-                            generandoEventoDeNotificacionDeAvanceEnDetalle(string.Format("Fin tratamiento Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO.ToString()));
+                            _detalleDeOperaciones.Add(string.Format("Fin tratamiento Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO));
+                            generandoEventoDeNotificacionDeAvanceEnDetalle(string.Format("Fin tratamiento Lote:{0};", vmLote.protConcursoClase.CODIGO_INTERNO));
                         }
                         string sOrigenEmpresaFile = Path.Combine(directorioDestino.FullName, NOMBRE_ARCHIVO_EMPRESA);
                         string sDestinoEmpresaFile = Path.Combine(directorioExportable.FullName, NOMBRE_ARCHIVO_EMPRESA);
@@ -890,8 +890,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                         System.Threading.Thread.Sleep(500);
 
                         // (5) Cerramos el contexto de trabajo (directorios a utilizar, proteo exportable existente...)
-                        roolBackSigueNecesario = cerrarContexto();
-                        if (roolBackSigueNecesario)
+                        contextoCorrecto = cerrarContexto();
+                        if (contextoCorrecto)
                         {
                             resultado = Enumerador.RESULTADO_IMPORTACION.OK;
                         }

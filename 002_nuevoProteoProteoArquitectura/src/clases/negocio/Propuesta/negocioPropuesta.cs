@@ -19,7 +19,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
         private const string DIRECTORIO_PROPUESTA = "propuesta";
         private const string EXTENSION_ARCHIVO_TMP = ".tmp";
         private String _archivoDatos = String.Empty;
-        private String _con = String.Empty;
+        private String _directorioConcurso = String.Empty;
         /// <summary>
         /// Constructor generico, procesa
         /// </summary>
@@ -27,8 +27,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
         public constructorNegocioPropuesta(PROT_CONCURSO concurso, String lote = "")
         {
             string nombreTipoObjeto = typeof (T).Name;
-            var tipoObjeto = typeof(T).Name;
-            if (tipoObjeto == "articulo")
+            if (nombreTipoObjeto == "articulo")
             {
                 _archivoDatos = lote + ".xml";
             }
@@ -36,15 +35,15 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
             {
                 _archivoDatos = nombreTipoObjeto + ".xml";
             }
-            _con = negocioConcurso.obtenerCodigoConcurso(concurso);
-            RutaArchivoXMLEncriptado = Path.Combine(Application.StartupPath, DIRECTORIO_PROPUESTA,_con,
+            _directorioConcurso = negocioConcurso.obtenerCodigoConcurso(concurso);
+            RutaArchivoXMLEncriptado = Path.Combine(Application.StartupPath, DIRECTORIO_PROPUESTA,_directorioConcurso,
                 _archivoDatos);
-            RutaArchivoXMLDesencriptado = Path.Combine(Application.StartupPath, DIRECTORIO_PROPUESTA,_con,_archivoDatos + EXTENSION_ARCHIVO_TMP);
+            RutaArchivoXMLDesencriptado = Path.Combine(Application.StartupPath, DIRECTORIO_PROPUESTA,_directorioConcurso,_archivoDatos + EXTENSION_ARCHIVO_TMP);
         }
 
         public string directorioDePropuesta()
         {
-            return Path.Combine(Application.StartupPath, DIRECTORIO_PROPUESTA, _con);
+            return Path.Combine(Application.StartupPath, DIRECTORIO_PROPUESTA, _directorioConcurso);
         }
     }
 
@@ -966,18 +965,17 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
 
                     //Actualizamos la información del artículo
 
-                    articulo.resultado_validacion = ((listaCarV.Any(x => x.listaValidaciones != null)) ? articulo.resultado_validacion = (int)articulo.enumResultado_validacion.articuloValidadoResultadoIncompleto : articulo.resultado_validacion = (int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto);
+                    articulo.resultado_validacion = ((listaCarV.Any(x => x.listaValidaciones != null)) ? (int)articulo.enumResultado_validacion.articuloValidadoResultadoIncompleto : (int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto);
                     listaArticulosValidados.Add(new articuloValidacion()
                     {
                         articuloV = articulo,
                         caracteristicasV = listaCarV
                     });
 
-                    articulo o = new articulo();
-                    o = articulo.Clone();
-                    o.caracteristicas = lstArtCaractArtProp;
+                    articulo articuloModificado = articulo.Clone();
+                    articuloModificado.caracteristicas = lstArtCaractArtProp;
 
-                    articulosModificados.Add(o);
+                    articulosModificados.Add(articuloModificado);
                     #endregion
                 }
                 if (guardarInformacion)
@@ -1015,10 +1013,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                 string cumpli = definicion.CUMPLIMIENTO;
 
                 PROT_CARACTERISTICA prot_caracteristica = new negocioProtCaracteristica().GetDescripcionCaracteristica(definicion.CARA_CODIGO);
-                var ccNombre = prot_caracteristica.INDICADOR_SIGNO;
                 string etiqueta = prot_caracteristica.ETIQUETA;
-
-                var importeGebac = Convert.ToBoolean(definicion.IMPORTEGEBAC);
 
                 string dato = string.Empty;
                 string datoAux = string.Empty;
@@ -1033,7 +1028,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                     {
                         valorSacarDato = artCopiarPegar != null ? dato.Substring(dato.IndexOf(definicion.LISTA_SEPARADOR) + 1) : datoAux.Substring(datoAux.IndexOf(definicion.LISTA_SEPARADOR) + 1);
                     }
-                    else if(definicion.IMPORTEGEBAC == 1 && datoAux.IndexOf(definicion.LISTA_SEPARADOR) != -1)
+                    else if(definicion.IMPORTEGEBAC == (int)Enumerador.ImporteGBAC.Si && datoAux.IndexOf(definicion.LISTA_SEPARADOR) != -1)
                     {
                         valorSacarDato = datoAux.Substring(datoAux.IndexOf(definicion.LISTA_SEPARADOR) + 1);
                     }
