@@ -162,7 +162,7 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones
                 {
                     var nombre = Path.GetFileNameWithoutExtension(f);
                     var match = System.Text.RegularExpressions.Regex.IsMatch(nombre, @"^[0-9]{6}$");
-                    if (match) lista.Add(Path.GetFileNameWithoutExtension(nombre));
+                    if (match) lista.Add(nombre);
                 }
 
                 return lista;

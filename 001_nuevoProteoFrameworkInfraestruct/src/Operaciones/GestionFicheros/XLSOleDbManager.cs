@@ -83,9 +83,9 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.GestionFicheros
                     //Abrimos la conexión
                     myConnection.Open();
                     //Hacemos la consulta sql a la tabla Excel
-                    OleDbDataAdapter myCommand = new OleDbDataAdapter("select * from [" + sheetName + "$]", myConnection);
+                    OleDbDataAdapter adaptador = new OleDbDataAdapter("select * from [" + sheetName + "$]", myConnection);
                     //Se rellena con los datos de la hoja de Excel el DataTable
-                    myCommand.Fill(auxExcel);
+                    adaptador.Fill(auxExcel);
                 }
                 catch (Exception ex)
                 {
@@ -115,7 +115,7 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.GestionFicheros
         {
             // Stays null if the provider gives no schema table, so callers must handle null as
             // well as an empty list.
-            List<string> r = null;
+            List<string> nombresHojas = null;
             DataTable dtSheet = null;
             using (OleDbConnection myconnection = new OleDbConnection(_conexion.Replace("$$$fileName$$$", fileName)))
             {
@@ -128,13 +128,13 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.GestionFicheros
                     dtSheet = myconnection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
                     if (dtSheet != null)
                     {
-                        r = new List<string>();
+                        nombresHojas = new List<string>();
                         foreach (DataRow dtRow in dtSheet.Rows)
                         {
-                            r.Add(dtRow["TABLE_NAME"].ToString());
+                            nombresHojas.Add(dtRow["TABLE_NAME"].ToString());
                         }
                     }
-                    return r;
+                    return nombresHojas;
                 }
                 catch (Exception e)
                 { throw e; }

@@ -46,7 +46,7 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.GestionFicheros
         public bool generarXML<T>(List<T> listaDeElementos, string rutaArchivoXML) where T : class, new()
         {
 
-            bool logicalR = false;
+            bool generado = false;
 
             try
             {
@@ -62,7 +62,7 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.GestionFicheros
                     xs.Serialize(fsXML, listaDeElementos);
                 }
 
-                logicalR = true;
+                generado = true;
             }
             catch (Exception e)
             {
@@ -71,7 +71,7 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.GestionFicheros
                 return false;
             }
 
-            return logicalR;
+            return generado;
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.GestionFicheros
         public bool generarXMLSinTagArray<T>(List<T> listaDeElementos, string rutaArchivoXML) where T : class, new()
         {
 
-            bool logicalR = false;
+            bool generado = false;
 
             try
             {
@@ -94,8 +94,7 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.GestionFicheros
                 ns.Add("", "");//importante ya que si no,aparece un atributo raro en el XML final
                 // The serializer is built for a single T, so each item becomes its own element
                 // under its type's root name, with no enclosing list element.
-                XmlSerializer xml = new XmlSerializer(typeof(T), "");
-                string rutaFicheroFisico = rutaArchivoXML;
+                XmlSerializer serializador = new XmlSerializer(typeof(T), "");
 
                 XmlWriterSettings settings = new XmlWriterSettings();
                 // Omitting the declaration keeps an <?xml ...?> line out of the output.
@@ -103,12 +102,12 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.GestionFicheros
                 settings.ConformanceLevel = ConformanceLevel.Auto;
                 settings.Indent = true;
 
-                using (FileStream x = new FileStream(rutaFicheroFisico, FileMode.Create))
+                using (FileStream fsXML = new FileStream(rutaArchivoXML, FileMode.Create))
                 {
                     foreach (T item in listaDeElementos)
                     {
                         // One writer per item, since a writer's document takes a single root element.
-                        using (XmlWriter w = XmlWriter.Create(x, settings)) xml.Serialize(w, item, ns);
+                        using (XmlWriter w = XmlWriter.Create(fsXML, settings)) serializador.Serialize(w, item, ns);
                     }
 
                     // The FileStream has already created the file at this point, so this call
@@ -116,18 +115,18 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.GestionFicheros
                     // write.
                     XMLManager.SleepWhileFileCreated(rutaArchivoXML);
 
-                    x.Flush();
-                    x.Close();
+                    fsXML.Flush();
+                    fsXML.Close();
                 }
 
-                logicalR = true;
+                generado = true;
             }
             catch (Exception e)
             {
                 return false;
             }
 
-            return logicalR;
+            return generado;
         }
 
         /// <summary>
@@ -157,7 +156,7 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.GestionFicheros
         public List<T> obtenerXML<T>(string rutaArchivoXML) where T : class, new()
         {
 
-            List<T> logicalR = null;
+            List<T> lista = null;
 
             try
             {
@@ -170,7 +169,7 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.GestionFicheros
                 {
                     // Deserialize expects the list root written by generarXML. Any other root
                     // element throws, and the method then returns null.
-                    logicalR = (List<T>)xs.Deserialize(xmlReader);
+                    lista = (List<T>)xs.Deserialize(xmlReader);
                 }
 
             }
@@ -181,7 +180,7 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.GestionFicheros
                 return null;
             }
 
-            return logicalR;
+            return lista;
         }
         #endregion
 

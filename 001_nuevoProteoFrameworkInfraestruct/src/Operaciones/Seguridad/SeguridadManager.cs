@@ -25,14 +25,13 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.Seguridad
         {
             try
             {
-                string clave = keyToken;
                 byte[] keyArray;
                 byte[] Arreglo_a_Cifrar = UTF8Encoding.UTF8.GetBytes(texto);
 
-                //Se tlitlioza la implementación MD5CryptoServiceProvider
+                //Se utiliza la implementación MD5CryptoServiceProvider
                 MD5CryptoServiceProvider hashmd5 = new MD5CryptoServiceProvider();
 
-                keyArray = hashmd5.ComputeHash(UTF8Encoding.UTF8.GetBytes(clave));
+                keyArray = hashmd5.ComputeHash(UTF8Encoding.UTF8.GetBytes(keyToken));
                 hashmd5.Clear();
 
                 TripleDESCryptoServiceProvider tdes = new TripleDESCryptoServiceProvider();
@@ -72,14 +71,13 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.Seguridad
         {
             try
             {                
-                string clave = keyToken;
                 byte[] keyArray;
                 byte[] Array_a_Descifrar = Convert.FromBase64String(textoEncriptado);
 
-                //Se tlitlioza la implementación MD5CryptoServiceProvider
+                //Se utiliza la implementación MD5CryptoServiceProvider
                 MD5CryptoServiceProvider hashmd5 = new MD5CryptoServiceProvider();
                                 
-                keyArray = hashmd5.ComputeHash(Encoding.UTF8.GetBytes(clave));
+                keyArray = hashmd5.ComputeHash(Encoding.UTF8.GetBytes(keyToken));
                 hashmd5.Clear();
 
                 TripleDESCryptoServiceProvider tdes = new TripleDESCryptoServiceProvider();
@@ -221,9 +219,6 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.Seguridad
 			{
                 byte[] _byteArrayEncrypted = File.ReadAllBytes(inputFile);
                
-                //Get Length of the file  ,
-                long _len;
-                _len = _byteArrayEncrypted.Length;
                
                 //Decrypt the data.
                 MD5CryptoServiceProvider hashmd5;
@@ -239,8 +234,7 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.Seguridad
                 using (FileStream fout = new FileStream(outputFile, FileMode.Create, FileAccess.Write))
                 {
                     CryptoStream cout = new CryptoStream(fout, _triple.CreateDecryptor(),CryptoStreamMode.Write) ;
-                    int _actualLengh = Convert.ToInt32(_len);
-                    cout.Write(_byteArrayEncrypted, 0, _actualLengh);
+                    cout.Write(_byteArrayEncrypted, 0, _byteArrayEncrypted.Length);
                     cout.Close();
                 }
                 _decrypted = true;
@@ -262,9 +256,6 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.Seguridad
                 byte[] _byteArrayToEncrypt = File.ReadAllBytes(inputFile);
                 
 
-                //Get Length of the file  ,
-                long _len;
-                _len = _byteArrayToEncrypt.Length;
               
                 //Encrypt the data.
                 MD5CryptoServiceProvider hashmd5;
@@ -283,8 +274,7 @@ namespace nuevoProteo.Framework.Infraestructura.Operaciones.Seguridad
 
 
                 //Write the encrypted data to a file.
-                int _actualLengh = Convert.ToInt32(_len);
-                _out.Write(_byteArrayToEncrypt, 0, _actualLengh);
+                _out.Write(_byteArrayToEncrypt, 0, _byteArrayToEncrypt.Length);
                 _out.Close();
                 _encrypted = true;
             }

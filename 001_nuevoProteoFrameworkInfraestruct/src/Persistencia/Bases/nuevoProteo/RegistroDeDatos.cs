@@ -72,7 +72,7 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Bases.nuevoProteo {
             try {
                 string pTipo = string.Empty;
                 foreach (PropertyInfo campo in Campos) {
-                    bool booAnonima = false;
+                    bool esGenerico = false;
                     // buscamos el nombre del tipo del campo o propiedad
                     if (campo.PropertyType.GetGenericArguments().Length == 0) {
                         pTipo = campo.PropertyType.FullName;
@@ -80,9 +80,9 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Bases.nuevoProteo {
                     else {
                         // si es un Nullable el tipo será el generico. El type.GetGenericArguments()[0] buscará el tipo generico si existe.
                         pTipo = campo.PropertyType.GetGenericArguments()[0].FullName;
-                        booAnonima = true;
+                        esGenerico = true;
                     }
-                    if (booAnonima == false && campo.CanWrite) {
+                    if (esGenerico == false && campo.CanWrite) {
                         switch (pTipo) {
                             case "System.String": { campo.SetValue(Objeto, string.Empty, null); break; }
                             case "System.DateTime": { campo.SetValue(Objeto, DateTime.MinValue, null); break; }// "'1/1/0001 00:00:00'"

@@ -81,8 +81,8 @@ namespace nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.ICONECT
             
             try
             {
-                int revision = _gestorOracle.ejecutarSentencia(sql);
-                if (revision == 0)
+                int filasAfectadas = _gestorOracle.ejecutarSentencia(sql);
+                if (filasAfectadas == 0)
                 {
                     respuesta = null;
                 }
