@@ -38,49 +38,48 @@ namespace nuevoProteo.Proteo.Arquitectura.controles
 
         private string formatearListaDeValidaciones(List<Proteo.Arquitectura.clases.objetos.caracteristicaValidacion.stValidacion> lstMensajes)
         {
-            string str = string.Empty;
+            string mensajes = string.Empty;
             if ((lstMensajes != null) && (lstMensajes.Count > 0))
             {
                 foreach (Proteo.Arquitectura.clases.objetos.caracteristicaValidacion.stValidacion stValidacion in lstMensajes)
                 {
-                    str = str + stValidacion.sPROPIEDAD.ToString() + " " + stValidacion.sVALOR.ToString() + Environment.NewLine;
+                    mensajes = mensajes + stValidacion.sPROPIEDAD.ToString() + " " + stValidacion.sVALOR.ToString() + Environment.NewLine;
                 }
             }
             else
             {
-                str = Environment.NewLine;
+                mensajes = Environment.NewLine;
             }
-            return str;
+            return mensajes;
         }
 
         private void itemListValidacion_Load(object sender, EventArgs e)
         {
             this.gbContenido_DescripcionCorta.Text = this._unArticulo.articuloV.secuencial + " - " + this._unArticulo.articuloV.descripcion_corta;
             this.gbContenido_DescripcionLarga.Text = this._unArticulo.articuloV.descripcion_larga;
-            this.gbContenido_iconoIncorrecto.Visible = this._unArticulo.articuloV.resultado_validacion.Equals(2);
-            this.gbContenido_iconoPendienteDeValidar.Visible = this._unArticulo.articuloV.resultado_validacion.Equals(0);
-            this.gbContenido_iconoCorrecto.Visible = this._unArticulo.articuloV.resultado_validacion.Equals(1);
-            string str = string.Empty;
+            this.gbContenido_iconoIncorrecto.Visible = this._unArticulo.articuloV.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloValidadoResultadoIncompleto);
+            this.gbContenido_iconoPendienteDeValidar.Visible = this._unArticulo.articuloV.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloNOValidado);
+            this.gbContenido_iconoCorrecto.Visible = this._unArticulo.articuloV.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto);
+            string incidencias = string.Empty;
             foreach (Proteo.Arquitectura.clases.objetos.caracteristica caracteristica in this._unArticulo.articuloV.caracteristicas)
             {
-                Proteo.Arquitectura.clases.objetos.caracteristica unaPosibleCaracteristicaValidada = caracteristica;
-                Proteo.Arquitectura.clases.objetos.caracteristicaValidacion caracteristicaValidacion = this._unArticulo.caracteristicasV.Find(x => x.caracteristi.codigo_caracteristica.Equals(unaPosibleCaracteristicaValidada.codigo_caracteristica) && x.caracteristi.codigo_cuestionario.Equals(unaPosibleCaracteristicaValidada.codigo_cuestionario));
+                Proteo.Arquitectura.clases.objetos.caracteristicaValidacion caracteristicaValidacion = this._unArticulo.caracteristicasV.Find(x => x.caracteristi.codigo_caracteristica.Equals(caracteristica.codigo_caracteristica) && x.caracteristi.codigo_cuestionario.Equals(caracteristica.codigo_cuestionario));
                 if ((caracteristicaValidacion != null) && !caracteristicaValidacion.caracteristi.indicador_valido)
                 {
                     List<Proteo.Arquitectura.clases.objetos.caracteristicaValidacion.stValidacion> listaValidaciones = caracteristicaValidacion.listaValidaciones;
                     if ((listaValidaciones != null) && (listaValidaciones.Count<Proteo.Arquitectura.clases.objetos.caracteristicaValidacion.stValidacion>() > 0))
                     {
-                        str = str + string.Format("ERROR: Característica {0}-{1}:", caracteristicaValidacion.caracteristi.codigo_caracteristica, caracteristicaValidacion.descripcion) + Environment.NewLine;
-                        str = str + this.formatearListaDeValidaciones(caracteristicaValidacion.listaValidaciones);
+                        incidencias = incidencias + string.Format("ERROR: Característica {0}-{1}:", caracteristicaValidacion.caracteristi.codigo_caracteristica, caracteristicaValidacion.descripcion) + Environment.NewLine;
+                        incidencias = incidencias + this.formatearListaDeValidaciones(caracteristicaValidacion.listaValidaciones);
                     }
                     else
                     {
-                        str = str + string.Format("Característica {0}-{1} INCORRECTA pero no hay mensajes ¿?:", caracteristicaValidacion.caracteristi.codigo_caracteristica, caracteristicaValidacion.descripcion) + Environment.NewLine;
+                        incidencias = incidencias + string.Format("Característica {0}-{1} INCORRECTA pero no hay mensajes ¿?:", caracteristicaValidacion.caracteristi.codigo_caracteristica, caracteristicaValidacion.descripcion) + Environment.NewLine;
                     }
-                    str = str + Environment.NewLine;
+                    incidencias = incidencias + Environment.NewLine;
                 }
             }
-            this.gbContenido_Incidencias.Text = str;
+            this.gbContenido_Incidencias.Text = incidencias;
         }
 
         private void btnRevisar_Click(object sender, EventArgs e)

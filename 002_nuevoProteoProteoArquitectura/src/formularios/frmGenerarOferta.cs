@@ -29,7 +29,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
         private FolderBrowserDialog fbdDirectorioFichero;
         private GroupBox gbContenedorSecundario;
         private Label gbContenedorSecundario_lblGradoAvance;
-        private string AVISO_USUARIO_SELECCION_DIRECTORIO = ("Seleccione el directorio/carpeta sobre el que desea generar el fichero de " + ((ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == 1) ? "oferta" : "formulario") + ".");
+        private string AVISO_USUARIO_SELECCION_DIRECTORIO = ("Seleccione el directorio/carpeta sobre el que desea generar el fichero de " + ((ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)ClaseGlobal.enumTipoTramitacion.AcuerdoMarco) ? "oferta" : "formulario") + ".");
         private string directorioDePropuesta = string.Empty;
 
         public frmGenerarOferta()
@@ -50,9 +50,9 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
                 {
                     if (ClaseGlobal.Global_propuesta.Any<ClaseGlobal.Global_lotesPropuesta>(delegate (ClaseGlobal.Global_lotesPropuesta a) {
                         return a.articulos.Any<articulo>(delegate (articulo b) {
-                            return (b.resultado_validacion == 2) || (b.resultado_validacion == 0);
+                            return (b.resultado_validacion == (int)articulo.enumResultado_validacion.articuloValidadoResultadoIncompleto) || (b.resultado_validacion == (int)articulo.enumResultado_validacion.articuloNOValidado);
                         });
-                    }) && MessageBox.Show("El borrador de " + ((ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == 1) ? "oferta" : "formulario") + " tiene artículos incorrectos." + Environment.NewLine + Environment.NewLine + "¿Quiere seguir generando el fichero de " + ((ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == 1) ? "oferta" : "formulario") + "?", AppManager.descriptivoAplicacion() + "Aviso de aplicación.", MessageBoxButtons.YesNo, MessageBoxIcon.Question).Equals(DialogResult.No))
+                    }) && MessageBox.Show("El borrador de " + ((ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)ClaseGlobal.enumTipoTramitacion.AcuerdoMarco) ? "oferta" : "formulario") + " tiene artículos incorrectos." + Environment.NewLine + Environment.NewLine + "¿Quiere seguir generando el fichero de " + ((ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)ClaseGlobal.enumTipoTramitacion.AcuerdoMarco) ? "oferta" : "formulario") + "?", AppManager.descriptivoAplicacion() + "Aviso de aplicación.", MessageBoxButtons.YesNo, MessageBoxIcon.Question).Equals(DialogResult.No))
                     {
                         return;
                     }
@@ -70,14 +70,14 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
                     }
                     else
                     {
-                        MessageBox.Show("Proceso de generación de " + ((ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == 1) ? "oferta" : "formulario") + ", finalizado correctamente.", AppManager.descriptivoAplicacion() + "Aviso de aplicación.", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        MessageBox.Show("Proceso de generación de " + ((ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)ClaseGlobal.enumTipoTramitacion.AcuerdoMarco) ? "oferta" : "formulario") + ", finalizado correctamente.", AppManager.descriptivoAplicacion() + "Aviso de aplicación.", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         Process.Start(directorioZip);
                         base.Close();
                     }
                 }
                 catch (Exception)
                 {
-                    MessageBox.Show("Ha habido un problema que ha impedido realizar el proceso de generación de " + ((ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == 1) ? "oferta" : "formulario") + " correctamente.", AppManager.descriptivoAplicacion() + "Aviso de aplicación.", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show("Ha habido un problema que ha impedido realizar el proceso de generación de " + ((ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)ClaseGlobal.enumTipoTramitacion.AcuerdoMarco) ? "oferta" : "formulario") + " correctamente.", AppManager.descriptivoAplicacion() + "Aviso de aplicación.", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
             Cursor.Current = Cursors.Default;
@@ -111,7 +111,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
         {
             this.directorioDePropuesta = Path.Combine(Application.StartupPath, "propuesta", negocioConcurso.obtenerCodigoConcurso(AppManager.acuerdoMarco));
             this.txtDirectorioExportacion.Text = "C:\\Temp";
-            if (ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == 2)
+            if (ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)ClaseGlobal.enumTipoTramitacion.SDA)
             {
                 this.Text = this.Text.Replace("oferta", "formulario");
                 this.gbContenedorPrincipal.Text = this.gbContenedorPrincipal.Text.Replace("oferta", "formulario");

@@ -20,7 +20,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
         /// <summary>
         /// Aviso al usuario sobre el tipo de fichero que debe seleccionar.
         /// </summary>
-        string AVISO_USUARIO_SELECCION_DIRECTORIO = "Seleccione el fichero de propuesta de " +  (ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == 1 ? "oferta" : "formulario") +" que queremos importar.";                                                                                   
+        string AVISO_USUARIO_SELECCION_DIRECTORIO = "Seleccione el fichero de propuesta de " +  (ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)ClaseGlobal.enumTipoTramitacion.AcuerdoMarco ? "oferta" : "formulario") +" que queremos importar.";                                                                                   
         #endregion
 
         #region Constructor
@@ -52,7 +52,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
           
 
             //Por defecto carga en Acuerdo Marco
-            if (ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == 2)
+            if (ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)ClaseGlobal.enumTipoTramitacion.SDA)
             {
                 //Cambios en los labels para SDA
                  this.Text =  this.Text.Replace("oferta", "formulario");                                                                                    
@@ -243,7 +243,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
                                     {
                                         //Cursor a estado normal.
                                         Cursor.Current = Cursors.Default;
-                                        MessageBox.Show("No se ha podido restaurar la versión anterior de " + (ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == 1 ? "la oferta" : "el formulario") + ". Instale el producto de nuevo y realice una importación de una copia de seguridad de su " + (ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == 1 ? "oferta" : "formulario") + ".",
+                                        MessageBox.Show("No se ha podido restaurar la versión anterior de " + (ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)ClaseGlobal.enumTipoTramitacion.AcuerdoMarco ? "la oferta" : "el formulario") + ". Instale el producto de nuevo y realice una importación de una copia de seguridad de su " + (ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)ClaseGlobal.enumTipoTramitacion.AcuerdoMarco ? "oferta" : "formulario") + ".",
                                            AppManager.descriptivoAplicacion() + "Aviso de aplicación.", MessageBoxButtons.OK, MessageBoxIcon.Information);
                                     }
                                     else

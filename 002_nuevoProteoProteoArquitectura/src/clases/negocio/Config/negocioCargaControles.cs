@@ -65,37 +65,37 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
 
                 definicionesCuestionario.ForEach(e =>
                 {
-                    DetalleViewModel temp = new DetalleViewModel();
-                    temp.definicionCuestionario = new stDefinicion_Cuestionario(e.INDICACIONES, e.CUMPLIMIENTO, e.VALOR_DEFECTO, e.VALOR_MINIMO, e.VALOR_MAXIMO, e.IMPORTEGEBAC, e.CONSIGNACION, e.ORDEN, caracteristicas.FirstOrDefault(a => a.CODIGO == e.CARA_CODIGO));
+                    DetalleViewModel detalleVM = new DetalleViewModel();
+                    detalleVM.definicionCuestionario = new stDefinicion_Cuestionario(e.INDICACIONES, e.CUMPLIMIENTO, e.VALOR_DEFECTO, e.VALOR_MINIMO, e.VALOR_MAXIMO, e.IMPORTEGEBAC, e.CONSIGNACION, e.ORDEN, caracteristicas.FirstOrDefault(a => a.CODIGO == e.CARA_CODIGO));
 
                     if (e.CUMPLIMIENTO == "L")
                     {
                         var comboTemp = valores_codigos.Where(a => a.LIVA_CODIGO == e.LIST_CODIGO).Select(a => a.VALO_CODIGO);
-                        temp.valoresCombo = new Dictionary<string, string>();
+                        detalleVM.valoresCombo = new Dictionary<string, string>();
 
                         foreach (var valo_codigo in comboTemp)
                         {
-                            Dictionary<string, string> ltp = valores.Where(a => a.CODIGO == valo_codigo).ToDictionary(b => b.VALOR.Substring(0, b.VALOR.IndexOf(";")), b => b.VALOR.Substring(b.VALOR.IndexOf(";") + 1));
-                            temp.valoresCombo.Add(ltp.Keys.FirstOrDefault().ToString(), ltp.Values.FirstOrDefault().ToString());
+                            Dictionary<string, string> claveValor = valores.Where(a => a.CODIGO == valo_codigo).ToDictionary(b => b.VALOR.Substring(0, b.VALOR.IndexOf(";")), b => b.VALOR.Substring(b.VALOR.IndexOf(";") + 1));
+                            detalleVM.valoresCombo.Add(claveValor.Keys.FirstOrDefault().ToString(), claveValor.Values.FirstOrDefault().ToString());
                         }
 
-                        if (temp.valoresCombo.Any())
+                        if (detalleVM.valoresCombo.Any())
                         {
-                            if (!Convert.ToBoolean(e.DESCCORTA_COMPONE) || (Convert.ToBoolean(e.DESCCORTA_COMPONE) && temp.valoresCombo.Count == 1 && temp.valoresCombo.First().Key == "1"))
+                            if (!Convert.ToBoolean(e.DESCCORTA_COMPONE) || (Convert.ToBoolean(e.DESCCORTA_COMPONE) && detalleVM.valoresCombo.Count == 1 && detalleVM.valoresCombo.First().Key == "1"))
                             {
-                                Dictionary<string, string> vc = new Dictionary<string, string>();
-                                vc.Add("-1", "");
-                                vc = vc.Concat(temp.valoresCombo.ToList().OrderBy(pair => pair.Key)).ToDictionary(pair => pair.Key, pair => pair.Value);
-                                temp.valoresCombo = vc;
+                                Dictionary<string, string> valoresConVacio = new Dictionary<string, string>();
+                                valoresConVacio.Add("-1", "");
+                                valoresConVacio = valoresConVacio.Concat(detalleVM.valoresCombo.ToList().OrderBy(pair => pair.Key)).ToDictionary(pair => pair.Key, pair => pair.Value);
+                                detalleVM.valoresCombo = valoresConVacio;
                             }
-                            else if (temp.valoresCombo.Count > 1)
+                            else if (detalleVM.valoresCombo.Count > 1)
                             {
-                                temp.valoresCombo = temp.valoresCombo.OrderBy(pair => pair.Key).ToDictionary(pair => pair.Key, pair => pair.Value);
+                                detalleVM.valoresCombo = detalleVM.valoresCombo.OrderBy(pair => pair.Key).ToDictionary(pair => pair.Key, pair => pair.Value);
                             }
                         }
                     }
 
-                    listaDetalleVM.Add(temp);
+                    listaDetalleVM.Add(detalleVM);
                 });
 
                 return listaDetalleVM;
