@@ -14,7 +14,7 @@ namespace nuevoProteo.Proteo.Arquitectura.controles
     {
         private articuloValidacion _unArticulo;
         private PROT_CONCURSO_CLASES _unLote;
-        private List<Proteo.Arquitectura.clases.objetos.articulo> _lstArticulos;
+        private List<articulo> _lstArticulos;
         private IContainer components;
         private GroupBox gbContenido;
         private Label gbContenido_DescripcionCorta;
@@ -28,7 +28,7 @@ namespace nuevoProteo.Proteo.Arquitectura.controles
         private Label lblDetalleArticulo;
         private Label lblErroresArticulo;
 
-        public itemListValidacionArticulo(Proteo.Arquitectura.clases.objetos.articuloValidacion unArticulo, PROT_CONCURSO_CLASES unLote, List<Proteo.Arquitectura.clases.objetos.articulo> lstArticulos = null)
+        public itemListValidacionArticulo(articuloValidacion unArticulo, PROT_CONCURSO_CLASES unLote, List<articulo> lstArticulos = null)
         {
             this._unArticulo = unArticulo;
             this._unLote = unLote;
@@ -36,14 +36,14 @@ namespace nuevoProteo.Proteo.Arquitectura.controles
             this.InitializeComponent();
         }
 
-        private string formatearListaDeValidaciones(List<Proteo.Arquitectura.clases.objetos.caracteristicaValidacion.stValidacion> lstMensajes)
+        private string formatearListaDeValidaciones(List<caracteristicaValidacion.stValidacion> lstMensajes)
         {
             string mensajes = string.Empty;
             if ((lstMensajes != null) && (lstMensajes.Count > 0))
             {
-                foreach (Proteo.Arquitectura.clases.objetos.caracteristicaValidacion.stValidacion stValidacion in lstMensajes)
+                foreach (caracteristicaValidacion.stValidacion validacion in lstMensajes)
                 {
-                    mensajes = mensajes + stValidacion.sPROPIEDAD.ToString() + " " + stValidacion.sVALOR.ToString() + Environment.NewLine;
+                    mensajes = mensajes + validacion.sPROPIEDAD.ToString() + " " + validacion.sVALOR.ToString() + Environment.NewLine;
                 }
             }
             else
@@ -61,13 +61,13 @@ namespace nuevoProteo.Proteo.Arquitectura.controles
             this.gbContenido_iconoPendienteDeValidar.Visible = this._unArticulo.articuloV.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloNOValidado);
             this.gbContenido_iconoCorrecto.Visible = this._unArticulo.articuloV.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto);
             string incidencias = string.Empty;
-            foreach (Proteo.Arquitectura.clases.objetos.caracteristica caracteristica in this._unArticulo.articuloV.caracteristicas)
+            foreach (caracteristica caracteristica in this._unArticulo.articuloV.caracteristicas)
             {
-                Proteo.Arquitectura.clases.objetos.caracteristicaValidacion caracteristicaValidacion = this._unArticulo.caracteristicasV.Find(x => x.caracteristi.codigo_caracteristica.Equals(caracteristica.codigo_caracteristica) && x.caracteristi.codigo_cuestionario.Equals(caracteristica.codigo_cuestionario));
+                caracteristicaValidacion caracteristicaValidacion = this._unArticulo.caracteristicasV.Find(x => x.caracteristi.codigo_caracteristica.Equals(caracteristica.codigo_caracteristica) && x.caracteristi.codigo_cuestionario.Equals(caracteristica.codigo_cuestionario));
                 if ((caracteristicaValidacion != null) && !caracteristicaValidacion.caracteristi.indicador_valido)
                 {
-                    List<Proteo.Arquitectura.clases.objetos.caracteristicaValidacion.stValidacion> listaValidaciones = caracteristicaValidacion.listaValidaciones;
-                    if ((listaValidaciones != null) && (listaValidaciones.Count<Proteo.Arquitectura.clases.objetos.caracteristicaValidacion.stValidacion>() > 0))
+                    List<caracteristicaValidacion.stValidacion> listaValidaciones = caracteristicaValidacion.listaValidaciones;
+                    if ((listaValidaciones != null) && (listaValidaciones.Count() > 0))
                     {
                         incidencias = incidencias + string.Format("ERROR: Característica {0}-{1}:", caracteristicaValidacion.caracteristi.codigo_caracteristica, caracteristicaValidacion.descripcion) + Environment.NewLine;
                         incidencias = incidencias + this.formatearListaDeValidaciones(caracteristicaValidacion.listaValidaciones);
@@ -89,10 +89,10 @@ namespace nuevoProteo.Proteo.Arquitectura.controles
             {
                 ClaseGlobal.vieneDeRevision = true;
                 this.ParentForm.Hide();
-                var f_padre = ((frmPrimerNivel)this.ParentForm.MdiParent.MdiChildren[1]);
-                var tvTipoSubtipo = f_padre.Controls.Find("tvTipoSubtipo", true).FirstOrDefault() as TreeView;
+                var frmLotes = ((frmPrimerNivel)this.ParentForm.MdiParent.MdiChildren[1]);
+                var tvTipoSubtipo = frmLotes.Controls.Find("tvTipoSubtipo", true).FirstOrDefault() as TreeView;
                 tvTipoSubtipo.SelectedNode = tvTipoSubtipo.Nodes.Find(this._unLote.CODIGO_INTERNO, true)[0];
-                f_padre.Enabled = false;
+                frmLotes.Enabled = false;
                 ((frmSegundoNivel)this.ParentForm.MdiParent.MdiChildren[0]).cargaInfArticulos(this._lstArticulos, this._unArticulo.articuloV, this._unLote, Proteo.Arquitectura.clases.Enumerador.TipoAccion.RevisionArticulo);
             }
             catch (Exception)

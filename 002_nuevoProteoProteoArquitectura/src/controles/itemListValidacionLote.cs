@@ -31,10 +31,10 @@ namespace nuevoProteo.Proteo.Arquitectura.controles
             gbContenido_Nombre.Text = unLote.protConcursoClase.DESCRIPCION;
         }
 
-        public itemListValidacionLote(LotesViewModel unLote, List<articulo> lstArticulosValidados)
+        public itemListValidacionLote(LotesViewModel unLote, List<articulo> lstArticulos)
         {
             this._unLote = unLote;
-            this._lstArticulos = lstArticulosValidados;
+            this._lstArticulos = lstArticulos;
             InitializeComponent();
 
             gbContenido_Codigo.Text = unLote.protConcursoClase.CODIGO_INTERNO;
@@ -46,21 +46,21 @@ namespace nuevoProteo.Proteo.Arquitectura.controles
             gbContenedorDetalle_Contenido.Controls.Clear();
             if (this._lstArticulosValidados != null)
             {
-                string codarticulo = string.Empty;
+                string codigoLote = string.Empty;
 
-                foreach (articuloValidacion aux in _lstArticulosValidados)
+                foreach (articuloValidacion articuloValidado in _lstArticulosValidados)
                 {
-                    codarticulo = aux.articuloV.secuencial.Split('.')[0];
+                    codigoLote = articuloValidado.articuloV.secuencial.Split('.')[0];
 
-                    if (aux.articuloV.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto) == true)
+                    if (articuloValidado.articuloV.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto) == true)
                     {
-                        if (codarticulo.Equals(aux.articuloV.secuencial.Split('.')[0]) == true)
+                        if (codigoLote.Equals(articuloValidado.articuloV.secuencial.Split('.')[0]) == true)
                         {
-                            List<articuloValidacion> lstArticulosValidados = new List<articuloValidacion>();
+                            List<articuloValidacion> lstArticulosNoCorrectos = new List<articuloValidacion>();
 
-                            lstArticulosValidados = _lstArticulosValidados.FindAll(y => y.articuloV.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto) == false).ToList();
+                            lstArticulosNoCorrectos = _lstArticulosValidados.FindAll(y => y.articuloV.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto) == false).ToList();
 
-                            if (lstArticulosValidados.Count == 0)
+                            if (lstArticulosNoCorrectos.Count == 0)
                             {
                                 gbContenedorDetalle_Contenido.Controls.Clear();
 
@@ -79,15 +79,15 @@ namespace nuevoProteo.Proteo.Arquitectura.controles
                     }
                     if (!_mostrarSoloErroneos)
                     {
-                        itemListValidacionArticulo auxControl = new itemListValidacionArticulo(aux, _unLote.protConcursoClase, null);
+                        itemListValidacionArticulo auxControl = new itemListValidacionArticulo(articuloValidado, _unLote.protConcursoClase, null);
                         gbContenedorDetalle_Contenido.Controls.Add(auxControl);
                         this.Refresh();
                     }
                     else
                     {
-                        if (aux.articuloV.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloValidadoResultadoIncompleto))
+                        if (articuloValidado.articuloV.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloValidadoResultadoIncompleto))
                         {
-                            itemListValidacionArticulo auxControl = new itemListValidacionArticulo(aux, _unLote.protConcursoClase, _lstArticulos);
+                            itemListValidacionArticulo auxControl = new itemListValidacionArticulo(articuloValidado, _unLote.protConcursoClase, _lstArticulos);
                             gbContenedorDetalle_Contenido.Controls.Add(auxControl);
                             this.Refresh();
                         }

@@ -11,8 +11,8 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
         private System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
         private int tiempoDeEspera;
         private IContainer components;
-        private Label label1;
-        private ProgressBar progressBar2;
+        private Label lblCargando;
+        private ProgressBar pbCarga;
 
         [DllImport("Gdi32.dll", EntryPoint = "CreateRoundRectRgn")]
         private static extern IntPtr CreateRoundRectRgn(int nLeftRect, int nTopRect, int nRightRect, int nBottomRect, int nWidthEllipse, int nHeightEllipse);
@@ -32,7 +32,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             if (!visible)
             {
                 base.MdiParent = MDI;
-                this.progressBar2.Value = 0;
+                this.pbCarga.Value = 0;
                 base.Show();
                 this.ActualizarBarraProgreso();
             }
@@ -43,17 +43,17 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             timer.Enabled = true;
             timer.Start();
             timer.Interval = 30;
-            this.progressBar2.Maximum = 100;
-            timer.Tick -= new EventHandler(this.timer1_Tick);
-            timer.Tick += new EventHandler(this.timer1_Tick);
+            this.pbCarga.Maximum = 100;
+            timer.Tick -= new EventHandler(this.timer_Tick);
+            timer.Tick += new EventHandler(this.timer_Tick);
         }
 
-        private void timer1_Tick(object sender, EventArgs e)
+        private void timer_Tick(object sender, EventArgs e)
         {
-            this.progressBar2.Visible = true;
-            if (this.progressBar2.Value < 100)
+            this.pbCarga.Visible = true;
+            if (this.pbCarga.Value < 100)
             {
-                this.progressBar2.Value++;
+                this.pbCarga.Value++;
             }
             else
             {
@@ -82,10 +82,10 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             {
                 base.StartPosition = FormStartPosition.CenterScreen;
             }
-            this.label1.Left = (base.ClientSize.Width - this.label1.Width) / 2;
-            this.label1.Top = ((base.ClientSize.Height - this.label1.Height) / 9) * 4;
-            this.progressBar2.Left = (base.ClientSize.Width - this.progressBar2.Width) / 2;
-            this.progressBar2.Top = (base.ClientSize.Height - this.progressBar2.Height) / 2;
+            this.lblCargando.Left = (base.ClientSize.Width - this.lblCargando.Width) / 2;
+            this.lblCargando.Top = ((base.ClientSize.Height - this.lblCargando.Height) / 9) * 4;
+            this.pbCarga.Left = (base.ClientSize.Width - this.pbCarga.Width) / 2;
+            this.pbCarga.Top = (base.ClientSize.Height - this.pbCarga.Height) / 2;
         }
 
         protected override void Dispose(bool disposing)
@@ -103,30 +103,30 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
 
         private void InitializeComponent()
         {
-            this.label1 = new Label();
-            this.progressBar2 = new ProgressBar();
+            this.lblCargando = new Label();
+            this.pbCarga = new ProgressBar();
             base.SuspendLayout();
-            this.label1.AutoSize = true;
-            this.label1.Font = new Font("Microsoft Sans Serif", 15f, FontStyle.Bold, GraphicsUnit.Point, 0);
-            this.label1.ForeColor = SystemColors.HotTrack;
-            this.label1.Location = new Point(49, 25);
-            this.label1.Name = "label1";
-            this.label1.Size = new Size(242, 25);
-            this.label1.TabIndex = 1;
-            this.label1.Text = "Cargando información...";
-            this.progressBar2.Anchor = AnchorStyles.Right | AnchorStyles.Left;
-            this.progressBar2.Location = new Point(197, 61);
-            this.progressBar2.Name = "progressBar2";
-            this.progressBar2.Size = new Size(149, 39);
-            this.progressBar2.Style = ProgressBarStyle.Continuous;
-            this.progressBar2.TabIndex = 2;
+            this.lblCargando.AutoSize = true;
+            this.lblCargando.Font = new Font("Microsoft Sans Serif", 15f, FontStyle.Bold, GraphicsUnit.Point, 0);
+            this.lblCargando.ForeColor = SystemColors.HotTrack;
+            this.lblCargando.Location = new Point(49, 25);
+            this.lblCargando.Name = "lblCargando";
+            this.lblCargando.Size = new Size(242, 25);
+            this.lblCargando.TabIndex = 1;
+            this.lblCargando.Text = "Cargando información...";
+            this.pbCarga.Anchor = AnchorStyles.Right | AnchorStyles.Left;
+            this.pbCarga.Location = new Point(197, 61);
+            this.pbCarga.Name = "pbCarga";
+            this.pbCarga.Size = new Size(149, 39);
+            this.pbCarga.Style = ProgressBarStyle.Continuous;
+            this.pbCarga.TabIndex = 2;
             this.AutoScaleDimensions = new SizeF(6f, 13f);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.BackColor = SystemColors.ControlLightLight;
             base.ClientSize = new Size(491, 172);
             base.ControlBox = false;
-            base.Controls.Add(this.progressBar2);
-            base.Controls.Add(this.label1);
+            base.Controls.Add(this.pbCarga);
+            base.Controls.Add(this.lblCargando);
             base.FormBorderStyle = FormBorderStyle.None;
             base.Name = "ProgressForm";
             base.Opacity = 0.9;

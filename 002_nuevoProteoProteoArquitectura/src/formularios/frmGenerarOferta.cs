@@ -48,8 +48,8 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             {
                 try
                 {
-                    if (ClaseGlobal.Global_propuesta.Any<ClaseGlobal.Global_lotesPropuesta>(delegate (ClaseGlobal.Global_lotesPropuesta a) {
-                        return a.articulos.Any<articulo>(delegate (articulo b) {
+                    if (ClaseGlobal.Global_propuesta.Any(delegate (ClaseGlobal.Global_lotesPropuesta a) {
+                        return a.articulos.Any(delegate (articulo b) {
                             return (b.resultado_validacion == (int)articulo.enumResultado_validacion.articuloValidadoResultadoIncompleto) || (b.resultado_validacion == (int)articulo.enumResultado_validacion.articuloNOValidado);
                         });
                     }) && MessageBox.Show("El borrador de " + ((ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)ClaseGlobal.enumTipoTramitacion.AcuerdoMarco) ? "oferta" : "formulario") + " tiene artículos incorrectos." + Environment.NewLine + Environment.NewLine + "¿Quiere seguir generando el fichero de " + ((ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)ClaseGlobal.enumTipoTramitacion.AcuerdoMarco) ? "oferta" : "formulario") + "?", AppManager.descriptivoAplicacion() + "Aviso de aplicación.", MessageBoxButtons.YesNo, MessageBoxIcon.Question).Equals(DialogResult.No))
@@ -60,18 +60,18 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
                     this.gbContenedorSecundario_pbEstadoExportacion.Value = 0;
                     Cursor.Current = Cursors.WaitCursor;
                     FuncionesAuxiliares.Sleep(DateTime.Now.Ticks.ToString());
-                    string directorioZip = this.txtDirectorioExportacion.Text;
-                    Enumerador.ResultadoGeneracionOferta rs = new negocioOferta().GenerarOferta(directorioZip);
+                    string directorioOferta = this.txtDirectorioExportacion.Text;
+                    Enumerador.ResultadoGeneracionOferta resultado = new negocioOferta().GenerarOferta(directorioOferta);
                     Thread.Sleep(500);
                     Cursor.Current = Cursors.Default;
-                    if (rs != Enumerador.ResultadoGeneracionOferta.resultadoGeneracionOfertaOK)
+                    if (resultado != Enumerador.ResultadoGeneracionOferta.resultadoGeneracionOfertaOK)
                     {
-                        MessageBox.Show(FuncionesAuxiliares.formatearResultadoOferta(rs), AppManager.descriptivoAplicacion() + "Aviso de aplicación.", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        MessageBox.Show(FuncionesAuxiliares.formatearResultadoOferta(resultado), AppManager.descriptivoAplicacion() + "Aviso de aplicación.", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
                     else
                     {
                         MessageBox.Show("Proceso de generación de " + ((ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)ClaseGlobal.enumTipoTramitacion.AcuerdoMarco) ? "oferta" : "formulario") + ", finalizado correctamente.", AppManager.descriptivoAplicacion() + "Aviso de aplicación.", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                        Process.Start(directorioZip);
+                        Process.Start(directorioOferta);
                         base.Close();
                     }
                 }
@@ -109,8 +109,8 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
 
         private void frmGenerarOferta_Load(object sender, EventArgs e)
         {
-            this.directorioDePropuesta = Path.Combine(Application.StartupPath, "propuesta", negocioConcurso.obtenerCodigoConcurso(AppManager.acuerdoMarco));
-            this.txtDirectorioExportacion.Text = "C:\\Temp";
+            this.directorioDePropuesta = Path.Combine(Application.StartupPath, DIRECTORIO_PROPUESTA, negocioConcurso.obtenerCodigoConcurso(AppManager.acuerdoMarco));
+            this.txtDirectorioExportacion.Text = DIRECTORIO_INICIAL_EXPORTACION;
             if (ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)ClaseGlobal.enumTipoTramitacion.SDA)
             {
                 this.Text = this.Text.Replace("oferta", "formulario");
@@ -161,7 +161,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
 
         private void InitializeComponent()
         {
-            ComponentResourceManager manager = new ComponentResourceManager(typeof(nuevoProteo.Proteo.Arquitectura.formularios.frmGenerarOferta));
+            ComponentResourceManager manager = new ComponentResourceManager(typeof(frmGenerarOferta));
             this.btnCancelar = new Button();
             this.gbContenedorPrincipal = new GroupBox();
             this.btnDirectorioExportacion = new Button();

@@ -37,15 +37,15 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             this.rbMerge_PreservarYAñadir = new System.Windows.Forms.RadioButton();
             this.rbMerge_PreservarYNoAñadir = new System.Windows.Forms.RadioButton();
             this.rbMezclar_Reemplazar = new System.Windows.Forms.RadioButton();
-            this.btnDirectorioExportacion = new System.Windows.Forms.Button();
+            this.btnFicheroImportable = new System.Windows.Forms.Button();
             this.txtPathFicheroImportable = new System.Windows.Forms.TextBox();
             this.btnAceptar = new System.Windows.Forms.Button();
             this.ofdFicheroImportable = new System.Windows.Forms.OpenFileDialog();
             this.gbContenedorSecundario = new System.Windows.Forms.GroupBox();
             this.gbContenedorSecundario_lblGradoAvance = new System.Windows.Forms.Label();
             this.gbContenedorSecundario_pbEstadoImportacion = new System.Windows.Forms.ProgressBar();
-            this.label2 = new System.Windows.Forms.Label();
-            this.label3 = new System.Windows.Forms.Label();
+            this.lblDescripcion = new System.Windows.Forms.Label();
+            this.lblAvisoResultado = new System.Windows.Forms.Label();
             this.gbContenedorPrincipal.SuspendLayout();
             this.gbContenedorPrincipal_gbOperativaImportacion.SuspendLayout();
             this.gbContenedorPrincipal_gbOperativaImportacion_Reemplazar.SuspendLayout();
@@ -69,7 +69,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             // 
             this.gbContenedorPrincipal.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
             this.gbContenedorPrincipal.Controls.Add(this.gbContenedorPrincipal_gbOperativaImportacion);
-            this.gbContenedorPrincipal.Controls.Add(this.btnDirectorioExportacion);
+            this.gbContenedorPrincipal.Controls.Add(this.btnFicheroImportable);
             this.gbContenedorPrincipal.Controls.Add(this.txtPathFicheroImportable);
             this.gbContenedorPrincipal.Location = new System.Drawing.Point(12, 60);
             this.gbContenedorPrincipal.Name = "gbContenedorPrincipal";
@@ -194,16 +194,16 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             this.rbMezclar_Reemplazar.Visible = false;
             this.rbMezclar_Reemplazar.CheckedChanged += new System.EventHandler(this.rbMezclar_Reemplazar_CheckedChanged);
             // 
-            // btnDirectorioExportacion
+            // btnFicheroImportable
             // 
-            this.btnDirectorioExportacion.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnDirectorioExportacion.Location = new System.Drawing.Point(375, 18);
-            this.btnDirectorioExportacion.Name = "btnDirectorioExportacion";
-            this.btnDirectorioExportacion.Size = new System.Drawing.Size(69, 23);
-            this.btnDirectorioExportacion.TabIndex = 1;
-            this.btnDirectorioExportacion.Text = ".&..";
-            this.btnDirectorioExportacion.UseVisualStyleBackColor = true;
-            this.btnDirectorioExportacion.Click += new System.EventHandler(this.btnDirectorioExportacion_Click);
+            this.btnFicheroImportable.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnFicheroImportable.Location = new System.Drawing.Point(375, 18);
+            this.btnFicheroImportable.Name = "btnFicheroImportable";
+            this.btnFicheroImportable.Size = new System.Drawing.Size(69, 23);
+            this.btnFicheroImportable.TabIndex = 1;
+            this.btnFicheroImportable.Text = ".&..";
+            this.btnFicheroImportable.UseVisualStyleBackColor = true;
+            this.btnFicheroImportable.Click += new System.EventHandler(this.btnFicheroImportable_Click);
             // 
             // txtPathFicheroImportable
             // 
@@ -262,21 +262,21 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             this.gbContenedorSecundario_pbEstadoImportacion.Size = new System.Drawing.Size(364, 23);
             this.gbContenedorSecundario_pbEstadoImportacion.TabIndex = 8;
             // 
-            // label2
+            // lblDescripcion
             // 
-            this.label2.Location = new System.Drawing.Point(15, 9);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(447, 28);
-            this.label2.TabIndex = 12;
-            this.label2.Text = "Esta opción le permite importar un borrador de oferta externo y sustituir completamente el actual, o bien importarlo combinándolo con el actual.";
+            this.lblDescripcion.Location = new System.Drawing.Point(15, 9);
+            this.lblDescripcion.Name = "lblDescripcion";
+            this.lblDescripcion.Size = new System.Drawing.Size(447, 28);
+            this.lblDescripcion.TabIndex = 12;
+            this.lblDescripcion.Text = "Esta opción le permite importar un borrador de oferta externo y sustituir completamente el actual, o bien importarlo combinándolo con el actual.";
             // 
-            // label3
+            // lblAvisoResultado
             // 
-            this.label3.Location = new System.Drawing.Point(15, 39);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(447, 20);
-            this.label3.TabIndex = 13;
-            this.label3.Text = "Una vez realizada la importación, podrá grabar el resultado o descartarlo.";
+            this.lblAvisoResultado.Location = new System.Drawing.Point(15, 39);
+            this.lblAvisoResultado.Name = "lblAvisoResultado";
+            this.lblAvisoResultado.Size = new System.Drawing.Size(447, 20);
+            this.lblAvisoResultado.TabIndex = 13;
+            this.lblAvisoResultado.Text = "Una vez realizada la importación, podrá grabar el resultado o descartarlo.";
             // 
             // frmImportar
             // 
@@ -285,8 +285,8 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnCancelar;
             this.ClientSize = new System.Drawing.Size(474, 513);
-            this.Controls.Add(this.label3);
-            this.Controls.Add(this.label2);
+            this.Controls.Add(this.lblAvisoResultado);
+            this.Controls.Add(this.lblDescripcion);
             this.Controls.Add(this.gbContenedorSecundario);
             this.Controls.Add(this.btnCancelar);
             this.Controls.Add(this.gbContenedorPrincipal);
@@ -314,7 +314,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
 
         private System.Windows.Forms.Button btnCancelar;
         private System.Windows.Forms.GroupBox gbContenedorPrincipal;
-        private System.Windows.Forms.Button btnDirectorioExportacion;
+        private System.Windows.Forms.Button btnFicheroImportable;
         private System.Windows.Forms.TextBox txtPathFicheroImportable;
         private System.Windows.Forms.Button btnAceptar;
         private System.Windows.Forms.OpenFileDialog ofdFicheroImportable;
@@ -331,7 +331,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
         private System.Windows.Forms.GroupBox gbContenedorSecundario;
         private System.Windows.Forms.Label gbContenedorSecundario_lblGradoAvance;
         private System.Windows.Forms.ProgressBar gbContenedorSecundario_pbEstadoImportacion;
-        private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.Label label3;
+        private System.Windows.Forms.Label lblDescripcion;
+        private System.Windows.Forms.Label lblAvisoResultado;
     }
 }

@@ -60,7 +60,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
                  lblReemplazar.Text =  lblReemplazar.Text.Replace("oferta", "formulario");                                                                                                                           
                  rbMerge_PreservarYAñadir.Text =  rbMerge_PreservarYAñadir.Text.Replace("de la actual oferta", "del actual formulario");                                                                                                                                                      
                  rbMerge_PreservarYNoAñadir.Text =  rbMerge_PreservarYNoAñadir.Text.Replace("de la actual oferta", "del actual formulario");                                                                                                  
-                 label2.Text =   label2.Text.Replace("oferta", "formulario");                                                                                                                                                            
+                 lblDescripcion.Text =   lblDescripcion.Text.Replace("oferta", "formulario");                                                                                                                                                            
                  lblMerge.Text =  lblMerge.Text.Replace("oferta", "formulario");            
             }                                                                                                                                
         }
@@ -80,7 +80,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
         /// </summary>
         /// <param name="sender">Objeto emisor.</param>
         /// <param name="e">Parámetros.</param>
-        private void btnDirectorioExportacion_Click(object sender, EventArgs e)
+        private void btnFicheroImportable_Click(object sender, EventArgs e)
         {
             ofdFicheroImportable.Title = this.AVISO_USUARIO_SELECCION_DIRECTORIO;
             ofdFicheroImportable.InitialDirectory = txtPathFicheroImportable.Text;
@@ -181,7 +181,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
         }
 
         /// <summary>
-        /// Se cambia el radiobutton de la tpia de importación en Merge, Preservar y Reemplazar.
+        /// Se cambia el radiobutton del tipo de importación en Merge, Preservar y Reemplazar.
         /// </summary>
         /// <param name="sender">Objeto emisor.</param>
         /// <param name="e">Parámetros.</param>
