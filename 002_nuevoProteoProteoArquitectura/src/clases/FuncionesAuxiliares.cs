@@ -56,22 +56,22 @@ namespace nuevoProteo.Proteo.Arquitectura.clases
         {
             string auxValor = string.Empty;
 
-            string nombre = ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)enumTipoTramitacion.AcuerdoMarco ? "la oferta" : "el formulario";
-            string nombre2 = ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)enumTipoTramitacion.AcuerdoMarco ? "oferta" : "formulario";
-            string nombre3 = ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)enumTipoTramitacion.AcuerdoMarco ? "Oferta generada" : "Formulario generado";
-            string nombre4 = ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)enumTipoTramitacion.AcuerdoMarco ? "la oferta incorrecta" : "el formulario incorrecto";
+            string nombreConArticulo = ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)enumTipoTramitacion.AcuerdoMarco ? "la oferta" : "el formulario";
+            string nombre = ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)enumTipoTramitacion.AcuerdoMarco ? "oferta" : "formulario";
+            string textoGenerado = ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)enumTipoTramitacion.AcuerdoMarco ? "Oferta generada" : "Formulario generado";
+            string textoIncorrecto = ClaseGlobal._nTipoTramitacion_AM_SDA_Cargada == (int)enumTipoTramitacion.AcuerdoMarco ? "la oferta incorrecta" : "el formulario incorrecto";
 
             switch (resultado)
             {
                 case Enumerador.ResultadoGeneracionOferta.resultadoGeneracionOfertaErrorParcial:
-                    auxValor = @"El sistema no ha podido realizar " + nombre + " correctamente. Ha habido operaciones indeterminadas que han dejado " + nombre4 + @".";
+                    auxValor = @"El sistema no ha podido realizar " + nombreConArticulo + " correctamente. Ha habido operaciones indeterminadas que han dejado " + textoIncorrecto + @".";
                     break;
                 case Enumerador.ResultadoGeneracionOferta.resultadoGeneracionOfertaErrorTodos:
-                    auxValor = @"El sistema no ha podido realizar " + nombre + " correctamente. Por favor, revise la información de la propuesta de " +
-                        nombre2 + " y vuelva a intentar generar su correspondiente " + nombre2 + @".";
+                    auxValor = @"El sistema no ha podido realizar " + nombreConArticulo + " correctamente. Por favor, revise la información de la propuesta de " +
+                        nombre + " y vuelva a intentar generar su correspondiente " + nombre + @".";
                     break;
                 case Enumerador.ResultadoGeneracionOferta.resultadoGeneracionOfertaOK:
-                    auxValor = nombre3 + @" correctamente.";
+                    auxValor = textoGenerado + @" correctamente.";
                     break;
                 default:
                     break;
@@ -82,40 +82,40 @@ namespace nuevoProteo.Proteo.Arquitectura.clases
 
         public static string formatearResultadoImportacion(Enumerador.RESULTADO_IMPORTACION resultado)
         {
-            string resultadoValidacion = @"";
+            string textoResultado = @"";
 
             switch (resultado)
             {
                 case RESULTADO_IMPORTACION.SIN_DETERMINAR:
-                    resultadoValidacion = @"No se ha podido determinar el resultado de esta importación."
+                    textoResultado = @"No se ha podido determinar el resultado de esta importación."
                         + @" Ha habido operaciones indeterminadas que han dejado el sistema inestable.";
                     break;
                 case RESULTADO_IMPORTACION.OK:
-                    resultadoValidacion = @"Importación realizada con éxito.";
+                    textoResultado = @"Importación realizada con éxito.";
                     break;
                 case RESULTADO_IMPORTACION.OK_PARCIAL:
-                    resultadoValidacion = @"Se ha realizado la importación de forma parcial. Revise la información importada.";
+                    textoResultado = @"Se ha realizado la importación de forma parcial. Revise la información importada.";
                     break;
                 case RESULTADO_IMPORTACION.OK_CERRARCONTEXTO:
-                    resultadoValidacion = @"Se ha realizado la importación, pero hay archivos temporales que no han sido cerrados al finalizar el proceso.";
+                    textoResultado = @"Se ha realizado la importación, pero hay archivos temporales que no han sido cerrados al finalizar el proceso.";
                     break;
                 case RESULTADO_IMPORTACION.ERROR:
-                    resultadoValidacion = @"Se ha producido un error grave que ha dejado el proceso incompleto."
+                    textoResultado = @"Se ha producido un error grave que ha dejado el proceso incompleto."
                         + @" No se ha realizado la importación.";
                     break;
                 case RESULTADO_IMPORTACION.ERROR_CREARCONTEXTO:
-                    resultadoValidacion = @"No se ha podido crear el contexto para poder realizar la importación. ";
+                    textoResultado = @"No se ha podido crear el contexto para poder realizar la importación. ";
                     break;
                 case RESULTADO_IMPORTACION.AM_INCOMPATIBLE_CONCURSO:
-                    resultadoValidacion = @"El archivo de exportación forma parte de un acuerdo marco/SDA," +
+                    textoResultado = @"El archivo de exportación forma parte de un acuerdo marco/SDA," +
                       " que no es el mismo que existe en el destino donde se desea realizar la importación.";
                     break;
                 case RESULTADO_IMPORTACION.AM_INCOMPATIBLE_EMPRESA:
-                    resultadoValidacion = @"El archivo de exportación pertenece a una empresa," +
+                    textoResultado = @"El archivo de exportación pertenece a una empresa," +
                       " que no es la misma que existe en el destino donde se desea realizar la importación.";
                     break;
             }
-            return resultadoValidacion;
+            return textoResultado;
         }
 
         /// <summary>

@@ -63,18 +63,18 @@ namespace nuevoProteo.Proteo.Arquitectura.controles
             string incidencias = string.Empty;
             foreach (caracteristica caracteristica in this._unArticulo.articuloV.caracteristicas)
             {
-                caracteristicaValidacion caracteristicaValidacion = this._unArticulo.caracteristicasV.Find(x => x.caracteristi.codigo_caracteristica.Equals(caracteristica.codigo_caracteristica) && x.caracteristi.codigo_cuestionario.Equals(caracteristica.codigo_cuestionario));
-                if ((caracteristicaValidacion != null) && !caracteristicaValidacion.caracteristi.indicador_valido)
+                caracteristicaValidacion caracteristicaValidacion = this._unArticulo.caracteristicasV.Find(x => x.caracteristica.codigo_caracteristica.Equals(caracteristica.codigo_caracteristica) && x.caracteristica.codigo_cuestionario.Equals(caracteristica.codigo_cuestionario));
+                if ((caracteristicaValidacion != null) && !caracteristicaValidacion.caracteristica.indicador_valido)
                 {
                     List<caracteristicaValidacion.stValidacion> listaValidaciones = caracteristicaValidacion.listaValidaciones;
                     if ((listaValidaciones != null) && (listaValidaciones.Count() > 0))
                     {
-                        incidencias = incidencias + string.Format("ERROR: Característica {0}-{1}:", caracteristicaValidacion.caracteristi.codigo_caracteristica, caracteristicaValidacion.descripcion) + Environment.NewLine;
+                        incidencias = incidencias + string.Format("ERROR: Característica {0}-{1}:", caracteristicaValidacion.caracteristica.codigo_caracteristica, caracteristicaValidacion.descripcion) + Environment.NewLine;
                         incidencias = incidencias + this.formatearListaDeValidaciones(caracteristicaValidacion.listaValidaciones);
                     }
                     else
                     {
-                        incidencias = incidencias + string.Format("Característica {0}-{1} INCORRECTA pero no hay mensajes ¿?:", caracteristicaValidacion.caracteristi.codigo_caracteristica, caracteristicaValidacion.descripcion) + Environment.NewLine;
+                        incidencias = incidencias + string.Format("Característica {0}-{1} INCORRECTA pero no hay mensajes ¿?:", caracteristicaValidacion.caracteristica.codigo_caracteristica, caracteristicaValidacion.descripcion) + Environment.NewLine;
                     }
                     incidencias = incidencias + Environment.NewLine;
                 }

@@ -131,9 +131,9 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.DataSource
 	{
 		private System.Collections.Generic.List<dsCaracteristicasCuestionario> _lstCarac = new System.Collections.Generic.List<dsCaracteristicasCuestionario>();
 
-		public System.Collections.Generic.List<dsCaracteristicasCuestionario> ObtenerCaracteristicasTipo(int pcc)
+		public System.Collections.Generic.List<dsCaracteristicasCuestionario> ObtenerCaracteristicasTipo(int codigoCuestionario)
 		{
-			this._lstCarac = new negocio.Informes.negocioImpresion().GetCaracteristicasPCC(pcc);
+			this._lstCarac = new negocio.Informes.negocioImpresion().GetCaracteristicasPCC(codigoCuestionario);
 		
 			return this._lstCarac;
 		}

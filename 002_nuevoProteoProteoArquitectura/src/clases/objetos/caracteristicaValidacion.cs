@@ -13,7 +13,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.objetos
             public string sVALOR { get; set; }
         }
 
-        public caracteristica caracteristi { get; set; }
+        public caracteristica caracteristica { get; set; }
         public string descripcion { get; set; }
         public List<stValidacion> listaValidaciones { get; set; }
     }

@@ -7,7 +7,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.Informes.clases
     public class mapeadorArticulo
     {
 		private List<dsArticulos> _lstArticulos = new List<dsArticulos>();
-		private List<dsArticulosNiveles> _lstArticulosDN = new List<dsArticulosNiveles>();
+		private List<dsArticulosNiveles> _lstArticulosNiveles = new List<dsArticulosNiveles>();
 
 		public List<dsArticulos> ObtenerArticulos(Enumerador.eFiltroEstadoArticulo estadoArticulos, string lote = "")
 		{
@@ -25,9 +25,9 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.Informes.clases
 
 		public List<dsArticulosNiveles> ObtenerArticulosNiveles(Enumerador.eFiltroEstadoArticulo estadoArticulos)
 		{
-			_lstArticulosDN = new negocioImpresion().getArticulosNiveles(estadoArticulos);
+			_lstArticulosNiveles = new negocioImpresion().getArticulosNiveles(estadoArticulos);
 
-			return _lstArticulosDN;
+			return _lstArticulosNiveles;
 		}
 	}
 }

@@ -8,9 +8,9 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.Informes.clases
 	{
 		private List<dsCaracteristicasXTipo> _lstCarac = new List<dsCaracteristicasXTipo>();
 
-		public List<dsCaracteristicasXTipo> ObtenerCaracteristicasTipo(int idCODIGOINTERNO)
+		public List<dsCaracteristicasXTipo> ObtenerCaracteristicasTipo(int codigoCuestionario)
 		{
-			this._lstCarac = new negocioImpresion().getCaracteristicasXTipo(idCODIGOINTERNO);
+			this._lstCarac = new negocioImpresion().getCaracteristicasXTipo(codigoCuestionario);
 
 			return this._lstCarac;
 		}

@@ -70,10 +70,10 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
 
                     if (e.CUMPLIMIENTO == "L")
                     {
-                        var comboTemp = valores_codigos.Where(a => a.LIVA_CODIGO == e.LIST_CODIGO).Select(a => a.VALO_CODIGO);
+                        var codigosValor = valores_codigos.Where(a => a.LIVA_CODIGO == e.LIST_CODIGO).Select(a => a.VALO_CODIGO);
                         detalleVM.valoresCombo = new Dictionary<string, string>();
 
-                        foreach (var valo_codigo in comboTemp)
+                        foreach (var valo_codigo in codigosValor)
                         {
                             Dictionary<string, string> claveValor = valores.Where(a => a.CODIGO == valo_codigo).ToDictionary(b => b.VALOR.Substring(0, b.VALOR.IndexOf(";")), b => b.VALOR.Substring(b.VALOR.IndexOf(";") + 1));
                             detalleVM.valoresCombo.Add(claveValor.Keys.FirstOrDefault().ToString(), claveValor.Values.FirstOrDefault().ToString());

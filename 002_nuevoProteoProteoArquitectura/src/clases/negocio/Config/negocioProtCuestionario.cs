@@ -10,17 +10,17 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
     {
         public negocioProtCuestionario(PROT_CONCURSO concurso) : base(concurso) { }
 
-        public bool LoteConCuestionarioAsociado(PROT_CONCURSO_CLASES concurso)
+        public bool LoteConCuestionarioAsociado(PROT_CONCURSO_CLASES lote)
         {
             try
             {
                 if (ClaseGlobal.Global_PROT_CUESTIONARIOS == null)
                 {
-                    return ObtenerDatosFiltrados<PROT_CUESTIONARIO>(x => x.CODIGO == concurso.CUES_CODIGO).Any();
+                    return ObtenerDatosFiltrados<PROT_CUESTIONARIO>(x => x.CODIGO == lote.CUES_CODIGO).Any();
                 }
                 else
                 {
-                    return ClaseGlobal.Global_PROT_CUESTIONARIOS.Where(x=>x.CODIGO == concurso.CUES_CODIGO).Any();
+                    return ClaseGlobal.Global_PROT_CUESTIONARIOS.Where(x=>x.CODIGO == lote.CUES_CODIGO).Any();
                 }
             }
             catch (Exception)

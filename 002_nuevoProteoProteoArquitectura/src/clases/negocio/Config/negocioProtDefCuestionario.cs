@@ -1,15 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using sol = nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.nuevoProteo;
+using nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.nuevoProteo;
 using nuevoProteo.Proteo.Arquitectura.clases.objetos;
 
 
 namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
 {
-  public class negocioProtDefCuestionario : constructorNegocio<nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.nuevoProteo.PROT_DEF_CUESTIONARIO>
+  public class negocioProtDefCuestionario : constructorNegocio<PROT_DEF_CUESTIONARIO>
   {
-    public negocioProtDefCuestionario(sol.PROT_CONCURSO concurso) : base(concurso)
+    public negocioProtDefCuestionario(PROT_CONCURSO concurso) : base(concurso)
     {
       
     }
@@ -18,7 +18,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
     {
       try
       {
-        List<int> datos = (from x in this.ObtenerDatosFiltrados<sol.PROT_DEF_CUESTIONARIO>(x => x.CUES_CODIGO == cuestionario)
+        List<int> datos = (from x in this.ObtenerDatosFiltrados<PROT_DEF_CUESTIONARIO>(x => x.CUES_CODIGO == cuestionario)
                           orderby x.ORDEN select x.GRCA_CODIGO).Distinct().ToList();
         
         return datos;
@@ -29,19 +29,19 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
       }
     }
 
-    public List<sol.PROT_DEF_CUESTIONARIO> GetGrupoCuestionario(int cuestionario)
+    public List<PROT_DEF_CUESTIONARIO> GetGrupoCuestionario(int cuestionario)
     {
       try
       {
         if (ClaseGlobal.Global_PROT_DEF_CUESTIONARIOS == null)
         {
-          List<sol.PROT_DEF_CUESTIONARIO> datos = (from x in this.ObtenerDatosFiltrados<sol.PROT_DEF_CUESTIONARIO>(x=> x.CUES_CODIGO == cuestionario)
+          List<PROT_DEF_CUESTIONARIO> datos = (from x in this.ObtenerDatosFiltrados<PROT_DEF_CUESTIONARIO>(x=> x.CUES_CODIGO == cuestionario)
                                                   orderby x.ORDEN select x).ToList();
           return datos;
         }
         else
         {
-          List<sol.PROT_DEF_CUESTIONARIO> datos = (from x in ClaseGlobal.Global_PROT_DEF_CUESTIONARIOS
+          List<PROT_DEF_CUESTIONARIO> datos = (from x in ClaseGlobal.Global_PROT_DEF_CUESTIONARIOS
                                                   where x.CUES_CODIGO == cuestionario
                                                   orderby x.ORDEN ascending
                                                   select x).ToList();
@@ -57,17 +57,17 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
   }
 
 
-  public class negocioProtValor : constructorNegocio<nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.nuevoProteo.PROT_VALOR>
+  public class negocioProtValor : constructorNegocio<PROT_VALOR>
   {
     public negocioProtValor() : base(AppManager.acuerdoMarco)
     {
     }
 
-    public List<sol.PROT_VALOR> GetValores(int codigo)
+    public List<PROT_VALOR> GetValores(int codigo)
     {
       try
       {
-        List<sol.PROT_VALOR> datos = this.ObtenerDatosFiltrados<sol.PROT_VALOR>(x=> x.CODIGO == codigo);
+        List<PROT_VALOR> datos = this.ObtenerDatosFiltrados<PROT_VALOR>(x=> x.CODIGO == codigo);
         return datos;
       }
       catch (Exception)
@@ -76,13 +76,13 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
       }
     }
 
-    public List<sol.PROT_VALOR> GetValores()
+    public List<PROT_VALOR> GetValores()
     {
       try
       {
         if (ClaseGlobal.Global_PROT_VALORES == null)
         {
-          List<sol.PROT_VALOR> datos = this.ObtenerDatos<sol.PROT_VALOR>();
+          List<PROT_VALOR> datos = this.ObtenerDatos<PROT_VALOR>();
           return datos;
         }
         else
@@ -102,18 +102,18 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
 
 
 
-  public class negocioProtValorLista : constructorNegocio<nuevoProteo.Framework.Infraestructura.Persistencia.Repositorio.nuevoProteo.PROT_VALOR_LISTA>
+  public class negocioProtValorLista : constructorNegocio<PROT_VALOR_LISTA>
   {
     public negocioProtValorLista() : base(AppManager.acuerdoMarco)
     {
     }
 
-    public List<sol.PROT_VALOR_LISTA> GetValorLista(int codigo)
+    public List<PROT_VALOR_LISTA> GetValorLista(int codigo)
     {
       try
       {
 
-        List<sol.PROT_VALOR_LISTA> datos = this.ObtenerDatosFiltrados<sol.PROT_VALOR_LISTA>(x => x.VALO_CODIGO == codigo);
+        List<PROT_VALOR_LISTA> datos = this.ObtenerDatosFiltrados<PROT_VALOR_LISTA>(x => x.VALO_CODIGO == codigo);
         return datos;
 
       }

@@ -72,16 +72,16 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
         public List<dsProtConcursoClase> GetProteoConcursoClase(string codigoInterno = "")
         {
             List<dsProtConcursoClase> lstPCC = new List<dsProtConcursoClase>();
-            List<PROT_CONCURSO_CLASES> lstPTC = new List<PROT_CONCURSO_CLASES>();
+            List<PROT_CONCURSO_CLASES> lstLotes = new List<PROT_CONCURSO_CLASES>();
             try
             {
-                if(string.IsNullOrEmpty(codigoInterno)) lstPTC = new constructorNegocio<PROT_CONCURSO_CLASES>(AppManager.acuerdoMarco).ObtenerDatos<PROT_CONCURSO_CLASES>();
-                else lstPTC = new constructorNegocio<PROT_CONCURSO_CLASES>(AppManager.acuerdoMarco).ObtenerDatosFiltrados<PROT_CONCURSO_CLASES>(p => p.CODIGO_INTERNO == codigoInterno);
+                if(string.IsNullOrEmpty(codigoInterno)) lstLotes = new constructorNegocio<PROT_CONCURSO_CLASES>(AppManager.acuerdoMarco).ObtenerDatos<PROT_CONCURSO_CLASES>();
+                else lstLotes = new constructorNegocio<PROT_CONCURSO_CLASES>(AppManager.acuerdoMarco).ObtenerDatosFiltrados<PROT_CONCURSO_CLASES>(p => p.CODIGO_INTERNO == codigoInterno);
 
-                lstPTC.ForEach(ptc =>
+                lstLotes.ForEach(lote =>
                 {
-                    dsProtConcursoClase item = new dsProtConcursoClase(ptc.CODIGO_INTERNO, ptc.CUES_CODIGO, ptc.DESCRIPCION,
-                               ptc.NUMERO_HIJOS, ptc.TIPO_AM, ptc.NUMERO_MAXIMO, ptc.NO_MOSTRAR, ptc.ID_PROCESO);
+                    dsProtConcursoClase item = new dsProtConcursoClase(lote.CODIGO_INTERNO, lote.CUES_CODIGO, lote.DESCRIPCION,
+                               lote.NUMERO_HIJOS, lote.TIPO_AM, lote.NUMERO_MAXIMO, lote.NO_MOSTRAR, lote.ID_PROCESO);
                     lstPCC.Add(item);
                 });
                 return lstPCC;
@@ -107,11 +107,11 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                 List<PROT_DEF_CUESTIONARIO> lstCues = new constructorNegocio<PROT_DEF_CUESTIONARIO>(AppManager.acuerdoMarco).ObtenerDatos<PROT_DEF_CUESTIONARIO>().DistinctBy(a => new
                 { a.CUES_CODIGO, a.CARA_CODIGO }).ToList();
                 List<PROT_CARACTERISTICA> lstCaract = new constructorNegocio<PROT_CARACTERISTICA>(AppManager.acuerdoMarco).ObtenerDatos<PROT_CARACTERISTICA>().DistinctBy(a => a.CODIGO).ToList();
-                var lstinner = from cues in lstCues join carac in lstCaract on cues.CARA_CODIGO equals carac.CODIGO
+                var lstCuesCarac = from cues in lstCues join carac in lstCaract on cues.CARA_CODIGO equals carac.CODIGO
                                where cues.CUES_CODIGO == codigoCuestionario
                                select new { cues, carac };
 
-                lstinner.ToList().ForEach(cc =>
+                lstCuesCarac.ToList().ForEach(cc =>
                 {
                     dsCaracteristicasCuestionario item = new dsCaracteristicasCuestionario(cc.cues.CUES_CODIGO.ToString(), cc.carac.CODIGO, cc.carac.TIPO_DATO,
                         cc.carac.DESCRIPCION, cc.carac.ETIQUETA, cc.carac.LONGITUD_MAXIMA, cc.carac.POSICIONES_ENTERAS, cc.carac.POSICIONES_DECIMALES,
@@ -149,11 +149,11 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                 if(ClaseGlobal.Global_PROT_CARACTERISTICAS == null) lstCaract = new constructorNegocio<PROT_CARACTERISTICA>(AppManager.acuerdoMarco).ObtenerDatos<PROT_CARACTERISTICA>().DistinctBy(a => a.CODIGO).ToList();
                 else lstCaract = ClaseGlobal.Global_PROT_CARACTERISTICAS.DistinctBy(a => a.CODIGO).ToList();
 
-                var lstinner = from cues in lstCues join carac in lstCaract on cues.CARA_CODIGO equals carac.CODIGO
+                var lstCuesCarac = from cues in lstCues join carac in lstCaract on cues.CARA_CODIGO equals carac.CODIGO
                                where cues.CUES_CODIGO == codigoCuestionario
                                select new { cues, carac };
 
-                lstinner.ToList().ForEach(cc =>
+                lstCuesCarac.ToList().ForEach(cc =>
                 {
                     dsCaracteristicasXTipo item = new dsCaracteristicasXTipo(cc.cues.CUES_CODIGO.ToString(), cc.carac.CODIGO, cc.carac.TIPO_DATO,
                         cc.carac.DESCRIPCION, cc.carac.ETIQUETA, cc.carac.LONGITUD_MAXIMA, cc.carac.POSICIONES_ENTERAS, cc.carac.POSICIONES_DECIMALES,
@@ -178,19 +178,19 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
             List<dsTiposXAM> lstTiposXAM = new List<dsTiposXAM>();
             try
             {
-                new negocioConcursoClases(AppManager.acuerdoMarco).obtenerTipoSubtipoClase(true).ForEach(ptc =>
+                new negocioConcursoClases(AppManager.acuerdoMarco).obtenerTipoSubtipoClase(true).ForEach(lote =>
                 {
                     dsTiposXAM item = new dsTiposXAM(
-                        Regex.IsMatch(ptc.protConcursoClase.CODIGO_INTERNO, "^[0-9]{2}[0]{4}$") ? ptc.protConcursoClase.CODIGO_INTERNO : "",
-                        ptc.protConcursoClase.CODIGO_INTERNO,
-                        ptc.protConcursoClase.CUES_CODIGO,
-                        ptc.protConcursoClase.DESCRIPCION);
+                        Regex.IsMatch(lote.protConcursoClase.CODIGO_INTERNO, "^[0-9]{2}[0]{4}$") ? lote.protConcursoClase.CODIGO_INTERNO : "",
+                        lote.protConcursoClase.CODIGO_INTERNO,
+                        lote.protConcursoClase.CUES_CODIGO,
+                        lote.protConcursoClase.DESCRIPCION);
                     lstTiposXAM.Add(item);
 
-                    ptc.hijos.ForEach(hijo =>
+                    lote.hijos.ForEach(hijo =>
                     {
                         dsTiposXAM itemHijo = new dsTiposXAM(
-                           Regex.IsMatch(hijo.protConcursoClase.CODIGO_INTERNO, "^[0-9]{4}[0]{2}$") ? ptc.protConcursoClase.CODIGO_INTERNO + "/" + hijo.protConcursoClase.CODIGO_INTERNO : "",
+                           Regex.IsMatch(hijo.protConcursoClase.CODIGO_INTERNO, "^[0-9]{4}[0]{2}$") ? lote.protConcursoClase.CODIGO_INTERNO + "/" + hijo.protConcursoClase.CODIGO_INTERNO : "",
                            hijo.protConcursoClase.CODIGO_INTERNO,
                            hijo.protConcursoClase.CUES_CODIGO,
                            hijo.protConcursoClase.DESCRIPCION);
@@ -230,8 +230,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
             {
                 string pathDirectorioFicheros = Path.Combine(Application.StartupPath, "propuesta", negocioConcurso.obtenerCodigoConcurso(AppManager.acuerdoMarco));
 
-                FicherosManager fcher = new FicherosManager();
-                List<string> lstTodos = fcher.ObtenerFicherosPropuesta(pathDirectorioFicheros);
+                FicherosManager ficherosManager = new FicherosManager();
+                List<string> lstTodos = ficherosManager.ObtenerFicherosPropuesta(pathDirectorioFicheros);
 
                 if (!string.IsNullOrEmpty(codigoInterno))
                 {
@@ -353,8 +353,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                 PROT_CONCURSO_CLASES clases = ClaseGlobal.Global_PROT_CONCURSO_CLASES.FirstOrDefault(a => a.CODIGO_INTERNO == lote.First());
                 var lstAllCaract = from caractArticulo in articulo.caracteristicas
                                    join caract in lstCarac on int.Parse(caractArticulo.codigo_caracteristica) equals caract.CODIGO
-                                   join cues in lstCues on new { CA = int.Parse(caractArticulo.codigo_caracteristica), CU = int.Parse(caractArticulo.codigo_cuestionario) }
-                                                           equals new { CA = cues.CARA_CODIGO, CU = cues.CUES_CODIGO }
+                                   join cues in lstCues on new { caracCod = int.Parse(caractArticulo.codigo_caracteristica), cuesCod = int.Parse(caractArticulo.codigo_cuestionario) }
+                                                           equals new { caracCod = cues.CARA_CODIGO, cuesCod = cues.CUES_CODIGO }
 
                                    select new { caractArticulo.valor_caracteristica, caractArticulo.codigo_cuestionario, caract.CODIGO, caract.DESCRIPCION, importegebac = cues.IMPORTEGEBAC };
 
@@ -366,13 +366,13 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                 switch (resultadoValidacion)
                 {
                     case (int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto:
-                        estado = "Revisado correcto";
+                        estado = Constantes.Validaciones.articuloValidadoResultadoCorrecto;
                         break;
                     case (int)articulo.enumResultado_validacion.articuloValidadoResultadoIncompleto:
-                        estado = "Revisado incorrecto";
+                        estado = Constantes.Validaciones.articuloValidadoResultadoIncompleto;
                         break;
                     case (int)articulo.enumResultado_validacion.articuloNOValidado:
-                        estado = "No revisado";
+                        estado = Constantes.Validaciones.articuloNOValidado;
                         break;
                     default:
                         estado = Convert.ToString(resultadoValidacion);
@@ -458,8 +458,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                     {
                         var lstAllCaract = from caractArticulo in articulo.caracteristicas
                                            join caract in lstCarac on int.Parse(caractArticulo.codigo_caracteristica) equals caract.CODIGO
-                                           join cues in lstCues on new { CA = int.Parse(caractArticulo.codigo_caracteristica), CU = int.Parse(caractArticulo.codigo_cuestionario) }
-                                                                   equals new { CA = cues.CARA_CODIGO, CU = cues.CUES_CODIGO }
+                                           join cues in lstCues on new { caracCod = int.Parse(caractArticulo.codigo_caracteristica), cuesCod = int.Parse(caractArticulo.codigo_cuestionario) }
+                                                                   equals new { caracCod = cues.CARA_CODIGO, cuesCod = cues.CUES_CODIGO }
 
                                            select new { caractArticulo.valor_caracteristica, caractArticulo.codigo_cuestionario, caract.CODIGO, caract.DESCRIPCION, importegebac= cues.IMPORTEGEBAC };
 
@@ -472,13 +472,13 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                         switch (resultadoValidacion)
                         {
                             case (int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto:
-                                estado = "Revisado correcto";
+                                estado = Constantes.Validaciones.articuloValidadoResultadoCorrecto;
                                 break;
                             case (int)articulo.enumResultado_validacion.articuloValidadoResultadoIncompleto:
-                                estado = "Revisado incorrecto";
+                                estado = Constantes.Validaciones.articuloValidadoResultadoIncompleto;
                                 break;
                             case (int)articulo.enumResultado_validacion.articuloNOValidado:
-                                estado = "No revisado";
+                                estado = Constantes.Validaciones.articuloNOValidado;
                                 break;
                         }
                         stCaracteristicas stCaract = lstCarArt.DefaultIfEmpty(new stCaracteristicas(string.Empty, (int)Enumerador.ImporteGBAC.Si)).FirstOrDefault(a => a.Importegebac
@@ -553,19 +553,19 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                 hayTipos = lstConcCla.Any(l => Regex.IsMatch(l.CODIGO_INTERNO, patronTIPO));
                 haySubtipos = lstConcCla.Any(l => Regex.IsMatch(l.CODIGO_INTERNO, patronSUBTIPO)&&!Regex.IsMatch(l.CODIGO_INTERNO, patronTIPO));
 
-                Enumerador.NivelesAM NvlAM = Enumerador.NivelesAM.ERROR;
+                Enumerador.NivelesAM nivelAM = Enumerador.NivelesAM.ERROR;
 
                 if (Regex.IsMatch(lstPropuesta.FirstOrDefault().lote, patronTIPO))
                 {
-                    NvlAM = Enumerador.NivelesAM.TIPO;
+                    nivelAM = Enumerador.NivelesAM.TIPO;
                 }
                 else if (Regex.IsMatch(lstPropuesta.FirstOrDefault().lote, patronSUBTIPO)&&!Regex.IsMatch(lstPropuesta.FirstOrDefault().lote, patronTIPO))
                 {
-                    NvlAM = Enumerador.NivelesAM.SUBTIPO;
+                    nivelAM = Enumerador.NivelesAM.SUBTIPO;
                 }
                 else if (Regex.IsMatch(lstPropuesta.FirstOrDefault().lote, patronCLASE) && !Regex.IsMatch(lstPropuesta.FirstOrDefault().lote, patronSUBTIPO))
                 {
-                    NvlAM = Enumerador.NivelesAM.CLASE;
+                    nivelAM = Enumerador.NivelesAM.CLASE;
                 }              
                 
                 foreach (ClaseGlobal.Global_lotesPropuesta ficheroLotes in lstPropuesta)
@@ -574,9 +574,9 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
 
                     PROT_CONCURSO_CLASES clasePadre = new PROT_CONCURSO_CLASES();
                     string cod_tipo = string.Empty; string desc_tipo = string.Empty;
-                    string cod_codigo = string.Empty; string desc_codigo = string.Empty;
+                    string cod_sublote = string.Empty; string desc_sublote = string.Empty;
                     //Filtramos Los tipos
-                    switch (NvlAM)
+                    switch (nivelAM)
                         {
                             case Enumerador.NivelesAM.TIPO:
 
@@ -596,8 +596,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                                     desc_tipo = clases.DESCRIPCION;
                                 }
 
-                                cod_codigo = clases.CODIGO_INTERNO;
-                                desc_codigo = clases.DESCRIPCION;
+                                cod_sublote = clases.CODIGO_INTERNO;
+                                desc_sublote = clases.DESCRIPCION;
                                 break;
                             case Enumerador.NivelesAM.CLASE:
                                 if (hayTipos)
@@ -606,8 +606,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                                     cod_tipo = clasePadre.CODIGO_INTERNO.Substring(0, 2);
                                     desc_tipo = clasePadre.DESCRIPCION;
                                     PROT_CONCURSO_CLASES claseSubtipo = ClaseGlobal.Global_PROT_CONCURSO_CLASES.FirstOrDefault(a => a.CODIGO_INTERNO == ficheroLotes.lote.Substring(0, 4) + "00");
-                                    cod_codigo = clases.CODIGO_INTERNO;
-                                    desc_codigo = (claseSubtipo.DESCRIPCION + "/" + clases.DESCRIPCION);
+                                    cod_sublote = clases.CODIGO_INTERNO;
+                                    desc_sublote = (claseSubtipo.DESCRIPCION + "/" + clases.DESCRIPCION);
                                 }
                                 else if (haySubtipos)
                                 {
@@ -619,8 +619,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                                 {
                                     cod_tipo = clases.CODIGO_INTERNO.Substring(0, 2);
                                     desc_tipo = clases.DESCRIPCION;
-                                    cod_codigo = clases.CODIGO_INTERNO;
-                                    desc_codigo = clases.DESCRIPCION;
+                                    cod_sublote = clases.CODIGO_INTERNO;
+                                    desc_sublote = clases.DESCRIPCION;
                                 }
                                 break;
                         }
@@ -649,8 +649,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                     {
                         var lstAllCaract = from caractArticulo in articulo.caracteristicas
                                            join caract in lstCarac on int.Parse(caractArticulo.codigo_caracteristica) equals caract.CODIGO
-                                           join cues in lstCues on new { CA = int.Parse(caractArticulo.codigo_caracteristica), CU = int.Parse(caractArticulo.codigo_cuestionario) }
-                                                                   equals new { CA = cues.CARA_CODIGO, CU = cues.CUES_CODIGO }
+                                           join cues in lstCues on new { caracCod = int.Parse(caractArticulo.codigo_caracteristica), cuesCod = int.Parse(caractArticulo.codigo_cuestionario) }
+                                                                   equals new { caracCod = cues.CARA_CODIGO, cuesCod = cues.CUES_CODIGO }
                                            select new { caractArticulo.valor_caracteristica, caractArticulo.codigo_cuestionario, caract.CODIGO, caract.DESCRIPCION, cues.IMPORTEGEBAC };
 
                                         var lstCarArt = from caracArt in lstAllCaract
@@ -662,13 +662,13 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                         switch (resultadoValidacion)
                         {
                             case (int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto:
-                                estado = "Revisado correcto";
+                                estado = Constantes.Validaciones.articuloValidadoResultadoCorrecto;
                                 break;
                             case (int)articulo.enumResultado_validacion.articuloValidadoResultadoIncompleto:
-                                estado = "Revisado incorrecto";
+                                estado = Constantes.Validaciones.articuloValidadoResultadoIncompleto;
                                 break;
                             case (int)articulo.enumResultado_validacion.articuloNOValidado:
-                                estado = "No revisado";
+                                estado = Constantes.Validaciones.articuloNOValidado;
                                 break;
                         }
                         stCaracteristicas stCaract = lstCarArt.DefaultIfEmpty(new stCaracteristicas(string.Empty, (int)Enumerador.ImporteGBAC.Si)).FirstOrDefault(a => a.Importegebac
@@ -688,8 +688,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Informes
                         dsArticulosNiveles dsArticulosinfo = new dsArticulosNiveles(
                             cod_tipo,
                             desc_tipo,
-                            cod_codigo,
-                            desc_codigo,
+                            cod_sublote,
+                            desc_sublote,
                             articulo.codigo_articulo,
                             articulo.secuencial,
                             articulo.descripcion_corta,

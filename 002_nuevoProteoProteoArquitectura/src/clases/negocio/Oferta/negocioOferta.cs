@@ -227,7 +227,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta
                 else
                     listaCompleta = objetos.ClaseGlobal.Global_PROT_CONCURSO_CLASES.Where(pcc => pcc.NO_MOSTRAR == (int)Enumerador.enumNoMostrar.NO_MOSTRAR).ToList();
                 //Comprobamos los cuestionarios que están en la tabla PROT_CONCURSO_CLASES y se filtran por el concurso seleccionado
-                //se harán el envío de ficheros fictios
+                //se harán el envío de ficheros ficticios
                 //Se obtiene el cruce de ambas listas para obtener los códigos que quitemos en la lista de articulos
                 List<int> listaCodCues = new List<int>();
                 List<int> listaCodCuesConcClase = new List<int>();
@@ -342,13 +342,13 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta
                 INCOMPLETOS listaArticulosIncompletosAux = listaArticulosIncompletos;
                 String codigoInterno = String.Empty;
 
-                List<PROT_CONCURSO_CLASES> ncm = ConcursoClaseNoMostrados.Where(c => c.CODIGO_INTERNO.Substring(0, 2) == lote).ToList();
+                List<PROT_CONCURSO_CLASES> lotesNoMostrados = ConcursoClaseNoMostrados.Where(c => c.CODIGO_INTERNO.Substring(0, 2) == lote).ToList();
 
-                ncm.ForEach(nm =>
+                lotesNoMostrados.ForEach(loteNoMostrado =>
                 {
                     ARTICULO articuloOferta = new ARTICULO();
                     List<CUESTION> lstCuestionariosFicticios = new List<CUESTION>();
-                    ObtenerCaracteristicasArticuloFicticio(nm, prot_caracteristicas, prot_cuestionarios).ForEach(cues =>
+                    ObtenerCaracteristicasArticuloFicticio(loteNoMostrado, prot_caracteristicas, prot_cuestionarios).ForEach(cues =>
                     {
                         CUESTION caract = new CUESTION();
                         caract.CODIGO = cues.Codigo.ToString();
@@ -368,12 +368,12 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta
                         }
                         else
                         {
-                            caract.VALOR = (nm.CODIGO_INTERNO != null ? nm.CODIGO_INTERNO : string.Empty) + ";" + nm.DESCRIPCION;
+                            caract.VALOR = (loteNoMostrado.CODIGO_INTERNO != null ? loteNoMostrado.CODIGO_INTERNO : string.Empty) + ";" + loteNoMostrado.DESCRIPCION;
                         }
                         lstCuestionariosFicticios.Add(caract);
                     });
-                    articuloOferta.DESCORTA = nm.DESCRIPCION;
-                    articuloOferta.DESLARGA = nm.DESCRIPCION;
+                    articuloOferta.DESCORTA = loteNoMostrado.DESCRIPCION;
+                    articuloOferta.DESLARGA = loteNoMostrado.DESCRIPCION;
 
                     List<ARTICULO> lstArticulos = listaArticulosCorrectosAux.ARTICULO.Concat(listaArticulosIncompletosAux.ARTICULO).ToList();
                     articuloOferta.SECUENCIAL = ((lstArticulos.Select(a => Convert.ToInt32(a.SECUENCIAL)).DefaultIfEmpty(0).Max()) + 1).ToString();
@@ -381,7 +381,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta
                     articuloOferta.CUESTION = lstCuestionariosFicticios;
                     articuloOferta.CLAVECONCURSO = AppManager.acuerdoMarco.CONC_NUMERO;
 
-                    codigoInterno = nm.CODIGO_INTERNO;
+                    codigoInterno = loteNoMostrado.CODIGO_INTERNO;
                     if (Regex.IsMatch(codigoInterno, "^[0-9]{2}[0]{4}$"))
                     {
                         articuloOferta.TIPO = new TIPO { CODIGO = codigoInterno };
@@ -440,20 +440,20 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta
                     List<stCaracteristicas> lstCaracteristicas = ObtenerCaracteristicasArticulo(art, prot_caracteristicas, prot_cuestionarios);
                     ARTICULO articuloOferta = new ARTICULO();
                     List<CUESTION> lstCuestionarios = new List<CUESTION>();
-                    lstCaracteristicas.ForEach(arCarc =>
+                    lstCaracteristicas.ForEach(caractArticulo =>
                     {
                         CUESTION caract = new CUESTION();
-                        caract.CODIGO = arCarc.Codigo.ToString();
-                        caract.DESC = arCarc.Descripcion;
-                        caract.ORDEN = arCarc.Orden.ToString();
-                        caract.VALOR = arCarc.Valor_Caracteristica;
-                        if (arCarc.Importegebac == (int)Enumerador.ImporteGBAC.Si && arCarc.Valor_Caracteristica.IndexOf(";") == -1)
+                        caract.CODIGO = caractArticulo.Codigo.ToString();
+                        caract.DESC = caractArticulo.Descripcion;
+                        caract.ORDEN = caractArticulo.Orden.ToString();
+                        caract.VALOR = caractArticulo.Valor_Caracteristica;
+                        if (caractArticulo.Importegebac == (int)Enumerador.ImporteGBAC.Si && caractArticulo.Valor_Caracteristica.IndexOf(";") == -1)
                         {
-                            articuloOferta.PRECIO_OFERTADO = arCarc.Valor_Caracteristica;
+                            articuloOferta.PRECIO_OFERTADO = caractArticulo.Valor_Caracteristica;
                         }
-                        else if (arCarc.Importegebac == (int)Enumerador.ImporteGBAC.Si && arCarc.Valor_Caracteristica.IndexOf(";") != -1)
+                        else if (caractArticulo.Importegebac == (int)Enumerador.ImporteGBAC.Si && caractArticulo.Valor_Caracteristica.IndexOf(";") != -1)
                         {
-                            articuloOferta.PRECIO_OFERTADO = arCarc.Valor_Caracteristica.Substring(arCarc.Valor_Caracteristica.IndexOf(";") + 1);
+                            articuloOferta.PRECIO_OFERTADO = caractArticulo.Valor_Caracteristica.Substring(caractArticulo.Valor_Caracteristica.IndexOf(";") + 1);
                         }
                         lstCuestionarios.Add(caract);
                     });
@@ -525,7 +525,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta
                             carac.DESCRIPCION
                         } into caracArt
                         join cues in prot_cuestionarios
-                        on new { cueC = caracArt.CODIGO, cuec = int.Parse(caracArt.codigo_cuestionario) } equals new { cueC = cues.CARA_CODIGO, cuec = cues.CUES_CODIGO }
+                        on new { caracCod = caracArt.CODIGO, cuesCod = int.Parse(caracArt.codigo_cuestionario) } equals new { caracCod = cues.CARA_CODIGO, cuesCod = cues.CUES_CODIGO }
                         select new stCaracteristicas(caracArt.indicador_valido, caracArt.valor_caracteristica, caracArt.CODIGO, caracArt.DESCRIPCION, caracArt.caractArticulo, cues.ORDEN, cues.IMPORTEGEBAC)).ToList();
             }
             catch (Exception)

@@ -147,7 +147,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
             negocioImportacion_OnRealizandoOperacionDetalle(informacion);
         }
         /// <summary>
-        /// Suminisstra los artículos del lote existentes, bien en Proteo exportable, bien en directorio.
+        /// Suministra los artículos del lote existentes, bien en Proteo exportable, bien en directorio.
         /// </summary>
         private List<articulo> obtenerArticulos(string _lote, bool _directorioTemporal)
         {
@@ -161,7 +161,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
             }
         }
         /// <summary>
-        /// Suminisstra la empresa existente, bien en Proteo exportable, bien en directorio.
+        /// Suministra la empresa existente, bien en Proteo exportable, bien en directorio.
         /// </summary>
         private empresa obtenerEmpresa(bool _directorioTemporal)
         {
@@ -175,7 +175,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
             }
         }
         /// <summary>
-        /// Suminisstra el concurso existente, bien en Proteo exportable, bien en directorio.
+        /// Suministra el concurso existente, bien en Proteo exportable, bien en directorio.
         /// </summary>
         private List<PROT_CONCURSO> obtenerConcurso(bool _directorioTemporal)
         {

@@ -347,7 +347,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
         }
 
         /// <summary>
-        /// Método para Copiar y pegar artículos en todos los lotes del destino sin listaArticulosLote
+        /// Método para Copiar y pegar artículos en todos los lotes del destino sin artículos
         /// </summary>
         /// <param name="articulosOrigen"></param>
         /// <param name="codCuestionarioDestino"></param>
@@ -479,7 +479,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
         }
 
         /// <summary>
-        ///  Método para Copiar y pegar artículos en el lote con listaArticulosLote
+        ///  Método para Copiar y pegar artículos en el lote con artículos
         /// </summary>
         /// <param name="articulosOrigen"></param>
         /// <param name="articulosDestino"></param>
@@ -501,7 +501,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                 {
                     return Enumerador.ResultadoCopiarPegar.superadoNumeroMaximoArticulos;
                 }
-                #region Copiar y pegar artículos en lote con listaArticulosLote
+                #region Copiar y pegar artículos en lote con artículos
                 //Comprobar que las columnas de origen están en la lista de columnas del lote destino
                 List<string> listaCodcaracteristicasComunes = new List<string>();
                 List<string> caracteristicasOrigen = new List<string>();
@@ -590,7 +590,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
             return respuesta;
         }
 
-        public Enumerador.ResultadoValidacion ValidarImporteGBACInformado(articulo lote,ref string etiqueta)
+        public Enumerador.ResultadoValidacion ValidarImporteGBACInformado(articulo articulo,ref string etiqueta)
         {
             try
             {
@@ -616,7 +616,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
 					listaCuestionarios = ClaseGlobal.Global_PROT_DEF_CUESTIONARIOS.DistinctBy(a => new { a.CUES_CODIGO, a.CARA_CODIGO }).ToList();
 				}
 
-				List<validacionViewModel> caracteristicasPropuesta = lote.caracteristicas.Join(
+				List<validacionViewModel> caracteristicasPropuesta = articulo.caracteristicas.Join(
                     listaCaracteristicas,
                     caractArticulo => int.Parse(caractArticulo.codigo_caracteristica),
                     caract => caract.CODIGO,
@@ -645,11 +645,11 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                         importeGebac = cues.IMPORTEGEBAC,
                         cumplimiento = cues.CUMPLIMIENTO
                     }).ToList();
-                var valorImporteGebac = caracteristicasPropuesta.Where(a => a.importeGebac == 1).FirstOrDefault().valor_caracteristica;
-                var importeGebacValido = caracteristicasPropuesta.Where(a => a.importeGebac == 1).FirstOrDefault().indicador_valido;
+                var valorImporteGebac = caracteristicasPropuesta.Where(a => a.importeGebac == (int)Enumerador.ImporteGBAC.Si).FirstOrDefault().valor_caracteristica;
+                var importeGebacValido = caracteristicasPropuesta.Where(a => a.importeGebac == (int)Enumerador.ImporteGBAC.Si).FirstOrDefault().indicador_valido;
                 if(String.IsNullOrEmpty(valorImporteGebac) && importeGebacValido == false)
                 {
-                    etiqueta = caracteristicasPropuesta.Where(a => a.importeGebac == 1).FirstOrDefault().etiqueta;
+                    etiqueta = caracteristicasPropuesta.Where(a => a.importeGebac == (int)Enumerador.ImporteGBAC.Si).FirstOrDefault().etiqueta;
                     return Enumerador.ResultadoValidacion.sinImporteGBAC;
                 }
                 return Enumerador.ResultadoValidacion.loteValidado;
@@ -725,8 +725,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                             cumplimiento = cues.CUMPLIMIENTO
                         }).ToList();
 
-                    List<caracteristicaValidacion> listaCarV = new List<caracteristicaValidacion>();
-                    List<caracteristica> lstArtCaractArtProp = new List<caracteristica>();
+                    List<caracteristicaValidacion> caracteristicasValidadas = new List<caracteristicaValidacion>();
+                    List<caracteristica> caracteristicasArticulo = new List<caracteristica>();
 
                     datos.ForEach(carac =>
                     {
@@ -755,13 +755,13 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                                 carac.indicador_valido = false;
                                 carac.carac.indicador_valido = false;
                                 //Insertar caracteristica sin validar
-                                listaCarV.Add(new caracteristicaValidacion()
+                                caracteristicasValidadas.Add(new caracteristicaValidacion()
                                 {
-                                    caracteristi = carac.carac,
+                                    caracteristica = carac.carac,
                                     descripcion = carac.descripcion_caracteristica,
                                     listaValidaciones = validacionresultado
                                 });
-                                lstArtCaractArtProp.Add(carac.carac);
+                                caracteristicasArticulo.Add(carac.carac);
 
                                 #endregion
                             }
@@ -771,13 +771,13 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                                 carac.indicador_valido = true;
                                 carac.carac.indicador_valido = true;
                                 //Insertar caracteristica validada
-                                listaCarV.Add(new caracteristicaValidacion()
+                                caracteristicasValidadas.Add(new caracteristicaValidacion()
                                 {
-                                    caracteristi = carac.carac,
+                                    caracteristica = carac.carac,
                                     descripcion = carac.descripcion_caracteristica,
                                     listaValidaciones = null
                                 });
-                                lstArtCaractArtProp.Add(carac.carac);
+                                caracteristicasArticulo.Add(carac.carac);
                                 #endregion
                             }
                             #endregion
@@ -791,11 +791,11 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
 
                             bool esCarConsigObligatoria = false;
                             //La característica es de consignación requerida
-                            if (carac.importeGebac == 1)
+                            if (carac.importeGebac == (int)Enumerador.ImporteGBAC.Si)
                             {
                                 esCarConsigObligatoria =
                                     carac.consignacion == Enumerador.CONSIGNACION.R.ToString() &&
-                                    !datos.Where(a => a.importeGebac == 1).FirstOrDefault().indicador_valido;
+                                    !datos.Where(a => a.importeGebac == (int)Enumerador.ImporteGBAC.Si).FirstOrDefault().indicador_valido;
                             }
                             else
                             {
@@ -807,22 +807,22 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                                 if (carac.tipo_dato == Enumerador.TipoDatoCaracteristica.N.ToString())
                                 {
                                     #region "VALIDACION NUMÉRICA"
-                                    Boolean validarSignificado =
-                                        carac.importeGebac == 1 &&
+                                    Boolean importeSinLimites =
+                                        carac.importeGebac == (int)Enumerador.ImporteGBAC.Si &&
                                         !String.IsNullOrEmpty(carac.valor_minimo) && carac.valor_minimo == "0" &&
                                         !String.IsNullOrEmpty(carac.valor_maximo) && carac.valor_maximo == "0";
 
-                                    if (!validarSignificado)
+                                    if (!importeSinLimites)
                                     {
                                         decimal numerico;
                                         int numericoEntero;
-                                        Boolean posH = true, posZ = true, intervalo = true, intervalo_min = true, intervalo_max = true, longitud_car = true;
+                                        Boolean posicionesEnterasValidas = true, posicionesDecimalesValidas = true, intervalo = true, intervalo_min = true, intervalo_max = true, longitudValida = true;
 
                                         if (Int32.TryParse(valor, out numericoEntero))
                                         {
                                             #region "VALIDACION NUMERICO ENTERO"
 
-                                            longitud_car = valor.Length <= carac.longitud_maxima;
+                                            longitudValida = valor.Length <= carac.longitud_maxima;
 
                                             if (!String.IsNullOrWhiteSpace(carac.valor_maximo))
                                             {
@@ -839,17 +839,17 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                                         {
                                             #region "VALIDACION NUMERICO DECIMAL"
 
-                                            longitud_car = valor.Replace(".", "").Replace(",", "").Replace("-", "").Replace("+", "").Length <= carac.longitud_maxima;
+                                            longitudValida = valor.Replace(".", "").Replace(",", "").Replace("-", "").Replace("+", "").Length <= carac.longitud_maxima;
 
                                             if (valor.IndexOf(",") == -1)
                                             {
-                                                posZ = carac.posiciones_decimales == 0 ? true : false;
+                                                posicionesDecimalesValidas = carac.posiciones_decimales == 0 ? true : false;
                                             }
                                             else
                                             {
-                                                posZ = valor.Substring(valor.IndexOf(",") + 1).Length == carac.posiciones_decimales;
+                                                posicionesDecimalesValidas = valor.Substring(valor.IndexOf(",") + 1).Length == carac.posiciones_decimales;
                                             }
-                                            posH = carac.posiciones_enteras >= Math.Truncate(Math.Abs(numerico)).ToString().Length;
+                                            posicionesEnterasValidas = carac.posiciones_enteras >= Math.Truncate(Math.Abs(numerico)).ToString().Length;
 
                                             if (!String.IsNullOrWhiteSpace(carac.valor_maximo))
                                             {
@@ -872,7 +872,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                                             });
                                         }
 
-                                        if (!longitud_car)
+                                        if (!longitudValida)
                                         {
                                             caracteristicaValidacion.stValidacion x = new caracteristicaValidacion.stValidacion()
                                             {
@@ -882,7 +882,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
 
                                             validacionresultado.Add(x);
                                         }
-                                        if (!posZ)
+                                        if (!posicionesDecimalesValidas)
                                         {
                                             caracteristicaValidacion.stValidacion x = new caracteristicaValidacion.stValidacion()
                                             {
@@ -892,7 +892,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
 
                                             validacionresultado.Add(x);
                                         }
-                                        if (!posH)
+                                        if (!posicionesEnterasValidas)
                                         {
                                             caracteristicaValidacion.stValidacion x = new caracteristicaValidacion.stValidacion()
                                             {
@@ -935,13 +935,13 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                                 carac.indicador_valido = false;
                                 carac.carac.indicador_valido = false;
                                 //Insertar caracteristica sin validar
-                                listaCarV.Add(new caracteristicaValidacion()
+                                caracteristicasValidadas.Add(new caracteristicaValidacion()
                                 {
-                                    caracteristi = carac.carac,
+                                    caracteristica = carac.carac,
                                     descripcion = carac.descripcion_caracteristica,
                                     listaValidaciones = validacionresultado
                                 });
-                                lstArtCaractArtProp.Add(carac.carac);
+                                caracteristicasArticulo.Add(carac.carac);
                                 #endregion
                             }
                             else
@@ -949,14 +949,14 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                                 #region "Características validadas"
                                 carac.indicador_valido = true;
                                 carac.carac.indicador_valido = true;
-                                //Insertar carecteristica validada
-                                listaCarV.Add(new caracteristicaValidacion()
+                                //Insertar característica validada
+                                caracteristicasValidadas.Add(new caracteristicaValidacion()
                                 {
-                                    caracteristi = carac.carac,
+                                    caracteristica = carac.carac,
                                     descripcion = carac.descripcion_caracteristica,
                                     listaValidaciones = null
                                 });
-                                lstArtCaractArtProp.Add(carac.carac);
+                                caracteristicasArticulo.Add(carac.carac);
                                 #endregion
                             }
                             #endregion
@@ -965,15 +965,15 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
 
                     //Actualizamos la información del artículo
 
-                    articulo.resultado_validacion = ((listaCarV.Any(x => x.listaValidaciones != null)) ? (int)articulo.enumResultado_validacion.articuloValidadoResultadoIncompleto : (int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto);
+                    articulo.resultado_validacion = ((caracteristicasValidadas.Any(x => x.listaValidaciones != null)) ? (int)articulo.enumResultado_validacion.articuloValidadoResultadoIncompleto : (int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto);
                     listaArticulosValidados.Add(new articuloValidacion()
                     {
                         articuloV = articulo,
-                        caracteristicasV = listaCarV
+                        caracteristicasV = caracteristicasValidadas
                     });
 
                     articulo articuloModificado = articulo.Clone();
-                    articuloModificado.caracteristicas = lstArtCaractArtProp;
+                    articuloModificado.caracteristicas = caracteristicasArticulo;
 
                     articulosModificados.Add(articuloModificado);
                     #endregion
@@ -1010,7 +1010,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
                 bool bDescLarga = Convert.ToBoolean(definicion.DESCLARGA_COMPONE);
                 bool bEtiqueta = Convert.ToBoolean(definicion.INDICADOR_ETIQUETA);
                 int? iCODIGO_LISTA = definicion.LIST_CODIGO;
-                string cumpli = definicion.CUMPLIMIENTO;
+                string cumplimiento = definicion.CUMPLIMIENTO;
 
                 PROT_CARACTERISTICA prot_caracteristica = new negocioProtCaracteristica().GetDescripcionCaracteristica(definicion.CARA_CODIGO);
                 string etiqueta = prot_caracteristica.ETIQUETA;
@@ -1021,28 +1021,28 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
 
                 if (artCopiarPegar != null)  { dato = artCopiarPegar.caracteristicas.Where(x => x.codigo_caracteristica.Equals(Convert.ToString(definicion.CARA_CODIGO))).FirstOrDefault().valor_caracteristica; }
 
-                string valorSacarDato = string.Empty;
+                string valorDescripcion = string.Empty;
                 if (!String.IsNullOrEmpty(datoAux))                
                 {
-                    if ((cumpli == Enumerador.TipoCumplimentacion.L.ToString() && iCODIGO_LISTA != 0) && datoAux.IndexOf(definicion.LISTA_SEPARADOR) != 0)
+                    if ((cumplimiento == Enumerador.TipoCumplimentacion.L.ToString() && iCODIGO_LISTA != 0) && datoAux.IndexOf(definicion.LISTA_SEPARADOR) != 0)
                     {
-                        valorSacarDato = artCopiarPegar != null ? dato.Substring(dato.IndexOf(definicion.LISTA_SEPARADOR) + 1) : datoAux.Substring(datoAux.IndexOf(definicion.LISTA_SEPARADOR) + 1);
+                        valorDescripcion = artCopiarPegar != null ? dato.Substring(dato.IndexOf(definicion.LISTA_SEPARADOR) + 1) : datoAux.Substring(datoAux.IndexOf(definicion.LISTA_SEPARADOR) + 1);
                     }
                     else if(definicion.IMPORTEGEBAC == (int)Enumerador.ImporteGBAC.Si && datoAux.IndexOf(definicion.LISTA_SEPARADOR) != -1)
                     {
-                        valorSacarDato = datoAux.Substring(datoAux.IndexOf(definicion.LISTA_SEPARADOR) + 1);
+                        valorDescripcion = datoAux.Substring(datoAux.IndexOf(definicion.LISTA_SEPARADOR) + 1);
                     }
                     else
                     {
-                        valorSacarDato = datoAux;
+                        valorDescripcion = datoAux;
                     }
                     if (bDescCorta)
                     {
-                        sDescCorta = sDescCorta + (bEtiqueta ? etiqueta + ": " + valorSacarDato + ". " : valorSacarDato + ". ");
+                        sDescCorta = sDescCorta + (bEtiqueta ? etiqueta + ": " + valorDescripcion + ". " : valorDescripcion + ". ");
                     }
                     if (bDescLarga)
                     {
-                        dcDescLarga.Add(definicion.DESCLARGA_ORDEN, etiqueta + ": " + valorSacarDato + ". ");
+                        dcDescLarga.Add(definicion.DESCLARGA_ORDEN, etiqueta + ": " + valorDescripcion + ". ");
                     }
                 }
             }
