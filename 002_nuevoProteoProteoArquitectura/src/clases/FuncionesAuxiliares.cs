@@ -19,12 +19,10 @@ namespace nuevoProteo.Proteo.Arquitectura.clases
         /// <returns>True when the tick count changes</returns>
         public static bool Sleep(string valor)
         {
-            string resultado;
             do
             {
                 Thread.Sleep(1);
-                resultado = valor;
-            } while (resultado == DateTime.Now.Ticks.ToString());
+            } while (valor == DateTime.Now.Ticks.ToString());
 
             return true;
         }

@@ -52,9 +52,9 @@ namespace nuevoProteo.Proteo.Arquitectura.controles
                 {
                     codigoLote = articuloValidado.articuloV.secuencial.Split('.')[0];
 
-                    if (articuloValidado.articuloV.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto) == true)
+                    if (articuloValidado.articuloV.resultado_validacion.Equals((int)articulo.enumResultado_validacion.articuloValidadoResultadoCorrecto))
                     {
-                        if (codigoLote.Equals(articuloValidado.articuloV.secuencial.Split('.')[0]) == true)
+                        if (codigoLote.Equals(articuloValidado.articuloV.secuencial.Split('.')[0]))
                         {
                             List<articuloValidacion> lstArticulosNoCorrectos = new List<articuloValidacion>();
 

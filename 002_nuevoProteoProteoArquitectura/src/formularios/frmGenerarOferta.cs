@@ -122,7 +122,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
         {
             Cursor.Current = Cursors.WaitCursor;
             this.gbContenedorSecundario_pbEstadoExportacion.Value = valorProgreso;
-            this.gbContenedorSecundario_lblGradoAvance.Text = $"{Convert.ToInt32(valorProgreso)} %";
+            this.gbContenedorSecundario_lblGradoAvance.Text = $"{valorProgreso} %";
             this.gbContenedorSecundario.Text = informacion;
             this.Refresh();
             Cursor.Current = Cursors.Default;
@@ -153,7 +153,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
                 Cursor.Current = Cursors.WaitCursor;
             }
             this.gbContenedorSecundario_pbEstadoExportacion.Value = valorProgreso;
-            this.gbContenedorSecundario_lblGradoAvance.Text = $"{Convert.ToInt32(valorProgreso):000} %";
+            this.gbContenedorSecundario_lblGradoAvance.Text = $"{valorProgreso:000} %";
             this.gbContenedorSecundario.Text = informacion;
             this.gbContenedorSecundario_pbEstadoExportacion.Refresh();
             this.Refresh();

@@ -132,7 +132,7 @@ namespace nuevoProteo.Proteo.Arquitectura.formularios
             //El mouse debe estar apuntando a WAIT ya que está procesándose -los que llaman a este evento-.
             Cursor.Current = Cursors.WaitCursor;
             this.gbContenedorSecundario_pbEstadoImportacion.Value = valorProgreso;
-            this.gbContenedorSecundario_lblGradoAvance.Text = String.Format("{0} {1}", Convert.ToInt32(valorProgreso), "%");
+            this.gbContenedorSecundario_lblGradoAvance.Text = String.Format("{0} {1}", valorProgreso, "%");
             this.gbContenedorSecundario.Text = informacion;
             this.gbContenedorSecundario_pbEstadoImportacion.Refresh();
             this.Refresh();                   

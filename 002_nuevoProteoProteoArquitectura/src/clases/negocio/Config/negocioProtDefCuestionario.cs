@@ -18,10 +18,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
     {
       try
       {
-        List<int> datos = (from x in this.ObtenerDatosFiltrados<PROT_DEF_CUESTIONARIO>(x => x.CUES_CODIGO == cuestionario)
+        return (from x in this.ObtenerDatosFiltrados<PROT_DEF_CUESTIONARIO>(x => x.CUES_CODIGO == cuestionario)
                           orderby x.ORDEN select x.GRCA_CODIGO).Distinct().ToList();
-        
-        return datos;
       }
       catch (Exception)
       {
@@ -35,17 +33,15 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
       {
         if (ClaseGlobal.Global_PROT_DEF_CUESTIONARIOS == null)
         {
-          List<PROT_DEF_CUESTIONARIO> datos = (from x in this.ObtenerDatosFiltrados<PROT_DEF_CUESTIONARIO>(x=> x.CUES_CODIGO == cuestionario)
+          return (from x in this.ObtenerDatosFiltrados<PROT_DEF_CUESTIONARIO>(x=> x.CUES_CODIGO == cuestionario)
                                                   orderby x.ORDEN select x).ToList();
-          return datos;
         }
         else
         {
-          List<PROT_DEF_CUESTIONARIO> datos = (from x in ClaseGlobal.Global_PROT_DEF_CUESTIONARIOS
+          return (from x in ClaseGlobal.Global_PROT_DEF_CUESTIONARIOS
                                                   where x.CUES_CODIGO == cuestionario
                                                   orderby x.ORDEN ascending
                                                   select x).ToList();
-          return datos;
         }
         
       }
@@ -67,8 +63,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
     {
       try
       {
-        List<PROT_VALOR> datos = this.ObtenerDatosFiltrados<PROT_VALOR>(x=> x.CODIGO == codigo);
-        return datos;
+        return this.ObtenerDatosFiltrados<PROT_VALOR>(x=> x.CODIGO == codigo);
       }
       catch (Exception)
       {
@@ -82,8 +77,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
       {
         if (ClaseGlobal.Global_PROT_VALORES == null)
         {
-          List<PROT_VALOR> datos = this.ObtenerDatos<PROT_VALOR>();
-          return datos;
+          return this.ObtenerDatos<PROT_VALOR>();
         }
         else
         {
@@ -113,8 +107,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Config
       try
       {
 
-        List<PROT_VALOR_LISTA> datos = this.ObtenerDatosFiltrados<PROT_VALOR_LISTA>(x => x.VALO_CODIGO == codigo);
-        return datos;
+        return this.ObtenerDatosFiltrados<PROT_VALOR_LISTA>(x => x.VALO_CODIGO == codigo);
 
       }
       catch (Exception)

@@ -385,8 +385,8 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta
                     if (Regex.IsMatch(codigoInterno, "^[0-9]{2}[0]{4}$"))
                     {
                         articuloOferta.TIPO = new TIPO { CODIGO = codigoInterno };
-                        articuloOferta.SUBTIPO = new SUBTIPO { CODIGO = codigoInterno }; ;
-                        articuloOferta.CLASE = new CLASE { CODIGO = codigoInterno }; ;
+                        articuloOferta.SUBTIPO = new SUBTIPO { CODIGO = codigoInterno };
+                        articuloOferta.CLASE = new CLASE { CODIGO = codigoInterno };
                     }
                     else if (Regex.IsMatch(codigoInterno, "^[0-9]{4}[0]{2}$"))
                     {
@@ -549,7 +549,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Oferta
                         join carac in prot_caracteristicas
                         on cues.CARA_CODIGO equals carac.CODIGO
                         select new { cues, carac }).Where(a => a.cues.CUES_CODIGO == cc.CUES_CODIGO)
-                        .Select(a => new stCaracteristicasFic(true, a.cues.VALOR_DEFECTO, a.cues.CARA_CODIGO, a.carac.DESCRIPCION, a.carac, a.cues.ORDEN, a.cues.IMPORTEGEBAC)).ToList<stCaracteristicasFic>();
+                        .Select(a => new stCaracteristicasFic(true, a.cues.VALOR_DEFECTO, a.cues.CARA_CODIGO, a.carac.DESCRIPCION, a.carac, a.cues.ORDEN, a.cues.IMPORTEGEBAC)).ToList();
             }
             catch (Exception)
             {

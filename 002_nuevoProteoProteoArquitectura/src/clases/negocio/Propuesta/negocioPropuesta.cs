@@ -598,7 +598,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
 
                 if (ClaseGlobal.Global_PROT_CARACTERISTICAS == null)
                 {
-                    listaCaracteristicas = new constructorNegocio<PROT_CARACTERISTICA>(this._concurso).ObtenerDatos<PROT_CARACTERISTICA>().DistinctBy(a => a.CODIGO).ToList(); ;
+                    listaCaracteristicas = new constructorNegocio<PROT_CARACTERISTICA>(this._concurso).ObtenerDatos<PROT_CARACTERISTICA>().DistinctBy(a => a.CODIGO).ToList();
                 }
                 else
                 {
@@ -674,7 +674,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
 
                 if (ClaseGlobal.Global_PROT_CARACTERISTICAS == null)
                 {
-                    listaCaracteristicas = new constructorNegocio<PROT_CARACTERISTICA>(this._concurso).ObtenerDatos<PROT_CARACTERISTICA>().DistinctBy(a => a.CODIGO).ToList(); ;
+                    listaCaracteristicas = new constructorNegocio<PROT_CARACTERISTICA>(this._concurso).ObtenerDatos<PROT_CARACTERISTICA>().DistinctBy(a => a.CODIGO).ToList();
                 }
                 else
                 {
@@ -826,13 +826,13 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
 
                                             if (!String.IsNullOrWhiteSpace(carac.valor_maximo))
                                             {
-                                                intervalo_max = (decimal.Compare(numericoEntero, decimal.Parse(carac.valor_maximo)) <= 0) ? true : false;
+                                                intervalo_max = decimal.Compare(numericoEntero, decimal.Parse(carac.valor_maximo)) <= 0;
                                             }
                                             if (!String.IsNullOrWhiteSpace(carac.valor_minimo))
                                             {
-                                                intervalo_min = (decimal.Compare(numericoEntero, decimal.Parse(carac.valor_minimo)) >= 0) ? true : false;
+                                                intervalo_min = decimal.Compare(numericoEntero, decimal.Parse(carac.valor_minimo)) >= 0;
                                             }
-                                            intervalo = intervalo_max && intervalo_min ? true : false;
+                                            intervalo = intervalo_max && intervalo_min;
                                             #endregion
                                         }
                                         else if (decimal.TryParse(valor, out numerico))
@@ -843,7 +843,7 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
 
                                             if (valor.IndexOf(",") == -1)
                                             {
-                                                posicionesDecimalesValidas = carac.posiciones_decimales == 0 ? true : false;
+                                                posicionesDecimalesValidas = carac.posiciones_decimales == 0;
                                             }
                                             else
                                             {
@@ -853,13 +853,13 @@ namespace nuevoProteo.Proteo.Arquitectura.clases.negocio.Propuesta
 
                                             if (!String.IsNullOrWhiteSpace(carac.valor_maximo))
                                             {
-                                                intervalo_max = (decimal.Compare(numerico, decimal.Parse(carac.valor_maximo)) != 1) ? true : false;
+                                                intervalo_max = decimal.Compare(numerico, decimal.Parse(carac.valor_maximo)) != 1;
                                             }
                                             if (!String.IsNullOrWhiteSpace(carac.valor_minimo))
                                             {
-                                                intervalo_min = (decimal.Compare(decimal.Parse(carac.valor_minimo), numerico) != 1) ? true : false;
+                                                intervalo_min = decimal.Compare(decimal.Parse(carac.valor_minimo), numerico) != 1;
                                             }
-                                            intervalo = intervalo_max && intervalo_min ? true : false;
+                                            intervalo = intervalo_max && intervalo_min;
 
                                             #endregion
                                         }
