@@ -4,7 +4,7 @@
 set -euo pipefail
 RAIZ="$(cd "$(dirname "$0")/.." && pwd)"
 cd "$RAIZ"
-for proyecto in 002_nuevoProteoProteoArquitectura/nuevoProteo.Proteo.Arquitectura.csproj \
+for proyecto in nuevoProteo.Proteo.Arquitectura/nuevoProteo.Proteo.Arquitectura.csproj \
                 tests/Framework.Tests/Framework.Tests.csproj tests/Proteo.Tests/Proteo.Tests.csproj \
                 examples/EjemploFramework/EjemploFramework.csproj; do
     dotnet build -nologo -v q "$proyecto"
